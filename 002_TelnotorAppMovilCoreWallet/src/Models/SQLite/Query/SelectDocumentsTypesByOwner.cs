@@ -1,0 +1,14 @@
+namespace Telnotor.AppMovil.CoreWallet.Models.SQLite.Query
+{
+    /// <summary>
+    /// Query result row; property names must match the selected column names for SQLite-net to fill
+    /// them.
+    /// </summary>
+    public class SelectDocumentsTypesByOwner
+    {
+        public string DocumentType { get; set; }
+        public string Name { get; set; }
+        public string Acronym { get; set; }
+        public string OwnersDocumentsTypes { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Telnotor.AppMovil.CoreWallet.Models.SQLite.Query
+{
+    /// <summary>
+    /// Query result row; property names must match the selected column names for SQLite-net to fill
+    /// them.
+    /// </summary>
+    public class SelectServicesTypesByOwner
+    {
+        public string ServiceTypeName { get; set; }
+        public string Label { get; set; }
+        public byte[] Icon { get; set; }
+        public string SectionId { get; set; }
+        public string SectionName { get; set; }
+    }
+}
