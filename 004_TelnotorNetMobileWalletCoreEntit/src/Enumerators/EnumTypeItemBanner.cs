@@ -13,6 +13,12 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Enumerators
         /// <summary>Para ser usado solo si requiere la imagen SIN botón dentro del item y fondo.</summary>
         BannerOnlyImage,
         /// <summary>Para ser usado solo si requiere fondo, titulo, sub-titulo y SIN botón dentro del item.</summary>
-        BannerOnlyText
+        BannerOnlyText,
+        ButtonImageDescription,
+        ImageTop,
+        ImageLeft,
+        ImageRight,
+        NavegationButton,
+        NavegationViewBanner
     };
 }

@@ -11,6 +11,20 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Enumerators
 
         // ReSharper disable once InconsistentNaming
         /// <summary>Notificación de tipo excepción.</summary>
-        MessageException = 1
+        MessageException = 1,
+
+        Advertencia,
+
+        CustomMessage,
+
+        TransactionDenied,
+
+        PopupAlert,
+
+        ErrPersonalized,
+
+        ErrOperationWs,
+
+        Exception
     }
 }

@@ -6,6 +6,8 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Enumerators
     public enum TypeElement
     {
         /// <summary>Para indicar que el Control Nuget es una Etiqueta.</summary>
-        Label
+        Label,
+
+        Element_Prompt
     }
 }

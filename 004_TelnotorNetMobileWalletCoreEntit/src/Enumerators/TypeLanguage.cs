@@ -4,6 +4,12 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Enumerators
     public enum TypeLanguage
     {
         /// <summary>Class that quotes the Spanish language available on the platform</summary>
-        Spanish = 5
+        Spanish = 5,
+
+        Es = Spanish,
+
+        es = Spanish,
+
+        EsCo = Spanish
     }
 }

@@ -18,6 +18,9 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Enumerators
         AppGallery = 3,
 
         /// <summary>The from debug vs</summary>
-        FromDebugVS = 4
+        FromDebugVS = 4,
+
+        /// <summary>Pruebas: instalación de depuración o de origen desconocido</summary>
+        Testing = 5
     }
 }

@@ -6,7 +6,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Exception
 {
     /// <seealso cref="System.Exception" />
     [Serializable]
-    public class AppNotificationException : System.Exception
+    public class AppNotificationException : global::System.Exception
     {
         /// <summary>
         /// Gets or sets the application version.
@@ -156,7 +156,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Exception
         /// </summary>
         /// <param name="message">The message that describes the error.</param>
         /// <param name="inner">The inner exception.</param>
-        public AppNotificationException(string message, System.Exception inner) : base(message, inner) { }
+        public AppNotificationException(string message, global::System.Exception inner) : base(message, inner) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AppNotificationException"/> class.
@@ -166,7 +166,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Exception
         /// <param name="source">The source of the exception.</param>
         /// <param name="databaseMessage">The database message.</param>
         /// <param name="observations">The observations.</param>
-        public AppNotificationException(string message, System.Exception inner, string source, string databaseMessage, string observations = "") : base(message, inner)
+        public AppNotificationException(string message, global::System.Exception inner, string source, string databaseMessage, string observations = "") : base(message, inner)
         {
             // Source is a member of System.Exception. Assigning it replaces the value the runtime
             // would otherwise derive from the throwing code, so callers can record a logical

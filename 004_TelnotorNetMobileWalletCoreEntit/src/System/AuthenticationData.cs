@@ -5,7 +5,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.System
     /// <summary>
     /// Login or registration data, passed as event arguments.
     /// </summary>
-    public class AuthenticationData : EventArgs
+    public class AuthenticationData : global::System.EventArgs
     {
         public DocumentType DocumentType { get; set; }
         public string DocumentNumber { get; set; }

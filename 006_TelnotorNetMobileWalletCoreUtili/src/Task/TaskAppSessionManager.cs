@@ -70,9 +70,9 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
             });
         }
 
-        public void ExecuteEndSession(bool executeActionSesionEndTime = true, int sessionDurationInInMilliseconds = 0)
+        public void ExecuteEndSession(bool fromClose = true, int sessionDurationInInMilliseconds = 0)
         {
-            if (executeActionSesionEndTime)
+            if (fromClose)
             {
                 if (sessionDurationInInMilliseconds == 0)
                     sessionDurationInInMilliseconds = SessionDurationInInMilliseconds;

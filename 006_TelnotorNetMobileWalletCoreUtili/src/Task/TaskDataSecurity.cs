@@ -54,7 +54,9 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
                 {
                     using (var cryptoStream = new CryptoStream(memoryStream, rm.CreateDecryptor(), CryptoStreamMode.Read))
                     {
-                        int totalDecryptData = cryptoStream.Read(decryptedDataBlock, 0, decryptedDataBlock.Length);
+                        int totalDecryptData = 0, read;
+                        while ((read = cryptoStream.Read(decryptedDataBlock, totalDecryptData, decryptedDataBlock.Length - totalDecryptData)) > 0)
+                            totalDecryptData += read;
                         memoryStream.Close();
                         cryptoStream.Close();
                         decryptedData = Encoding.UTF8.GetString(decryptedDataBlock, 0, totalDecryptData);

@@ -24,7 +24,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
             catch { return; }
         }
 
-        public static async Task<bool> AlertConfirm(string title, string message, string titleOk, string titleCancel)
+        public static async Task<bool> AlertConfirm(string title, string message, string buttonConfirmText, string buttonCancelText)
         {
             try
             {
@@ -32,8 +32,8 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
                 {
                     Title = title,
                     Message = message,
-                    CancelText = titleCancel,
-                    OkText = titleOk
+                    CancelText = buttonCancelText,
+                    OkText = buttonConfirmText
                 };
 
                 return await UserDialogs.ConfirmAsync(alertConfig, CancellationTokenSource?.Token);

@@ -95,6 +95,10 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
                                 _qrData.Transaction.Tip = getSimpleData();
                                 from += to;
                                 break;
+                            case "57":
+                                _qrData.Transaction.TipPercent = getSimpleData();
+                                from += to;
+                                break;
                             case "58":
                                 _qrData.MerchantInformation.AdditionalMerchantInformation.CountryCode = getSimpleData();
                                 from += to;
