@@ -12,9 +12,9 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess
         public enum DataFormatToSynchronized
         {
             /// <summary>
-            /// Formato JSon
+            /// Formato Json
             /// </summary>
-            JSon = 1,
+            Json = 1,
         }
 
         /// <summary>
@@ -80,10 +80,15 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess
         }
 
         /// <summary>
-        /// Has an empty body, so it does nothing whatever IsVisibleiActivityLogWindowsOutPut holds.
+        /// Escribe los datos serializados y su descripción en la salida de depuración cuando
+        /// IsVisibleiActivityLogWindowsOutPut está activo.
         /// </summary>
         internal static void ActivityLog<Model>(Model data, string dataDescription = null) where Model : class
         {
+            if (IsVisibleiActivityLogWindowsOutPut)
+            {
+                System.Diagnostics.Debug.WriteLine(dataDescription + ": " + Newtonsoft.Json.JsonConvert.SerializeObject(data));
+            }
         }
     }
 }

@@ -1342,7 +1342,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite
 
                 // JSON is the only supported format; any other DataFormatToSynchronized value
                 // throws NotImplementedException.
-                if (dataFormatToSynchronized == DataBase.DataFormatToSynchronized.JSon)
+                if (dataFormatToSynchronized == DataBase.DataFormatToSynchronized.Json)
                 {
                     // fullSynchronization is passed through to the merge step, but the progress
                     // events report FullSynchronization from the merge result, not from this

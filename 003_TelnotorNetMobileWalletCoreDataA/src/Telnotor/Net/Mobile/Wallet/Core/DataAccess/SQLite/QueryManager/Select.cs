@@ -132,7 +132,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             }
 
             //Devuelve true o false según el resultado de comprobar la existencia de la tabla
-            return Database.SQLite.Connection.Query<object>("SELECT * FROM sqlite_master WHERE type = 'table' AND name = ?;", tableName).Any();
+            return Database.SQLite.Connection.ExecuteScalar<int>("SELECT count(*) FROM sqlite_master WHERE type = 'table' AND name = ?;", tableName) > 0;
         }
 
         /// <summary>
@@ -206,15 +206,13 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetAccountTypeByProduct;
-                // The stored query text holds positional placeholders. For example, "... WHERE
-                // ProductId = {0}" with productId 7 becomes "... WHERE ProductId = 7".
-                nameQuery = string.Format(nameQuery, productId);
+                // The stored query text holds positional parameters (?), bound in order to the
+                // values passed to Query.
 
-                // The check runs on the already formatted text, so it only confirms that some
-                // query text is present.
+                // The check confirms that the query text is defined.
                 if (!QueryIsNullOrEmpty("GetAccountTypeByProduct", nameQuery))
                 {
-                    List<SelectAccountTypeByProduct> result = Database.SQLite.Connection.Query<SelectAccountTypeByProduct>(nameQuery).ToList();
+                    List<SelectAccountTypeByProduct> result = Database.SQLite.Connection.Query<SelectAccountTypeByProduct>(nameQuery, productId).ToList();
                     if (CheckIfRowExistsInQuery("GetAccountTypeByProduct", result))
                     {
                         return result;
@@ -248,13 +246,12 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetAccountTypeByProductAndService;
-                // The product id fills {0} and the service id fills {1}, in that order, so the
-                // stored query must use the same positions.
-                nameQuery = string.Format(nameQuery, productId, ServiceId);
+                // The product id is the first parameter and the service id the second, in that
+                // order, so the stored query must use the same positions.
 
                 if (!QueryIsNullOrEmpty("GetAccountTypeByProductAndService", nameQuery))
                 {
-                    List<SelectAccountsTypesByProductAndService> result = Database.SQLite.Connection.Query<SelectAccountsTypesByProductAndService>(nameQuery).ToList();
+                    List<SelectAccountsTypesByProductAndService> result = Database.SQLite.Connection.Query<SelectAccountsTypesByProductAndService>(nameQuery, productId, ServiceId).ToList();
                     if (CheckIfRowExistsInQuery("GetAccountTypeByProductAndService", result))
                     {
                         return result;
@@ -282,12 +279,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetAccountsTypesDestinationByProduct;
-                // The product id fills {0}. No destination account types give null.
-                nameQuery = string.Format(nameQuery, productId);                
+                // The product id is the query's parameter. No destination account types give null.
 
                 if (!QueryIsNullOrEmpty("GetAccountsTypesDestinationByProduct", nameQuery))
                 {
-                    List<SelectAccountsTypesDestinationByProduct> result = Database.SQLite.Connection.Query<SelectAccountsTypesDestinationByProduct>(nameQuery).ToList();
+                    List<SelectAccountsTypesDestinationByProduct> result = Database.SQLite.Connection.Query<SelectAccountsTypesDestinationByProduct>(nameQuery, productId).ToList();
                     if (CheckIfRowExistsInQuery("GetAccountsTypesDestinationByProduct", result))
                     {
                         return result;
@@ -316,12 +312,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetAccountTypeRegisteredInOriginsDestinationsByProduct;
-                // The product id fills {0}. No registered account types give null.
-                nameQuery = string.Format(nameQuery, productId);
+                // The product id is the query's parameter. No registered account types give null.
 
                 if (!QueryIsNullOrEmpty("GetAccountTypeRegisteredInOriginsDestinationsByProduct", nameQuery))
                 {
-                    List<SelectAccountTypeRegisteredInOriginsDestinationsByProduct> result = Database.SQLite.Connection.Query<SelectAccountTypeRegisteredInOriginsDestinationsByProduct>(nameQuery).ToList();
+                    List<SelectAccountTypeRegisteredInOriginsDestinationsByProduct> result = Database.SQLite.Connection.Query<SelectAccountTypeRegisteredInOriginsDestinationsByProduct>(nameQuery, productId).ToList();
                     if (CheckIfRowExistsInQuery("GetAccountTypeRegisteredInOriginsDestinationsByProduct", result))
                     {
                         return result;
@@ -350,15 +345,14 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetInstitutionIdByProduct;
-                // The product id fills {0}.
-                nameQuery = string.Format(nameQuery, productId);
+                // The product id is the query's parameter.
 
                 if (!QueryIsNullOrEmpty("GetInstitutionIdByProduct", nameQuery))
                 {
                     // Only the first row is kept. An empty result gives null, which makes the
                     // model overload of CheckIfRowExistsInQuery throw AppNotificationException
                     // rather than return null.
-                    SelectInstitutionIdByProduct result = Database.SQLite.Connection.Query<SelectInstitutionIdByProduct>(nameQuery).ToList().FirstOrDefault();
+                    SelectInstitutionIdByProduct result = Database.SQLite.Connection.Query<SelectInstitutionIdByProduct>(nameQuery, productId).ToList().FirstOrDefault();
                     if (CheckIfRowExistsInQuery("GetInstitutionIdByProduct", result))
                     {
                         return result;
@@ -387,14 +381,13 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetInstitutionIdByServicesProvider;
-                // The service provider id fills {0}.
-                nameQuery = string.Format(nameQuery, serviceProviderId);
+                // The service provider id is the query's parameter.
 
                 if (!QueryIsNullOrEmpty("GetInstitutionIdByServicesProvider", nameQuery))
                 {
                     // Only the first row is kept. When no provider matches, the result is null and
                     // the check below throws instead of the method returning null.
-                    SelectInstitutionIdByServicesProvider result = Database.SQLite.Connection.Query<SelectInstitutionIdByServicesProvider>(nameQuery).ToList().FirstOrDefault();
+                    SelectInstitutionIdByServicesProvider result = Database.SQLite.Connection.Query<SelectInstitutionIdByServicesProvider>(nameQuery, serviceProviderId).ToList().FirstOrDefault();
                     if (CheckIfRowExistsInQuery("GetInstitutionIdByServicesProvider", result))
                     {
                         return result;
@@ -422,12 +415,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetOptionsBySection;
-                // The section id fills {0}. A section with no options returns null.
-                nameQuery = string.Format(nameQuery, sectionId);
+                // The section id is the query's parameter. A section with no options returns null.
 
                 if (!QueryIsNullOrEmpty("GetOptionsBySection", nameQuery))
                 {
-                    List<SelectOptionsBySections> result = Database.SQLite.Connection.Query<SelectOptionsBySections>(nameQuery).ToList();
+                    List<SelectOptionsBySections> result = Database.SQLite.Connection.Query<SelectOptionsBySections>(nameQuery, sectionId).ToList();
                     if (CheckIfRowExistsInQuery("GetOptionsBySection", result))
                     {
                         return result;
@@ -455,13 +447,12 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetLabelsByView;
-                // The view id fills {0}. An unknown id returns null because the list check finds
+                // The view id is the query's parameter. An unknown id returns null because the list check finds
                 // no rows.
-                nameQuery = string.Format(nameQuery, viewId);
 
                 if (!QueryIsNullOrEmpty("GetLabelsByView", nameQuery))
                 {
-                    List<SelectLabelsByView> result = Database.SQLite.Connection.Query<SelectLabelsByView>(nameQuery).ToList();
+                    List<SelectLabelsByView> result = Database.SQLite.Connection.Query<SelectLabelsByView>(nameQuery, viewId).ToList();
                     if (CheckIfRowExistsInQuery("GetLabelsByView", result))
                     {
                         return result;
@@ -490,13 +481,12 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetPropertiesOfControlByLanguage;
-                // The language enum is cast to its integer value. A language whose value is 2 is
-                // written into the query as 2 in position {1}, after the control type in {0}.
-                nameQuery = string.Format(nameQuery, typeUserControl, (int)typeLanguage);
+                // The language enum is cast to its integer value and bound as the second
+                // parameter, after the control type.
 
                 if (!QueryIsNullOrEmpty("GetPropertiesOfControlByLanguage", nameQuery))
                 {
-                    List<SelectPropertiesOfControl> result = Database.SQLite.Connection.Query<SelectPropertiesOfControl>(nameQuery).ToList();
+                    List<SelectPropertiesOfControl> result = Database.SQLite.Connection.Query<SelectPropertiesOfControl>(nameQuery, typeUserControl, (int)typeLanguage).ToList();
                     if (CheckIfRowExistsInQuery("GetPropertiesOfControlByLanguage", result))
                     {
                         return result;
@@ -525,16 +515,13 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetNotificationMessage;
-                // Single quotes in messageId are doubled so a value such as O'Neil becomes O''Neil
-                // and stays inside one quoted SQL literal. A null messageId stays null and is
-                // formatted as an empty string.
-                nameQuery = string.Format(nameQuery, messageId?.Replace("'", "''"), (int)typeLanguage);
+                // The message id is bound as a parameter, so quotes in it need no escaping.
 
                 if (!QueryIsNullOrEmpty("GetNotificationMessage", nameQuery))
                 {
                     // This method does not call CheckIfRowExistsInQuery, so a missing message
                     // returns null instead of throwing. Callers must handle null.
-                    SelectNotificationMessage result = Database.SQLite.Connection.Query<SelectNotificationMessage>(nameQuery).ToList().FirstOrDefault();                    
+                    SelectNotificationMessage result = Database.SQLite.Connection.Query<SelectNotificationMessage>(nameQuery, messageId, (int)typeLanguage).ToList().FirstOrDefault();                    
                     return result;
                 }
 
@@ -591,13 +578,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetUrlsByView;
-                // Single quotes are doubled so the view name stays within its quoted literal. A
-                // null name is formatted as an empty string.
-                nameQuery = string.Format(nameQuery, viewName?.Replace("'", "''"));
+                // The view name is bound as a parameter.
 
                 if (!QueryIsNullOrEmpty("GetUrlsByView", nameQuery))
                 {
-                    List<SelectUrlsByView> result = Database.SQLite.Connection.Query<SelectUrlsByView>(nameQuery).ToList();
+                    List<SelectUrlsByView> result = Database.SQLite.Connection.Query<SelectUrlsByView>(nameQuery, viewName).ToList();
                     if (CheckIfRowExistsInQuery("GetUrlsByView", result))
                     {
                         return result;
@@ -625,16 +610,14 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetIdWalletByControlNameProperty;
-                // Single quotes are doubled so the control name stays within its quoted literal.
-                // For example, a'b becomes a''b.
-                nameQuery = string.Format(nameQuery, controlNameProperty?.Replace("'", "''"));
+                // The control name is bound as a parameter.
 
                 if (!QueryIsNullOrEmpty("GetIdWalletByControlNameProperty", nameQuery))
                 {
                     // This read goes through the list overload, so no match returns null with no
                     // exception. That differs from the institution lookups, which throw. The first
                     // row wins when several match.
-                    List<SelectWalletIdByControlNameProperty> result = Database.SQLite.Connection.Query<SelectWalletIdByControlNameProperty>(nameQuery).ToList();
+                    List<SelectWalletIdByControlNameProperty> result = Database.SQLite.Connection.Query<SelectWalletIdByControlNameProperty>(nameQuery, controlNameProperty).ToList();
                     if (CheckIfRowExistsInQuery("GetIdWalletByControlNameProperty", result))
                     {
                         // The list is known to be non-empty here, so FirstOrDefault returns its
@@ -660,12 +643,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetOwnersObjectsControlsProperties;
-                // The parent id fills {0}. No matching rows return null.
-                nameQuery = string.Format(nameQuery, parent);
+                // The parent id is the query's parameter. No matching rows return null.
 
                 if (!QueryIsNullOrEmpty("GetOwnersObjectsControlsProperties", nameQuery))
                 {
-                    List<SelectOwnersObjectsControlsProperties> result = Database.SQLite.Connection.Query<SelectOwnersObjectsControlsProperties>(nameQuery).ToList();
+                    List<SelectOwnersObjectsControlsProperties> result = Database.SQLite.Connection.Query<SelectOwnersObjectsControlsProperties>(nameQuery, parent).ToList();
                     if (CheckIfRowExistsInQuery("GetOwnersObjectsControlsProperties", result))
                     {
                         return result;
@@ -691,7 +673,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
         {
             try
             {
-                // This query has no placeholders, so no string.Format step is needed.
+                // This query has no parameters.
                 string nameQuery = DatabaseQueries.GetProductsFromAnOwner;
 
                 if (!QueryIsNullOrEmpty("GetProductsFromAnOwner", nameQuery))
@@ -786,13 +768,12 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetRegisteredAccountsByUser;
-                // The owner id fills {0}. A user with no accounts returns null rather than an
+                // The owner id is the query's parameter. A user with no accounts returns null rather than an
                 // empty list.
-                nameQuery = string.Format(nameQuery, idOwnerUser);
 
                 if (!QueryIsNullOrEmpty("GetRegisteredAccountsByUser", nameQuery))
                 {
-                    List<SelectRegisteredAccountsByUser> result = Database.SQLite.Connection.Query<SelectRegisteredAccountsByUser>(nameQuery).ToList();
+                    List<SelectRegisteredAccountsByUser> result = Database.SQLite.Connection.Query<SelectRegisteredAccountsByUser>(nameQuery, idOwnerUser).ToList();
                     if (CheckIfRowExistsInQuery("GetRegisteredAccountsByUser", result))
                     {
                         return result;
@@ -821,12 +802,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetAccountsRegisteredInOriginsDestinationsByUser;
-                // The owner user id goes into {0} and the origin id into {1}.
-                nameQuery = string.Format(nameQuery, idOwnerUser, idOwnerProductOwnerAccountTypeOrigin);
+                // The owner user id is the first parameter and the origin id the second.
 
                 if (!QueryIsNullOrEmpty("GetAccountsRegisteredInOriginsDestinationsByUser", nameQuery))
                 {
-                    List<SelectAccountsRegisteredInOriginsDestinationsByUser> result = Database.SQLite.Connection.Query<SelectAccountsRegisteredInOriginsDestinationsByUser>(nameQuery).ToList();
+                    List<SelectAccountsRegisteredInOriginsDestinationsByUser> result = Database.SQLite.Connection.Query<SelectAccountsRegisteredInOriginsDestinationsByUser>(nameQuery, idOwnerUser, idOwnerProductOwnerAccountTypeOrigin).ToList();
                     if (CheckIfRowExistsInQuery("GetAccountsRegisteredInOriginsDestinationsByUser", result))
                     {
                         return result;
@@ -855,12 +835,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetServicesByLavelAndSection;
-                // The level id fills {0} and the section id fills {1}.
-                nameQuery = string.Format(nameQuery, lavelId, sectionId);
+                // The level id is the first parameter and the section id the second.
 
                 if (!QueryIsNullOrEmpty("GetServicesByLavelAndSection", nameQuery))
                 {
-                    List<SelectServicesByLevel> result = Database.SQLite.Connection.Query<SelectServicesByLevel>(nameQuery).ToList();
+                    List<SelectServicesByLevel> result = Database.SQLite.Connection.Query<SelectServicesByLevel>(nameQuery, lavelId, sectionId).ToList();
                     if (CheckIfRowExistsInQuery("GetServicesByLavelAndSection", result))
                     {
                         return result;
@@ -888,12 +867,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetServicesByLevel;
-                // The level id fills {0}. No services give null.
-                nameQuery = string.Format(nameQuery, lavelId);
+                // The level id is the query's parameter. No services give null.
 
                 if (!QueryIsNullOrEmpty("GetServicesByLevel", nameQuery))
                 {
-                    List<SelectServicesByLevel> result = Database.SQLite.Connection.Query<SelectServicesByLevel>(nameQuery).ToList();
+                    List<SelectServicesByLevel> result = Database.SQLite.Connection.Query<SelectServicesByLevel>(nameQuery, lavelId).ToList();
                     if (CheckIfRowExistsInQuery("GetServicesByLevel", result))
                     {
                         return result;
@@ -922,12 +900,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetServicesChildsByService;
-                // The parent service id fills {0}. A service without children returns null.
-                nameQuery = string.Format(nameQuery, parentId);
+                // The parent service id is the query's parameter. A service without children returns null.
 
                 if (!QueryIsNullOrEmpty("GetServicesChildsByService", nameQuery))
                 {
-                    List<SelectServicesChildsByService> result = Database.SQLite.Connection.Query<SelectServicesChildsByService>(nameQuery).ToList();
+                    List<SelectServicesChildsByService> result = Database.SQLite.Connection.Query<SelectServicesChildsByService>(nameQuery, parentId).ToList();
                     if (CheckIfRowExistsInQuery("GetServicesChildsByService", result))
                     {
                         return result;
@@ -955,12 +932,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
             try
             {
                 string nameQuery = DatabaseQueries.GetAllServicesProvidersByService;
-                // The service id fills {0}. No providers give null.
-                nameQuery = string.Format(nameQuery, serviceId);
+                // The service id is the query's parameter. No providers give null.
 
                 if (!QueryIsNullOrEmpty("GetAllServicesProvidersByService", nameQuery))
                 {
-                    List<SelectServicesProvidersByService> result = Database.SQLite.Connection.Query<SelectServicesProvidersByService>(nameQuery).ToList();
+                    List<SelectServicesProvidersByService> result = Database.SQLite.Connection.Query<SelectServicesProvidersByService>(nameQuery, serviceId).ToList();
                     if (CheckIfRowExistsInQuery("GetAllServicesProvidersByService", result))
                     {
                         return result;

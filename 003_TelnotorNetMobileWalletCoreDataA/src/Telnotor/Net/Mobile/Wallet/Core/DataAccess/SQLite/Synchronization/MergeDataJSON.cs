@@ -52,7 +52,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Synchronization
 
                 // Progress 0.4 is reported once the response has been validated. SyncManager later
                 // reports 0.6 before writing tables.
-                DataBase.Event_NotifySyncStatus?.Invoke(null, new SyncProgressEventArgs() { SynchronizationCompleted = false, FullSynchronization = false, Progress = 0.4 });                
+                DataBase.Event_NotifySyncStatus?.Invoke(null, new SyncProgressEventArgs() { SynchronizationCompleted = false, FullSynchronization = fullSynchronization, Progress = 0.4 });                
 
                 // If both sections are present, only TablesOwner is processed and TablesUser is
                 // ignored.
@@ -61,7 +61,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Synchronization
                     // The section name passed here must be the JSON key of the section whose
                     // object is handed to SyncManager, so that the order and the data match.
                     var ordenSincronizacion = GetSyncOrderOfTables(TypesTablesSynchronize.tablesOwner, dataFormatJson);
-                    SyncManager(responseWebService.Data.TablesOwner, ordenSincronizacion);
+                    SyncManager(responseWebService.Data.TablesOwner, ordenSincronizacion, fullSynchronization);
 
                     // The timestamp is written after the merge, so it marks data that is already
                     // stored. Only the first row is stamped. If the table is empty after the sync,
@@ -81,7 +81,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Synchronization
                     // The user section follows the same order rule as the owner section, read from
                     // the "tablesUser" key.
                     var ordenSincronizacion = GetSyncOrderOfTables(TypesTablesSynchronize.tablesUser, dataFormatJson);
-                    SyncManager(responseWebService.Data.TablesUser, ordenSincronizacion);
+                    SyncManager(responseWebService.Data.TablesUser, ordenSincronizacion, fullSynchronization);
 
                     // Same rule as the owner branch: the first OwnerUserOwnerDevice row, if any,
                     // gets the current UTC date after the merge.
@@ -163,7 +163,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Synchronization
 
                 // This is reported after both arguments are validated and before the first table
                 // is written.
-                DataBase.Event_NotifySyncStatus?.Invoke(null, new SyncProgressEventArgs() { SynchronizationCompleted = false, FullSynchronization = false, Progress = 0.6 });
+                DataBase.Event_NotifySyncStatus?.Invoke(null, new SyncProgressEventArgs() { SynchronizationCompleted = false, FullSynchronization = fullSynchronization, Progress = 0.6 });
 
                 foreach (var currentNameSyncTable in orderSynchronizationData)
                 {
@@ -204,169 +204,169 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Synchronization
                                 // name. A new table needs its own case here, or the default
                                 // throws.
                                 case string name when name == GetNameModelTable<AccountType>():
-                                    SynchronizeTable<AccountType>(dataSyncTable);
+                                    SynchronizeTable<AccountType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Agreement>():
-                                    SynchronizeTable<Agreement>(dataSyncTable);
+                                    SynchronizeTable<Agreement>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Authorizer>():
-                                    SynchronizeTable<Authorizer>(dataSyncTable);
+                                    SynchronizeTable<Authorizer>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Component>():
-                                    SynchronizeTable<Component>(dataSyncTable);
+                                    SynchronizeTable<Component>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Channel>():
-                                    SynchronizeTable<Channel>(dataSyncTable);
+                                    SynchronizeTable<Channel>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Control>():
-                                    SynchronizeTable<Control>(dataSyncTable);
+                                    SynchronizeTable<Control>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<ControlProperty>():
-                                    SynchronizeTable<ControlProperty>(dataSyncTable);
+                                    SynchronizeTable<ControlProperty>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Device>():
-                                    SynchronizeTable<Device>(dataSyncTable);
+                                    SynchronizeTable<Device>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<DocumentType>():
-                                    SynchronizeTable<DocumentType>(dataSyncTable);
+                                    SynchronizeTable<DocumentType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Icon>():
-                                    SynchronizeTable<Icon>(dataSyncTable);
+                                    SynchronizeTable<Icon>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Label>():
-                                    SynchronizeTable<Label>(dataSyncTable);
+                                    SynchronizeTable<Label>(dataSyncTable, fullSynchronization);
                                     break;                                
                                 case string name when name == GetNameModelTable<Language>():
-                                    SynchronizeTable<Language>(dataSyncTable);
+                                    SynchronizeTable<Language>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<LanguageOwnerMessage>():
-                                    SynchronizeTable<LanguageOwnerMessage>(dataSyncTable);
+                                    SynchronizeTable<LanguageOwnerMessage>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Message>():
-                                    SynchronizeTable<Message>(dataSyncTable);
+                                    SynchronizeTable<Message>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Owner>():
-                                    SynchronizeTable<Owner>(dataSyncTable);
+                                    SynchronizeTable<Owner>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerAccountType>():
-                                    SynchronizeTable<OwnerAccountType>(dataSyncTable);
+                                    SynchronizeTable<OwnerAccountType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerDevice>():
-                                    SynchronizeTable<OwnerDevice>(dataSyncTable);
+                                    SynchronizeTable<OwnerDevice>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerDocumentType>():
-                                    SynchronizeTable<OwnerDocumentType>(dataSyncTable);
+                                    SynchronizeTable<OwnerDocumentType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerIcon>():
-                                    SynchronizeTable<OwnerIcon>(dataSyncTable);
+                                    SynchronizeTable<OwnerIcon>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerLabel>():
-                                    SynchronizeTable<OwnerLabel>(dataSyncTable);
+                                    SynchronizeTable<OwnerLabel>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerMessage>():
-                                    SynchronizeTable<OwnerMessage>(dataSyncTable);
+                                    SynchronizeTable<OwnerMessage>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerObject>():
-                                    SynchronizeTable<OwnerObject>(dataSyncTable);
+                                    SynchronizeTable<OwnerObject>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerObjectControlProperty>():
-                                    SynchronizeTable<OwnerObjectControlProperty>(dataSyncTable);
+                                    SynchronizeTable<OwnerObjectControlProperty>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerProduct>():
-                                    SynchronizeTable<OwnerProduct>(dataSyncTable);
+                                    SynchronizeTable<OwnerProduct>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerProductOwnerAccountType>():
-                                    SynchronizeTable<OwnerProductOwnerAccountType>(dataSyncTable);
+                                    SynchronizeTable<OwnerProductOwnerAccountType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerProductOwnerAccountTypeDestination>():
-                                    SynchronizeTable<OwnerProductOwnerAccountTypeDestination>(dataSyncTable);
+                                    SynchronizeTable<OwnerProductOwnerAccountTypeDestination>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerProductOwnerAccountTypeOrigin>():
-                                    SynchronizeTable<OwnerProductOwnerAccountTypeOrigin>(dataSyncTable);
+                                    SynchronizeTable<OwnerProductOwnerAccountTypeOrigin>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerProductOwnerAccountTypeOriginDestination>():
-                                    SynchronizeTable<OwnerProductOwnerAccountTypeOriginDestination>(dataSyncTable);
+                                    SynchronizeTable<OwnerProductOwnerAccountTypeOriginDestination>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerProductOwnerAccountTypeOwnerServiceServiceProviderAgreementAuthorizer>():
-                                    SynchronizeTable<OwnerProductOwnerAccountTypeOwnerServiceServiceProviderAgreementAuthorizer>(dataSyncTable);
+                                    SynchronizeTable<OwnerProductOwnerAccountTypeOwnerServiceServiceProviderAgreementAuthorizer>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerProductOwnerAccountTypeOwnerTransactionType>():
-                                    SynchronizeTable<OwnerProductOwnerAccountTypeOwnerTransactionType>(dataSyncTable);
+                                    SynchronizeTable<OwnerProductOwnerAccountTypeOwnerTransactionType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerSection>():
-                                    SynchronizeTable<OwnerSection>(dataSyncTable);
+                                    SynchronizeTable<OwnerSection>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerService>():
-                                    SynchronizeTable<OwnerService>(dataSyncTable);
+                                    SynchronizeTable<OwnerService>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerServiceServiceProviderAgreementAuthorizer>():
-                                    SynchronizeTable<OwnerServiceServiceProviderAgreementAuthorizer>(dataSyncTable);
+                                    SynchronizeTable<OwnerServiceServiceProviderAgreementAuthorizer>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerStore>():
-                                    SynchronizeTable<OwnerStore>(dataSyncTable);
+                                    SynchronizeTable<OwnerStore>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerTransactionType>():
-                                    SynchronizeTable<OwnerTransactionType>(dataSyncTable);
+                                    SynchronizeTable<OwnerTransactionType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerUrl>():
-                                    SynchronizeTable<OwnerUrl>(dataSyncTable);
+                                    SynchronizeTable<OwnerUrl>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerUser>():
-                                    SynchronizeTable<OwnerUser>(dataSyncTable);
+                                    SynchronizeTable<OwnerUser>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerUserOwnerDevice>():
-                                    SynchronizeTable<OwnerUserOwnerDevice>(dataSyncTable);
+                                    SynchronizeTable<OwnerUserOwnerDevice>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerView>():
-                                    SynchronizeTable<OwnerView>(dataSyncTable);
+                                    SynchronizeTable<OwnerView>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerViewOwnerIcon>():
-                                    SynchronizeTable<OwnerViewOwnerIcon>(dataSyncTable);
+                                    SynchronizeTable<OwnerViewOwnerIcon>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerViewOwnerLabel>():
-                                    SynchronizeTable<OwnerViewOwnerLabel>(dataSyncTable);
+                                    SynchronizeTable<OwnerViewOwnerLabel>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<OwnerViewOwnerUrl>():
-                                    SynchronizeTable<OwnerViewOwnerUrl>(dataSyncTable);
+                                    SynchronizeTable<OwnerViewOwnerUrl>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Product>():
-                                    SynchronizeTable<Product>(dataSyncTable);
+                                    SynchronizeTable<Product>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Property>():
-                                    SynchronizeTable<Property>(dataSyncTable);
+                                    SynchronizeTable<Property>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<RegisteredAccount>():
-                                    SynchronizeTable<RegisteredAccount>(dataSyncTable);
+                                    SynchronizeTable<RegisteredAccount>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Sections>():
-                                    SynchronizeTable<Sections>(dataSyncTable);
+                                    SynchronizeTable<Sections>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Service>():
-                                    SynchronizeTable<Service>(dataSyncTable);
+                                    SynchronizeTable<Service>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<ServiceProvider>():
-                                    SynchronizeTable<ServiceProvider>(dataSyncTable);
+                                    SynchronizeTable<ServiceProvider>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<ServiceProviderAgreementAuthorizer>():
-                                    SynchronizeTable<ServiceProviderAgreementAuthorizer>(dataSyncTable);
+                                    SynchronizeTable<ServiceProviderAgreementAuthorizer>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Severity>():
-                                    SynchronizeTable<Severity>(dataSyncTable);
+                                    SynchronizeTable<Severity>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Stor>():
-                                    SynchronizeTable<Stor>(dataSyncTable);
+                                    SynchronizeTable<Stor>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<TransactionType>():
-                                    SynchronizeTable<TransactionType>(dataSyncTable);
+                                    SynchronizeTable<TransactionType>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<ViewObject>():
-                                    SynchronizeTable<ViewObject>(dataSyncTable);
+                                    SynchronizeTable<ViewObject>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<View>():
-                                    SynchronizeTable<View>(dataSyncTable);
+                                    SynchronizeTable<View>(dataSyncTable, fullSynchronization);
                                     break;
                                 case string name when name == GetNameModelTable<Model.Table.Wallet>():
-                                    SynchronizeTable<Model.Table.Wallet>(dataSyncTable);
+                                    SynchronizeTable<Model.Table.Wallet>(dataSyncTable, fullSynchronization);
                                     break;
 
                                 default:
