@@ -6,12 +6,6 @@ using Xamarin.Forms;
 
 namespace Syncfusion.XForms.Pickers
 {
-    public class DateChangedEventArgs : EventArgs
-    {
-        public DateTime OldValue { get; set; }
-        public DateTime NewValue { get; set; }
-    }
-
     /// <summary>
     /// Shows, while open, a date field with OK and Cancel buttons.
     /// </summary>
@@ -43,7 +37,7 @@ namespace Syncfusion.XForms.Pickers
         void Close(EventHandler<DateChangedEventArgs> button)
         {
             IsOpen = false;
-            button?.Invoke(this, new DateChangedEventArgs { OldValue = Date, NewValue = Date });
+            button?.Invoke(this, new DateChangedEventArgs(Date, Date));
             Closed?.Invoke(this, EventArgs.Empty);
         }
     }
