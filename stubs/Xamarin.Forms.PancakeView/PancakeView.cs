@@ -1,0 +1,16 @@
+// Stand-in for Xamarin.Forms.PancakeView (a content view with rounded corners): a ContentView
+// that keeps its corner radius for whoever draws it.
+namespace Xamarin.Forms.PancakeView
+{
+    public class PancakeView : ContentView
+    {
+        public static readonly BindableProperty CornerRadiusProperty =
+            BindableProperty.Create(nameof(CornerRadius), typeof(CornerRadius), typeof(PancakeView), default(CornerRadius));
+
+        public CornerRadius CornerRadius
+        {
+            get => (CornerRadius)GetValue(CornerRadiusProperty);
+            set => SetValue(CornerRadiusProperty, value);
+        }
+    }
+}
