@@ -2,6 +2,7 @@ using Telnotor.AppMovil.CoreWallet.Helpers.Cache;
 using Telnotor.AppMovil.CoreWallet.Models.Services.Configuration;
 using JWT;
 using JWT.Algorithms;
+using JWT.Exceptions;
 using JWT.Serializers;
 using Newtonsoft.Json;
 using System;
@@ -174,7 +175,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
                 IJwtValidator validator = new JwtValidator(serializer, provider);
                 IBase64UrlEncoder urlEncoder = new JwtBase64UrlEncoder();
 
-                IJwtDecoder decoder = new JwtDecoder(serializer, validator, urlEncoder);
+                IJwtDecoder decoder = new JwtDecoder(serializer, validator, urlEncoder, new HMACSHA256Algorithm());
 
                 var json = decoder.Decode(JWT);
 

@@ -32,7 +32,8 @@ namespace Telnotor.AppMovil.CoreWallet.Models.General
             {
                 var positionCount = 0;
                 int elementsCount=0;
-                var frameCount = 1;
+                // One record per 141 characters; a trailing partial record is ignored.
+                var frameCount = additionalDataToString.Length / 141;
                // Field number to width in characters; the widths sum to 141 characters per record.
                var dicSplit=new System.Collections.Generic.Dictionary<int, int>();
                dicSplit.Add(1, 1);
@@ -54,8 +55,8 @@ namespace Telnotor.AppMovil.CoreWallet.Models.General
                {
                    int count = 1;
                    var element = new AppAdditionalDataAccountCreditResponse();
-                   // Each pass reads field number count starting at positionCount; count must stay
-                   // within keys 1 to 12 of dicSplit.
+                   // Each pass reads field number count starting at positionCount, for keys 1 to 12
+                   // of dicSplit; positionCount runs on from one record to the next.
                    do
                    {
                        var carSvalue = dicSplit[count];
@@ -63,8 +64,6 @@ namespace Telnotor.AppMovil.CoreWallet.Models.General
                        switch (count)
                        {
                            case 1:
-                               // The first field always starts at character 0.
-                               positionCount=0;
                                element.Type = GetTextData(additionalDataToString, positionCount, carSvalue);
                                break;
                            case 2:
@@ -108,15 +107,15 @@ namespace Telnotor.AppMovil.CoreWallet.Models.General
                        // Moves the cursor past this field so the next field starts where this one
                        // ended.
                        positionCount += carSvalue;
-                       listAccounts.Add(element);
-                   } while (elementsCount < additionalDataToString.Length);
+                   } while (count <= dicSplit.Count);
+                   listAccounts.Add(element);
                }
 
                return listAccounts;
             }
             else
             {
-                throw new Exception($"Transacción declinada. Error en formato. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.");
+                throw new System.Exception($"Transacción declinada. Error en formato. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.");
             }
         }
 
