@@ -80,6 +80,25 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
                     AuthenticationRequired = false;
                     AuthenticationType = AuthType.JWT;
                     break;
+
+                case ServiceType.AutenticarUsuario:
+                case ServiceType.UsuarioVerifyV2:
+                    AuthenticationRequired = true;
+                    AuthenticationType = AuthType.JWTAuthenticationUser;
+                    break;
+
+                case ServiceType.GenerarToken:
+                case ServiceType.CoreWallet:
+                case ServiceType.BlockCard:
+                    AuthenticationRequired = true;
+                    AuthenticationType = AuthType.TokenJWTFinancial;
+                    break;
+
+                case ServiceType.ValidateResponseService:
+                case ServiceType.PostRegisterTermsAndConditions:
+                    AuthenticationRequired = false;
+                    AuthenticationType = AuthType.JWT;
+                    break;
             }
         }
     }

@@ -58,7 +58,10 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
             MemoryStream memoryStream = new MemoryStream(cipherMessageBytes);
             CryptoStream cryptoStream = new CryptoStream(memoryStream, RijndaelCipher.CreateDecryptor(), CryptoStreamMode.Read);
 
-            int messageLenght = cryptoStream.Read(plainMessageBytes, 0, plainMessageBytes.Length);
+            // A single Read may return fewer bytes than the whole message, so read until the end.
+            int messageLenght = 0, bytesRead;
+            while ((bytesRead = cryptoStream.Read(plainMessageBytes, messageLenght, plainMessageBytes.Length - messageLenght)) > 0)
+                messageLenght += bytesRead;
 
             memoryStream.Close();
             cryptoStream.Close();

@@ -45,12 +45,12 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
         /// <summary>
         /// Método para configurar los color del NavigationBar y el title
         /// </summary>
-        /// <param name="barBackgroundColorHex">Color hex del color de la barBackground</param>
-        /// <param name="barTextColorHex">Color hex del color de la barText(Title)</param>
-        public static void SetBarNavigationPage(string barBackgroundColorHex = "#ff6600", string barTextColorHex = "#ffffff")
+        /// <param name="backgroundColorHex">Color hex del color de la barBackground</param>
+        /// <param name="textColorHex">Color hex del color de la barText(Title)</param>
+        public static void SetBarNavigationPage(string backgroundColorHex = "#ff6600", string textColorHex = "#ffffff")
         {
-            ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = Color.FromHex(barBackgroundColorHex);
-            ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.FromHex(barTextColorHex);
+            ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = Color.FromHex(backgroundColorHex);
+            ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.FromHex(textColorHex);
         }
 
         /// <summary>

@@ -401,7 +401,8 @@ namespace Telnotor.AppMovil.CoreWallet.Services.SQLite
 			// Rows are matched only by Id. Deletions run before inserts and updates, so rows
 			// dropped by the server are gone before new data arrives.
 			bool result = false;
-			List<Model> currentTableData = SqliteManager.GetTable<Model>();
+			// A table that does not exist yet is created, empty, before the rows are merged into it.
+			List<Model> currentTableData = SqliteManager.GetTable<Model>() ?? (Database.Context.CreateTable<Model>() ? new List<Model>() : null);
 
 			// Delete Register - Syncrhonize Action
 			if (currentTableData != null && currentTableData.Count > 0)

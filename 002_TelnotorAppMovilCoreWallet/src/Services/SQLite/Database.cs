@@ -366,8 +366,7 @@ namespace Telnotor.AppMovil.CoreWallet.Services.SQLite
             // caller, because it is interpolated straight into the SQL text below.
             var tableAttributes = typeof(Model).GetCustomAttributes(false).OfType<TableAttribute>();
 
-            if (!tableAttributes.Any())
-                if (string.IsNullOrEmpty(tableAttributes.First().Name))
+            if (!tableAttributes.Any() || string.IsNullOrEmpty(tableAttributes.First().Name))
                 {
                     throw new System.NullReferenceException("No se ha especificado el atributo SQLite, que define el nombre de la tabla");
 
@@ -439,8 +438,7 @@ namespace Telnotor.AppMovil.CoreWallet.Services.SQLite
         {
             var tableAttributes = typeof(Model).GetCustomAttributes(false).OfType<TableAttribute>();
 
-            if (!tableAttributes.Any())
-                if (string.IsNullOrEmpty(tableAttributes.First().Name))
+            if (!tableAttributes.Any() || string.IsNullOrEmpty(tableAttributes.First().Name))
                 {
                     throw new System.NullReferenceException("No se ha especificado el atributo SQLite, que define el nombre de la tabla");
 
