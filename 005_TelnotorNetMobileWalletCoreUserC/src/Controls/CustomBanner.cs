@@ -1,5 +1,11 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Input;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.Enumerators;
+using Telnotor.Net.Mobile.Wallet.Core.Entities.UserControls;
+using Telnotor.Net.Mobile.Wallet.Core.UserControl.LocalResources.Entities;
 using FFImageLoading.Forms;
+using Syncfusion.SfRotator.XForms;
 using Syncfusion.XForms.Border;
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
@@ -13,6 +19,105 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
         /// page-level converter under this key takes precedence over the app-wide one.
         /// </summary>
         private const string TypeBannerToIsVisibleConverterKey = "TypeBannerToIsVisibleConverter";
+
+        public static readonly BindableProperty EnableTapRotateProperty = BindableProperty.Create(nameof(EnableTapRotate), typeof(bool), typeof(CustomBanner), true);
+        public static readonly BindableProperty EnableAutoRotateProperty = BindableProperty.Create(nameof(EnableAutoRotate), typeof(bool), typeof(CustomBanner), false);
+        public static readonly BindableProperty EnableBlucleRotateProperty = BindableProperty.Create(nameof(EnableBlucleRotate), typeof(bool), typeof(CustomBanner), false);
+        public static readonly BindableProperty ItemIndicatorColorProperty = BindableProperty.Create(nameof(ItemIndicatorColor), typeof(Color), typeof(CustomBanner), Color.LightGray);
+        public static readonly BindableProperty ItemIndicatorBorderColorProperty = BindableProperty.Create(nameof(ItemIndicatorBorderColor), typeof(Color), typeof(CustomBanner), Color.Default);
+        public static readonly BindableProperty ItemSelectedIndicatorColorProperty = BindableProperty.Create(nameof(ItemSelectedIndicatorColor), typeof(Color), typeof(CustomBanner), Color.Gray);
+        /// <summary>
+        /// Milliseconds each banner stays shown while EnableAutoRotate is set.
+        /// </summary>
+        public static readonly BindableProperty IndicatorRotationDelayProperty = BindableProperty.Create(nameof(IndicatorRotationDelay), typeof(int), typeof(CustomBanner), 2000);
+        public static readonly BindableProperty IndicatorPositionProperty = BindableProperty.Create(nameof(IndicatorPosition), typeof(NavigationStripPosition), typeof(CustomBanner), NavigationStripPosition.Bottom);
+        public static readonly BindableProperty ItemsNavigationDirectionProperty = BindableProperty.Create(nameof(ItemsNavigationDirection), typeof(NavigationDirection), typeof(CustomBanner), NavigationDirection.Horizontal);
+        public static readonly BindableProperty FontSizeTitleProperty = BindableProperty.Create(nameof(FontSizeTitle), typeof(double), typeof(CustomBanner), 14d);
+        public static readonly BindableProperty FontSizeDescriptionProperty = BindableProperty.Create(nameof(FontSizeDescription), typeof(double), typeof(CustomBanner), 14d);
+        public static readonly BindableProperty FontSizeButtonProperty = BindableProperty.Create(nameof(FontSizeButton), typeof(double), typeof(CustomBanner), 14d);
+        public static readonly BindableProperty TitleTextColorProperty = BindableProperty.Create(nameof(TitleTextColor), typeof(Color), typeof(CustomBanner), Color.Default);
+        public static readonly BindableProperty DescriptionTextColorProperty = BindableProperty.Create(nameof(DescriptionTextColor), typeof(Color), typeof(CustomBanner), Color.Default);
+        public static readonly BindableProperty ButtonTextColorProperty = BindableProperty.Create(nameof(ButtonTextColor), typeof(Color), typeof(CustomBanner), Color.Default);
+        public static readonly BindableProperty ButtonBorderColorProperty = BindableProperty.Create(nameof(ButtonBorderColor), typeof(Color), typeof(CustomBanner), Color.Default);
+        public static readonly BindableProperty ButtonBackgroundColorProperty = BindableProperty.Create(nameof(ButtonBackgroundColor), typeof(Color), typeof(CustomBanner), Color.Default);
+        public static readonly BindableProperty ButtonMarginProperty = BindableProperty.Create(nameof(ButtonMargin), typeof(Thickness), typeof(CustomBanner), default(Thickness));
+        public static readonly BindableProperty ButtonCornerRadiusProperty = BindableProperty.Create(nameof(ButtonCornerRadius), typeof(CornerRadius), typeof(CustomBanner), default(CornerRadius));
+        /// <summary>
+        /// The three below are copied onto the items, so each change rebuilds them.
+        /// </summary>
+        public static readonly BindableProperty SelectItemCommandProperty = BindableProperty.Create(nameof(SelectItemCommand), typeof(ICommand), typeof(CustomBanner), null, propertyChanged: OnBannerItemsChanged);
+        public static readonly BindableProperty OnClickButtonBannerCommandProperty = BindableProperty.Create(nameof(OnClickButtonBannerCommand), typeof(ICommand), typeof(CustomBanner), null, propertyChanged: OnBannerItemsChanged);
+        public static readonly BindableProperty BannerItemsProperty = BindableProperty.Create(nameof(BannerItems), typeof(ObservableCollection<Banner>), typeof(CustomBanner), null, propertyChanged: OnBannerItemsChanged);
+
+        public bool EnableTapRotate { get => (bool)GetValue(EnableTapRotateProperty); set => SetValue(EnableTapRotateProperty, value); }
+        public bool EnableAutoRotate { get => (bool)GetValue(EnableAutoRotateProperty); set => SetValue(EnableAutoRotateProperty, value); }
+        public bool EnableBlucleRotate { get => (bool)GetValue(EnableBlucleRotateProperty); set => SetValue(EnableBlucleRotateProperty, value); }
+        public Color ItemIndicatorColor { get => (Color)GetValue(ItemIndicatorColorProperty); set => SetValue(ItemIndicatorColorProperty, value); }
+        public Color ItemIndicatorBorderColor { get => (Color)GetValue(ItemIndicatorBorderColorProperty); set => SetValue(ItemIndicatorBorderColorProperty, value); }
+        public Color ItemSelectedIndicatorColor { get => (Color)GetValue(ItemSelectedIndicatorColorProperty); set => SetValue(ItemSelectedIndicatorColorProperty, value); }
+        public int IndicatorRotationDelay { get => (int)GetValue(IndicatorRotationDelayProperty); set => SetValue(IndicatorRotationDelayProperty, value); }
+        public NavigationStripPosition IndicatorPosition { get => (NavigationStripPosition)GetValue(IndicatorPositionProperty); set => SetValue(IndicatorPositionProperty, value); }
+        public NavigationDirection ItemsNavigationDirection { get => (NavigationDirection)GetValue(ItemsNavigationDirectionProperty); set => SetValue(ItemsNavigationDirectionProperty, value); }
+        public double FontSizeTitle { get => (double)GetValue(FontSizeTitleProperty); set => SetValue(FontSizeTitleProperty, value); }
+        public double FontSizeDescription { get => (double)GetValue(FontSizeDescriptionProperty); set => SetValue(FontSizeDescriptionProperty, value); }
+        public double FontSizeButton { get => (double)GetValue(FontSizeButtonProperty); set => SetValue(FontSizeButtonProperty, value); }
+        public Color TitleTextColor { get => (Color)GetValue(TitleTextColorProperty); set => SetValue(TitleTextColorProperty, value); }
+        public Color DescriptionTextColor { get => (Color)GetValue(DescriptionTextColorProperty); set => SetValue(DescriptionTextColorProperty, value); }
+        public Color ButtonTextColor { get => (Color)GetValue(ButtonTextColorProperty); set => SetValue(ButtonTextColorProperty, value); }
+        public Color ButtonBorderColor { get => (Color)GetValue(ButtonBorderColorProperty); set => SetValue(ButtonBorderColorProperty, value); }
+        public Color ButtonBackgroundColor { get => (Color)GetValue(ButtonBackgroundColorProperty); set => SetValue(ButtonBackgroundColorProperty, value); }
+        public Thickness ButtonMargin { get => (Thickness)GetValue(ButtonMarginProperty); set => SetValue(ButtonMarginProperty, value); }
+        public CornerRadius ButtonCornerRadius { get => (CornerRadius)GetValue(ButtonCornerRadiusProperty); set => SetValue(ButtonCornerRadiusProperty, value); }
+        public ICommand SelectItemCommand { get => (ICommand)GetValue(SelectItemCommandProperty); set => SetValue(SelectItemCommandProperty, value); }
+        public ICommand OnClickButtonBannerCommand { get => (ICommand)GetValue(OnClickButtonBannerCommandProperty); set => SetValue(OnClickButtonBannerCommandProperty, value); }
+        public ObservableCollection<Banner> BannerItems { get => (ObservableCollection<Banner>)GetValue(BannerItemsProperty); set => SetValue(BannerItemsProperty, value); }
+
+        private CustomBanner @this;
+        private global::Syncfusion.SfRotator.XForms.SfRotator SfRotator;
+
+        public CustomBanner()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Fills the rotator with a copy of each banner that carries this control's commands, so
+        /// the item template's SelectItemCommand and OnClickButtonCommand bindings reach the owner.
+        /// </summary>
+        private static void OnBannerItemsChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var banner = (CustomBanner)bindable;
+            banner.SfRotator.ItemsSource = banner.BannerItems?.Select(item =>
+            {
+                var itemViewModel = new ItemBannerDataViewModel
+                {
+                    Id = item.Id,
+                    Title = item.Title,
+                    Description = item.Description,
+                    DescriptionButton = item.DescriptionButton,
+                    ImageDescription = item.ImageDescription,
+                    TypeItemBanner = item.TypeItemBanner,
+                    NavigationView = item.NavigationView,
+                    SelectedItemId = item.SelectedItemId,
+                    OwnerObjectId = item.OwnerObjectId,
+                    SurveyNavigationView = item.SurveyNavigationView
+                };
+                itemViewModel.SelectItemCommand = banner.SelectItemCommand ?? itemViewModel.SelectItemCommand;
+                itemViewModel.OnClickButtonCommand = banner.OnClickButtonBannerCommand ?? itemViewModel.OnClickButtonCommand;
+                return itemViewModel;
+            }).ToList();
+        }
+
+        /// <summary>
+        /// Loader of the rotator's item template set up by InitializeComponent.
+        /// </summary>
+        private sealed class d
+        {
+            internal object[] parentValues;
+            internal CustomBanner root;
+
+            internal object LoadDataTemplate() => root.CreateItemTemplate().CreateContent();
+        }
 
         private DataTemplate CreateItemTemplate()
         {

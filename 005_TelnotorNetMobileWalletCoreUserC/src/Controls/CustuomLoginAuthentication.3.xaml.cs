@@ -11,7 +11,6 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
     /// <summary>
     /// Custuom Login Authentication.
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustuomLoginAuthentication : ContentView
     {
         private double _initialX, _initialY;
@@ -40,18 +39,10 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
         public enum EnumRememberData
         {
             RememberUserNameProfile = 0,
-            RememberAutenticationData = 1
+            RememberAutenticationData = 1,
+            RememberPasswordData = 2
         }
 
         private EnumRememberData selectRememberData;
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="CustuomLoginAuthentication"/> class.
-        /// </summary>
-        public CustuomLoginAuthentication()
-        {
-            // Loads the compiled XAML layout; named elements are unavailable until this runs.
-            this.InitializeComponent();
-        }
     }
 }

@@ -614,8 +614,8 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
         /// Evento de inicio de sesión
         /// </summary>
         /// <param name="sender">Objeto que genera el evento</param>
-        /// <param name="e">Argumentos de los datos para la entrada a la aplicación.</param>
-        private void Login_Clicked(object sender, AuthenticationDataEventArgs e)
+        /// <param name="e">Evento asociado.</param>
+        private void Login_Clicked(object sender, EventArgs e)
         {          
             if (!ValidateFields())
             {

@@ -1,4 +1,4 @@
-using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
+using Telnotor.Net.Mobile.Wallet.Core.Entities.UserControls;
 
 namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.LocalResources.Entities
 {

@@ -8,6 +8,8 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.LocalResources.Entities
     {
         public ItemBannerDataViewModel()
         {
+            SelectItemCommand = new Command(Action_SelectTournamentAsync);
+            OnClickButtonCommand = new Command(Action_OnClickButtonBanner);
         }
         /// <summary>
         /// Raised with this item as sender and null args, so handlers tell banners apart by sender.
