@@ -1,5 +1,7 @@
-// Stand-in for Syncfusion's SfTextInputLayout (an input field with a container and an error
-// line): a layout that shows its input view and, while HasError is set, the error text under it.
+// Stand-in for Syncfusion.XForms.TextInputLayout.SfTextInputLayout: a field frame that shows a
+// hint above its input view and, while HasError is set, the error text below it. The input view
+// sits two layouts below the frame (input -> holder -> column -> frame), as the code's
+// validation behaviour expects when it looks up Entry.Parent.Parent.Parent.
 using Xamarin.Forms;
 
 namespace Syncfusion.XForms.TextInputLayout
@@ -11,29 +13,41 @@ namespace Syncfusion.XForms.TextInputLayout
         None
     }
 
-    public class SfTextInputLayout : StackLayout
+    [ContentProperty(nameof(InputView))]
+    public class SfTextInputLayout : ContentView
     {
-        readonly Label errorLabel = new Label { IsVisible = false, TextColor = Color.Red };
+        public static readonly BindableProperty InputViewProperty =
+            BindableProperty.Create(nameof(InputView), typeof(View), typeof(SfTextInputLayout), null,
+                propertyChanged: (bindable, oldValue, newValue) => ((SfTextInputLayout)bindable).inputHolder.Content = (View)newValue);
 
         public static readonly BindableProperty ContainerTypeProperty =
             BindableProperty.Create(nameof(ContainerType), typeof(ContainerType), typeof(SfTextInputLayout), ContainerType.Filled);
 
-        public static readonly BindableProperty InputViewProperty =
-            BindableProperty.Create(nameof(InputView), typeof(View), typeof(SfTextInputLayout), null,
-                propertyChanged: (b, o, n) => ((SfTextInputLayout)b).ShowInputView((View)o, (View)n));
+        public static readonly BindableProperty HintProperty =
+            BindableProperty.Create(nameof(Hint), typeof(string), typeof(SfTextInputLayout), null);
 
         public static readonly BindableProperty HasErrorProperty =
-            BindableProperty.Create(nameof(HasError), typeof(bool), typeof(SfTextInputLayout), false,
-                propertyChanged: (b, o, n) => ((SfTextInputLayout)b).errorLabel.IsVisible = (bool)n);
+            BindableProperty.Create(nameof(HasError), typeof(bool), typeof(SfTextInputLayout), false);
 
         public static readonly BindableProperty ErrorTextProperty =
-            BindableProperty.Create(nameof(ErrorText), typeof(string), typeof(SfTextInputLayout), null,
-                propertyChanged: (b, o, n) => ((SfTextInputLayout)b).errorLabel.Text = (string)n);
+            BindableProperty.Create(nameof(ErrorText), typeof(string), typeof(SfTextInputLayout), null);
+
+        readonly ContentView inputHolder = new ContentView();
 
         public SfTextInputLayout()
         {
-            Spacing = 0;
-            Children.Add(errorLabel);
+            var hint = new Label();
+            hint.SetBinding(Label.TextProperty, new Binding(nameof(Hint), source: this));
+            var error = new Label { TextColor = Color.Red };
+            error.SetBinding(Label.TextProperty, new Binding(nameof(ErrorText), source: this));
+            error.SetBinding(IsVisibleProperty, new Binding(nameof(HasError), source: this));
+            Content = new StackLayout { Spacing = 0, Children = { hint, inputHolder, error } };
+        }
+
+        public View InputView
+        {
+            get => (View)GetValue(InputViewProperty);
+            set => SetValue(InputViewProperty, value);
         }
 
         public ContainerType ContainerType
@@ -42,10 +56,10 @@ namespace Syncfusion.XForms.TextInputLayout
             set => SetValue(ContainerTypeProperty, value);
         }
 
-        public View InputView
+        public string Hint
         {
-            get => (View)GetValue(InputViewProperty);
-            set => SetValue(InputViewProperty, value);
+            get => (string)GetValue(HintProperty);
+            set => SetValue(HintProperty, value);
         }
 
         public bool HasError
@@ -58,14 +72,6 @@ namespace Syncfusion.XForms.TextInputLayout
         {
             get => (string)GetValue(ErrorTextProperty);
             set => SetValue(ErrorTextProperty, value);
-        }
-
-        void ShowInputView(View oldView, View newView)
-        {
-            if (oldView != null)
-                Children.Remove(oldView);
-            if (newView != null)
-                Children.Insert(0, newView);
         }
     }
 }
