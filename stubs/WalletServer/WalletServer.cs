@@ -49,7 +49,8 @@ namespace LocalServers
                     HttpListenerContext context;
                     try { context = await listener.GetContextAsync(); }
                     catch (Exception) when (!listener.IsListening) { return; }
-                    Serve(context);
+                    try { Serve(context); }
+                    catch (Exception ex) { Console.WriteLine($"{context.Request.RawUrl} failed: {ex.Message}"); }
                 }
             });
         }
