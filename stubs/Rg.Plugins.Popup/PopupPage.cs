@@ -10,6 +10,9 @@ namespace Rg.Plugins.Popup.Pages
         public IPopupAnimation Animation { get; set; }
 
         public bool CloseWhenBackgroundIsClicked { get; set; } = true;
+
+        /// <summary>The back button closes the popup unless the page overrides this to return true.</summary>
+        protected override bool OnBackButtonPressed() => false;
     }
 }
 
