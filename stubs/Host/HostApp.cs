@@ -1,0 +1,49 @@
+// Stand-in for the Android activity's part in the app's life: it loads the Application, shows
+// its MainPage (Appearing, and Disappearing for the page it replaces) and sends start, sleep
+// and resume, each on the host's main thread.
+using System;
+using System.ComponentModel;
+using Xamarin.Forms;
+
+namespace Host
+{
+    public static class HostApp
+    {
+        /// <summary>Creates the application on the main thread, as the activity does, and starts it.</summary>
+        public static T Start<T>(Func<T> create) where T : Application
+        {
+            T app = null;
+            HostPlatform.Run(() => app = create());
+            Start(app);
+            return app;
+        }
+
+        /// <summary>Makes the application current, shows its MainPage (and each later one) and sends start.</summary>
+        public static void Start(Application app) => HostPlatform.Run(() =>
+        {
+            Application.Current = app;
+            HostPlatform.Attach(app);
+            Page shown = null;
+            void Show(object sender, PropertyChangedEventArgs e)
+            {
+                if (e.PropertyName != nameof(Application.MainPage) || app.MainPage == shown)
+                    return;
+                shown?.SendDisappearing();
+                shown = app.MainPage;
+                if (shown == null)
+                    return;
+                HostPlatform.EnablePage(shown);
+                shown.SendAppearing();
+            }
+            app.PropertyChanged += Show;
+            app.SendStart();
+            Show(app, new PropertyChangedEventArgs(nameof(Application.MainPage)));
+        });
+
+        /// <summary>The app goes to the background (home button, another app).</summary>
+        public static void Sleep(Application app) => HostPlatform.Run(app.SendSleep);
+
+        /// <summary>The app comes back to the foreground.</summary>
+        public static void Resume(Application app) => HostPlatform.Run(app.SendResume);
+    }
+}
