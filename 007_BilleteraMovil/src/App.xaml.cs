@@ -29,6 +29,8 @@ using Application = Xamarin.Forms.Application;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
 using Telnotor.AppMovil.CoreWallet.Models.DataServices;
+using UserDevice = Telnotor.AppMovil.CoreWallet.Models.DataServices.UserDevice;
+using Device = Xamarin.Forms.Device;
 using Telnotor.AppMovil.CoreWallet.Helpers.Cache;
 using Telnotor.AppMovil.CoreWallet.Models.Services.Configuration;
 using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
@@ -145,15 +147,15 @@ namespace BilleteraMovil
         {
             try
             {
-                TypesStores store = TypesStores.Undefined;
+                TypesStores store = TypesStores.Unknown;
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                    store = TypesStores.Apple;
+                    store = TypesStores.AppleStore;
                 }
                 else if (Device.RuntimePlatform == Device.Android)
                 {
                     store = DependencyService.Get<IApplication>().GetStoreFromIntalletApp();
-                    store = ((store == TypesStores.Debug) || (store == TypesStores.Undefined)) ? TypesStores.Testing : store;
+                    store = ((store == TypesStores.FromDebugVS) || (store == TypesStores.Unknown)) ? TypesStores.Testing : store;
                 }
 
                 OwnerStore = BDSQLite.GetTableInfo<OwnerStore>().Find(os => os.Store == (int)store);

@@ -12,6 +12,8 @@ namespace Plugin.Settings.Abstractions
         bool GetValueOrDefault(string key, bool defaultValue, string fileName = null);
         bool AddOrUpdateValue(string key, string value, string fileName = null);
         bool AddOrUpdateValue(string key, bool value, string fileName = null);
+        int GetValueOrDefault(string key, int defaultValue, string fileName = null);
+        bool AddOrUpdateValue(string key, int value, string fileName = null);
     }
 }
 
@@ -37,6 +39,14 @@ namespace Plugin.Settings
         }
 
         public bool AddOrUpdateValue(string key, bool value, string fileName = null)
+        {
+            Preferences.Set(key, value);
+            return true;
+        }
+
+        public int GetValueOrDefault(string key, int defaultValue, string fileName = null) => Preferences.Get(key, defaultValue);
+
+        public bool AddOrUpdateValue(string key, int value, string fileName = null)
         {
             Preferences.Set(key, value);
             return true;

@@ -20,6 +20,10 @@ namespace Xamarin.Essentials
             public virtual Task<PermissionStatus> RequestAsync() => Task.FromResult(PermissionStatus.Granted);
         }
 
+        public class Camera : BasePermission
+        {
+        }
+
         public static Task<PermissionStatus> CheckStatusAsync<TPermission>() where TPermission : BasePermission, new()
             => new TPermission().CheckStatusAsync();
 

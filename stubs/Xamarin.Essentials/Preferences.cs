@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Essentials.Preferences: the values are kept in a JSON file in the
-// app data folder, so they last between starts as on a device.
+// device folder, beside (not inside) the app's files folder as a phone's shared preferences
+// are, so they last between starts as on a device.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +13,15 @@ namespace Xamarin.Essentials
     {
         static readonly object gate = new object();
 
-        static string FilePath => Path.Combine(FileSystem.AppDataDirectory, "preferences.json");
+        static string FilePath
+        {
+            get
+            {
+                var folder = Path.Combine(FileSystem.DeviceFolder, "shared_prefs");
+                Directory.CreateDirectory(folder);
+                return Path.Combine(folder, "preferences.json");
+            }
+        }
 
         static Dictionary<string, string> Load()
         {

@@ -47,7 +47,7 @@ namespace BilleteraMovil.Helpers
 		/// The animated argument is not passed on; PopModalAsync uses its default animation
 		/// regardless of what callers ask for.
 		/// </summary>
-		public static async Task CloseModalAsync(bool animated)
+		public static async Task CloseModalAsync(bool animated = true)
 		{
 			await Application.Current.MainPage.Navigation.PopModalAsync();
 		}
@@ -260,7 +260,7 @@ namespace BilleteraMovil.Helpers
 			}
 		}
 
-		public static async Task PopPageAsync(bool animated)
+		public static async Task PopPageAsync(bool animated = true)
 		{
 			await Application.Current.MainPage.Navigation.PopAsync(animated);
 		}

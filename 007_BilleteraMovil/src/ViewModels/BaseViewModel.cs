@@ -37,8 +37,6 @@ using Telnotor.AppMovil.CoreWallet.Services.WebServices;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Telnotor.AppMovil.CoreWallet.Helpers;
 using Telnotor.AppMovil.CoreWallet.Controls.CustomControls.CustomPin;
-using Telnotor.AppMovil.CoreWallet.Assemblers;
-using Telnotor.Net.Mobile.Wallet.Core.Entities.Transactional;
 using Device = Xamarin.Forms.Device;
 using TableDevice = Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Model.Table.Device;
 
@@ -504,6 +502,19 @@ namespace BilleteraMovil.ViewModels
                 }
             });
         }
+
+        /// <summary>
+        /// Manejador de trazabilidad de errores que muestra el mensaje en una alerta o, con
+        /// showMessageInApp, en una cinta (toast) de la App
+        /// </summary>
+        public static async Task TraceException(AppNotificationException exception, bool showMessageInApp = false, bool HideLoading = false, bool showAlertException = false)
+        {
+            await TraceException(exception, true, null, !showMessageInApp || showAlertException);
+            if (showMessageInApp)
+            {
+                ShowMessageInApp(exception.DatabaseMessage);
+            }
+        }
         #endregion
 
         public static void DisplayAlert(string message, bool transparentBackgroundColor = false)
@@ -620,15 +631,15 @@ namespace BilleteraMovil.ViewModels
         /// <summary>
         /// Construye una excepción
         /// </summary>
-        public static AppNotificationException BuildAppExeption(string source, MessageCodeSolvitor errorCode,
-      string observations, ErrorTypeAppNotification messageException)
+        public static AppNotificationException BuildAppExeption(string source, MessageCodeSolvitor messageCodeSolvitor,
+      string observations, ErrorTypeAppNotification errorTypeAppNotification)
         {
             return new AppNotificationException
             {
                 Source = source,
-                ErrorCode = errorCode,
+                ErrorCode = messageCodeSolvitor,
                 Observations = observations,
-                ErrorType = messageException
+                ErrorType = errorTypeAppNotification
             };
         }
         #endregion

@@ -58,7 +58,7 @@ namespace BilleteraMovil.ViewModels
                 PageWalletNavigationServices.NavigationView_Home_Transfers => new PageMainTransfers(),
                 PageWalletNavigationServices.NavigationView_Home_InsuranceIKE => new PageManagerWebView(),
                 PageWalletNavigationServices.NavigationView_Home_AgreementFinder => new PageAgreementFinder(),
-                PageWalletNavigationServices.NavigationView_Home_Bancor => new PageAccountsByProduct(),
+                PageWalletNavigationServices.NavigationView_Home_Bancor => new Views._2_HomeNavigation.PageOptions.Product.CreditAccountsByProduct.PageAccountsByProduct(),
                 PageWalletNavigationServices.NavigationView_Home_OrangeCardSolvitor => new PageAccountsByProductShowCard(),
                 PageWalletNavigationServices.NavigationView_Home_WebView => new PageManagerWebView(idUrl, returnToPreviousViewFromWebView, isPagePopUp),
                 _ => null,

@@ -82,7 +82,7 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.PopUp
         /// This is async void, so callers cannot await it and an exception from PushAsync is not
         /// returned to them; it shows no title and no icon.
         /// </summary>
-        public async void CallControlToastMessagePopUp(string titleMessage, string message, TypesMessage typesMessage)
+        public async Task CallControlToastMessagePopUp(string titleMessage, string message, TypesMessage typesMessage = TypesMessage.Error)
         {
             var page = new PopUpToastMessage(titleMessage, message, typesMessage, false, false, null)
             {
@@ -103,7 +103,7 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.PopUp
         /// A call that passes only the first three arguments binds to the overload above, so this
         /// one runs only when at least one optional argument is given.
         /// </summary>
-        public async void CallControlToastMessagePopUp(string titleMessage, string message, TypesMessage typesMessage, bool isVisibleTitle = false, bool IsVisibleIcon = false, ImageSource iconTitle = null)
+        public async Task CallControlToastMessagePopUp(string titleMessage, string message, TypesMessage typesMessage, bool isVisibleTitle = false, bool IsVisibleIcon = false, ImageSource iconTitle = null)
         {
             var page = new PopUpToastMessage(titleMessage, message, typesMessage, isVisibleTitle, IsVisibleIcon, iconTitle)
             {

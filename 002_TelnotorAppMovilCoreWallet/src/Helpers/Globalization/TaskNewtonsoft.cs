@@ -4,7 +4,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
 {
     public static class TaskNewtonsoft
     {
-        public static string SerializarObjetoAJSON<T>(this T objeto) where T : class
+        public static string SerializarObjetoAJSON<T>(T objeto) where T : class
         {
             if (objeto != null)
             {
@@ -16,7 +16,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
             }
         }
 
-        public static T DeserializarObjeto<T>(this string json) where T : class
+        public static T DeserializarObjeto<T>(string json) where T : class
         {
             if (!string.IsNullOrEmpty(json))
             {

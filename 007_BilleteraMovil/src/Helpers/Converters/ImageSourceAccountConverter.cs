@@ -2,7 +2,6 @@ namespace BilleteraMovil.Helpers.Converters
 {
     using BilleteraMovil.Resources.Img;
     using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
-    using Telnotor.AppMovil.CoreWallet.Models.Services.Settings;
     using System;
     using System.Globalization;
     using System.Reflection;

@@ -19,7 +19,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// HandleException method
         /// </summary>
         /// <param name="exception">exception parameter</param>
-        public static void HandleException(AppNotificationException exception)
+        public static void HandleException(this AppNotificationException exception)
         {
             // The notice work is queued on the main thread, so this method returns before it runs.
             Device.BeginInvokeOnMainThread(async () =>
@@ -35,14 +35,14 @@ namespace BilleteraMovil.Helpers.Extension
         /// <param name="strConditional">Condition to evalue message</param>
         /// <param name="strContaingMessage">Message to sending to user when condition is berified</param>
         /// <param name="isPopToRoot">Send navigation to landing</param>
-        public static void SendExceptionWithConditionalContain(AppNotificationException appException, string strConditional, string strContaingMessage = "Nuestro servicio está experimentando un problema en este momento. Estamos trabajando en ello y esperamos restaurar la funcionalidad en breve. Disculpa las molestias.", bool isPopToRoot = false)
+        public static void SendExceptionWithConditionalContain(AppNotificationException appException, string errorDetailContains, string errorDetailContainsReplace = "Nuestro servicio está experimentando un problema en este momento. Estamos trabajando en ello y esperamos restaurar la funcionalidad en breve. Disculpa las molestias.", bool isPopToRoot = false)
         {
             // DatabaseMessage is replaced only when an inner exception exists and its message or
             // DatabaseMessage contains strConditional. Otherwise the original text is shown.
             // strConditional must not be null, and an empty one matches every message.
-            if (appException?.InnerException != null && (appException.InnerException.Message.Contains(strConditional) || appException.DatabaseMessage.Contains(strConditional)))
+            if (appException?.InnerException != null && (appException.InnerException.Message.Contains(errorDetailContains) || appException.DatabaseMessage.Contains(errorDetailContains)))
             {
-                appException.DatabaseMessage = strContaingMessage;
+                appException.DatabaseMessage = errorDetailContainsReplace;
             }
 
             Device.BeginInvokeOnMainThread(
@@ -108,7 +108,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// <param name="additionalRspData">additionalRspData value</param>
         /// <param name="source">source value</param>
         /// <returns>AppNotificationException</returns>
-        public static AppNotificationException ThrowAppNotificationExceptionAdditionalRsp(string additionalRspData, string source)
+        public static AppNotificationException ThrowAppNotificationExceptionAdditionalRsp(this string additionalRspData, string source)
         {
             var message = string.Empty;
 

@@ -9,7 +9,6 @@ namespace BilleteraMovil.Helpers.Extension
     using Telnotor.AppMovil.CoreWallet.Models.General;
     using Telnotor.AppMovil.CoreWallet.Models.PopUp;
     using Telnotor.Net.Mobile.Wallet.Core.DataAccess;
-    using Telnotor.Net.Mobile.Wallet.Core.Entities.Core;
     using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
     using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
     using Rg.Plugins.Popup.Animations;
@@ -341,7 +340,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// </summary>
         /// <returns>The list account x product.</returns>
         /// <param name="listAccountServices">List account services.</param>
-        public static ObservableCollection<AppAccountType> SetListAccountXProduct(List<AppAccountType> listAccountServices, List<AccountType> accountsTypesInBD)
+        public static ObservableCollection<AppAccountType> SetListAccountXProduct(this List<AppAccountType> listAccountServices, List<AccountType> accountsTypesInBD)
         {
             // Builds the list in the order of the database account types, keeping only the types
             // that have a matching service account.

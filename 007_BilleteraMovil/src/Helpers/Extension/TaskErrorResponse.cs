@@ -17,7 +17,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// Shows the error task response.
         /// </summary>
         /// <param name="responseTask">Task.</param>
-        public static void ShowErrorTaskResponse(Task responseTask)
+        public static void ShowErrorTaskResponse(this Task responseTask)
         {
             string mensaje = string.Empty;
             // The whole block runs on the main thread, so it can close the loading pop-up, go back
@@ -38,7 +38,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// </summary>
         /// <returns>The error task response sms.</returns>
         /// <param name="responseTask">Response task.</param>
-        public static string ShowErrorTaskResponseSms(Task responseTask)
+        public static string ShowErrorTaskResponseSms(this Task responseTask)
         {
             // Returns an empty string when the task has no exception, so a task that did not fault
             // shows no message.

@@ -23,7 +23,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// <returns>The response transaction.</returns>
         /// <param name="dataServiceSettings">Data service settings.</param>
         /// <param name="source">Source.</param>
-        public static async Task<Transaction> GenericResponseTransaction(DataServiceSettings dataServiceSettings, string source)
+        public static async Task<Transaction> GenericResponseTransaction(this DataServiceSettings dataServiceSettings, string source)
         {
             // Sends the transaction to CoreWallet and casts the result to Transaction. If the cast
             // fails, respuesta is null and reading ResponseCode throws.
@@ -48,7 +48,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// <returns>The response transaction.</returns>
         /// <param name="dataServiceSettings">Data service settings.</param>
         /// <param name="source">Source.</param>
-        public static async Task<Transaction> GenericResponsePinTransaction(DataServiceSettings dataServiceSettings, string source)
+        public static async Task<Transaction> GenericResponsePinTransaction(this DataServiceSettings dataServiceSettings, string source)
         {
             string datosSerializados = TaskNewtonsoft.SerializarObjetoAJSON(dataServiceSettings.DataServices);
             var respuesta = await TelnotorHttpClient.HttpResponse(ServiceType.CoreWallet, dataServiceSettings, datosSerializados, 2) as Transaction;
@@ -76,7 +76,7 @@ namespace BilleteraMovil.Helpers.Extension
         /// number, it is used as a message id to look up Spanish text in the local database. When
         /// there is no such id, no text, or the lookup fails, dbMessage is used.
         /// </summary>
-        public static AppNotificationException ControlExceptionWithIdMessageValidation(Exception exception, string source, string dbMessage = "")
+        public static AppNotificationException ControlExceptionWithIdMessageValidation(this Exception exception, string source, string dbMessage = "")
         {
             int idMessage;
             bool result = Int32.TryParse(exception?.InnerException?.Message, out idMessage);

@@ -5,10 +5,11 @@ using BilleteraMovil.Helpers.Utilities.CoreWallet;
 using BilleteraMovil.Models.BindingObject;
 using BilleteraMovil.Helpers.Utilities.Cache;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
+using Telnotor.Net.Mobile.Wallet.Core.Entities.UserControls;
 
 namespace BilleteraMovil.ViewModels.Home
 {
-    public class BaseHomeViewModel : NotifyChangeInProperty
+    public class BaseHomeViewModel : BaseViewModel
     {
         #region Methods
         /// <summary>

@@ -3,6 +3,7 @@ using BilleteraMovil.Helpers.Utilities.Cache;
 using BilleteraMovil.Helpers.Utilities.CoreWallet;
 using BilleteraMovil.Models.BindingObject;
 using BilleteraMovil.Models.Core.User;
+using UserProfile = BilleteraMovil.Models.Core.User.UserProfile;
 using BilleteraMovil.Views.Home;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.System;

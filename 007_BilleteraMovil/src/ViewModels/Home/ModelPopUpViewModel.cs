@@ -8,6 +8,7 @@ namespace BilleteraMovil.ViewModels.Home
     using BilleteraMovil.Models.BindingObject;
     using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
     using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
+    using Telnotor.Net.Mobile.Wallet.Core.Entities.UserControls;
     using Rg.Plugins.Popup.Services;
     using Xamarin.Forms;
 

@@ -2,15 +2,11 @@ using BilleteraMovil.Helpers;
 using BilleteraMovil.Helpers.Extension;
 using BilleteraMovil.Helpers.Utilities.CoreWallet;
 using BilleteraMovil.Models.BindingObject;
-using BilleteraMovil.Models.Services.Response;
-using BilleteraMovil.Resources.Language;
-using BilleteraMovil.Views._2_HomeNavigation.Accounts;
 using BilleteraMovil.Views._2_HomeNavigation.PageOptions.ValidaciónOTP;
 using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Telnotor.AppMovil.CoreWallet.Models.PopUp;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
-using Telnotor.Net.Mobile.Wallet.Core.Entities.Services.CoreWalletService;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
 using System;
 using System.Collections.Generic;
@@ -150,7 +146,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             ItemIconDescription selectedProduct = popUpListElementsIconDescription.ElementoSeleccionado;
             if (selectedProduct != null)
             {
-                Product productOwnerCreated = App.BDSQLite.SelectProductsFromAnOwner().Find(p => p.Label == selectedProduct.DescriptionElement);
+                Telnotor.Net.Mobile.Wallet.Core.Entities.System.Product productOwnerCreated = App.BDSQLite.SelectProductsFromAnOwner().Find(p => p.Label == selectedProduct.DescriptionElement);
                 SelectedProduct = selectedProduct.DescriptionElement;
                 ImgSelectedProduct = selectedProduct.ImgElement;
                 AccountRegistration.NameSelectedProduct = selectedProduct.DescriptionElement;

@@ -19,6 +19,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
     using Telnotor.Net.Mobile.Wallet.Core.DataAccess.Interface;
     using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
     using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
+    using Telnotor.Net.Mobile.Wallet.Core.Utilities.Task;
     using Xamarin.Forms;
 
     /// <summary>

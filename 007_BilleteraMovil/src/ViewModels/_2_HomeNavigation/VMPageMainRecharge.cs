@@ -1,6 +1,5 @@
 using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
-using Telnotor.AppMovil.CoreWallet.Helpers.Utilities.Rules;
 using Telnotor.AppMovil.CoreWallet.Models.PopUp;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.System;

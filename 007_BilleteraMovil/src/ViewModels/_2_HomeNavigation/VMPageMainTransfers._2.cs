@@ -7,7 +7,6 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
     using System.Linq;
     using BilleteraMovil.Enumerators;
     using BilleteraMovil.Models.BindingObject;
-    using BilleteraMovil.Models.StorageObject;
     using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
     using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
     using Telnotor.AppMovil.CoreWallet.Helpers.Inheritance;

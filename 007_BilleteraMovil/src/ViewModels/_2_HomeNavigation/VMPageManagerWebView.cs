@@ -1,6 +1,8 @@
 using BilleteraMovil.Helpers.Utilities.Cache;
 using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
 using Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Model.Table;
+using View = Xamarin.Forms.View;
+using Device = Xamarin.Forms.Device;
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -53,7 +55,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
                 WebView webView = new WebView
                 {
-                    Source = urlInfo.RedirectUrl,
+                    Source = urlInfo.Url,
                     HeightRequest = 500,
                     IsEnabled = true
                 };

@@ -1,25 +1,15 @@
 using BilleteraMovil.Helpers;
 using BilleteraMovil.Helpers.Extension;
 using BilleteraMovil.Helpers.Utilities.Cache;
-using BilleteraMovil.Helpers.Utilities.Cache.CacheUser;
-using BilleteraMovil.Helpers.Utilities.UserSecrets;
 using BilleteraMovil.Models.Core;
 using BilleteraMovil.Resources.Img;
-using BilleteraMovil.Views._1_Setting_Enrollment.Pages.PageMessageResultEnrollment;
 using BilleteraMovil.Views._2_HomeNavigation.PageOptions;
 using BilleteraMovil.Views._2_HomeNavigation.PageOptions.ValidaciónOTP;
 using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
 using Telnotor.AppMovil.CoreWallet.Controls.ValidaciónOTP;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
-using Telnotor.AppMovil.CoreWallet.Helpers.Globalization.Error;
-using Telnotor.AppMovil.CoreWallet.Helpers.Utilities.Helpers.Convert;
-using Telnotor.AppMovil.CoreWallet.Helpers.Utilities.NumberAmount;
-using Telnotor.AppMovil.CoreWallet.Models.Core;
 using Telnotor.AppMovil.CoreWallet.Models.PopUp;
-using Telnotor.AppMovil.CoreWallet.Project.Config;
 using Telnotor.Net.Mobile.Wallet.Core.DataAccess.Interface;
-using Telnotor.Net.Mobile.Wallet.Core.Entities._16_Enrollment.RQ;
-using Telnotor.Net.Mobile.Wallet.Core.Entities._24_ValidateOTP.RQ;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
 using System;
@@ -148,7 +138,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                     message = "No se encontraron cuentas relacionadas al producto, por favor intenta nuevamente. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.";
 
                 AppNotificationException AppException = new AppNotificationException(exception.Message, exception,
-                   $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_EventHandlerSelectedProduct)}();",
+                   $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_EventHandlerSelectedProduct)}();",
                    message, "Han surgido fallas al intentar consultar cuentas relacionadas");
                 Device.BeginInvokeOnMainThread(async () => await TraceException(AppException, true));
             }
@@ -220,7 +210,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             catch (Exception exception)
             {
                 AppNotificationException AppException = new AppNotificationException(exception.Message, exception,
-                        $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_EventHandlerSelectedAccount)}();",
+                        $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_EventHandlerSelectedAccount)}();",
                         "Han surgido fallas al intentar seleccionar la cuenta, por favor intenta nuevamente.", "");
                 Device.BeginInvokeOnMainThread(async () => await TraceException(AppException, true));
             }
@@ -240,7 +230,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 if (string.IsNullOrEmpty(TransferBetweenAccounts?.idOwnerProductOwnerAccountTypeOrigin))
                 {
                     message = "Es necesario seleccionar el tipo de cuenta origen de la transferencia";
-                    throw new AppNotificationException(message, new Exception(message), $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => "
+                    throw new AppNotificationException(message, new Exception(message), $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => "
                               + nameof(ActionEvent_SelectedDestinationAccount)}();", message, "");
                 }
                 if (_registeredAccountsDestinationByUser?.Count > 0)
@@ -263,7 +253,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 else
                 {
                     message = "No existen cuentas registradas relacionadas con el tipo de cuenta origen seleccionado que permitan ejecutar transferencias.";
-                    throw new AppNotificationException(message, new Exception(message), $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => "
+                    throw new AppNotificationException(message, new Exception(message), $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => "
                                 + nameof(ActionEvent_SelectedDestinationAccount)}();", message, "");
 
                 }
@@ -281,7 +271,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                     message = "No existen cuentas registradas relacionadas con el tipo de cuenta origen seleccionado que permitan ejecutar transferencias, por favor intenta nuevamente. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.";
 
                 AppNotificationException AppException = new AppNotificationException(exception.Message, exception,
-                   $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_EventHandlerSelectedProduct)}();",
+                   $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_EventHandlerSelectedProduct)}();",
                    message, "Han surgido fallas al intentar consultar cuentas relacionadas");
                 Device.BeginInvokeOnMainThread(async () => await TraceException(AppException, true));
             }
@@ -321,7 +311,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                     message = "No existen cuentas registradas relacionadas con el tipo de cuenta origen seleccionado que permitan ejecutar transferencias, por favor intenta nuevamente. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.";
 
                 AppNotificationException AppException = new AppNotificationException(exception.Message, exception,
-                    $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_SelectedDestinationAccount)}();",
+                    $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_SelectedDestinationAccount)}();",
                     message, "Han surgido fallas al intentar seleccionar la cuenta");
                 Device.BeginInvokeOnMainThread(async () => await TraceException(AppException, true));
             }
@@ -371,7 +361,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             catch (Exception exception)
             {
                 AppNotificationException AppException = new AppNotificationException(exception.Message, exception,
-                  $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => " + nameof(ActionEvent_TransferMoney)}();",
+                  $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(ActionEvent_TransferMoney)}();",
                   "Han surgido fallas al realizar la transferencia, por favor intenta nuevamente. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.", "");
                 Device.BeginInvokeOnMainThread(async () => await TraceException(AppException, true));
             }
@@ -477,7 +467,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             catch (Exception exception)
             {
                 AppNotificationExceptionExtension.SendExceptionWithConditionalContain(new AppNotificationException(exception.Message, exception,
-                                                     $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => " + nameof(TransferMoney)}();",
+                                                     $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(TransferMoney)}();",
                                                      "Han surgido fallas al realizar la transferencia, por favor intenta nuevamente. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.", "Han surgido fallas al intentar transferir"),
                                                      "One or more errors occurred", "Nuestro servicio está experimentando un problema en este momento. Estamos trabajando en ello y esperamos restaurar la funcionalidad en breve. Disculpa las molestias.",
                                                       true);
@@ -509,7 +499,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             {
                 messageError = "Han surgido fallas al realizar la transferencia, por favor intenta nuevamente. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.";
                 throw new AppNotificationException("Transacción declianada", new Exception(messageError),
-                $"{nameof(VMPageTransferBetweenEnrolledAccounts) + "() => " + nameof(TransferMoney)}();", messageError, "Han surgido fallas al intentar transferir");
+                $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(TransferMoney)}();", messageError, "Han surgido fallas al intentar transferir");
             }
 
             return messageError;

@@ -1,8 +1,5 @@
 using BilleteraMovil.Helpers;
 using BilleteraMovil.Models.BindingObject;
-using BilleteraMovil.Services;
-using BilleteraMovil.Views.Base;
-using Telnotor.Net.Mobile.Wallet.Core.Utilities.Helpers;
 using Rg.Plugins.Popup.Pages;
 using System;
 using Xamarin.Essentials;

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using BilleteraMovil.Enumerators;
 using BilleteraMovil.Helpers.Utilities.Cache;
 using BilleteraMovil.ViewModels;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.UserControls;
+using Telnotor.Net.Mobile.Wallet.Core.Utilities.Task;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -80,6 +82,35 @@ namespace BilleteraMovil.Views.Home
                 // switch updates the cached values. It is detached whether or not a tab matched.
                 TabbarMenufooter.PropertyChanged -= TabbarMenufooter_PropertyChanged;
             }
+        }
+
+        /// <summary>
+        /// Carga los tabs configurados en la base de datos, o los tabs por defecto si no hay
+        /// </summary>
+        private void LoadTabMenuFooter()
+        {
+            int walletId = App.BDSQLite.SelectWalletIdByControlNameProperty(NameObjectInBD.HomeTabMenuFooter.ToString());
+            var tabs = walletId == 0 ? null : TaskGeneralData.CreateModelWithObjectsControlsProperties<Tabbar>(App.BDSQLite.SelectOwnersObjectsControlsProperties(walletId));
+            if (tabs == null || !tabs.Any())
+            {
+                LoadTabsDefault();
+                return;
+            }
+
+            foreach (var tabbar in tabs.OrderBy(t => t.Order))
+            {
+                string glyph = tabbar.Icontab;
+                BaseViewModel.SetImageType(ref glyph, Models.BindingObject.Item.TypeImageInBD.MaterialDesing.ToString());
+                Tab tab = new Tab
+                {
+                    Title = tabbar.Title,
+                    Icon = new FontImageSource { FontFamily = _fontFamily, Glyph = glyph }
+                };
+                tab.Items.Add(new ShellContent { Content = BaseViewModel.GetPageFromNavegationView(tabbar.NavigationView).Page });
+                tabMenuFooter.Add(tabbar);
+                TabbarMenufooter.Items.Add(tab);
+            }
+            TabbarMenufooter.PropertyChanged += TabbarMenufooter_PropertyChanged;
         }
 
         /// <summary>

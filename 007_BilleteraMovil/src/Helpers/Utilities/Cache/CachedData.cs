@@ -210,5 +210,13 @@ namespace BilleteraMovil.Helpers.Utilities.Cache
         }
 
         #endregion METHODS GET/SET
+
+        /// <summary>
+        /// Direcciones del propietario guardadas en la base de datos local
+        /// </summary>
+        public static System.Collections.Generic.List<Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Model.Table.OwnerUrl> GetOwnerUrlsNotReplicated()
+        {
+            return App.BDSQLite.GetTableInfo<Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Model.Table.OwnerUrl>();
+        }
     }
 }

@@ -14,6 +14,8 @@ using BilleteraMovil.Models.BindingObject;
 using BilleteraMovil.Models.Core;
 using BilleteraMovil.Models.Core.User;
 using BilleteraMovil.Models.User;
+using UserProfile = BilleteraMovil.Models.Core.User.UserProfile;
+using UserInfo = Telnotor.AppMovil.CoreWallet.Models.DataServices.UserInfo;
 using Telnotor.AppMovil.CoreWallet.Controls.ValidaciónOTP;
 using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
 using Telnotor.AppMovil.CoreWallet.Models.DataServices;

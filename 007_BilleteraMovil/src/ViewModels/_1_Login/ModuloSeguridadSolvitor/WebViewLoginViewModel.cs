@@ -3,6 +3,8 @@ using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Telnotor.AppMovil.CoreWallet.Models.DataServices;
 using Telnotor.Net.Mobile.Wallet.Core.DataAccess.Interface;
 using Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Model.Table;
+using View = Xamarin.Forms.View;
+using Device = Xamarin.Forms.Device;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
 using Telnotor.Net.Mobile.Wallet.Core.Utilities.Task;
 using BilleteraMovil.Helpers.DependencyServices;
@@ -27,6 +29,8 @@ using static BilleteraMovil.Helpers.Utilities.CoreWallet.UtilitiesCoreWallet;
 using static BilleteraMovil.Helpers.Utilities.UtilitiesCachedData;
 using static BilleteraMovil.App;
 using Exception = System.Exception;
+using TaskNewtonsoft = Telnotor.AppMovil.CoreWallet.Helpers.Globalization.TaskNewtonsoft;
+using static BilleteraMovil.Helpers.Extension.UtilitiesCoreWalletExtension;
 
 namespace BilleteraMovil.ViewModels._1_Login.ModuloSeguridadSolvitor
 {
@@ -486,7 +490,7 @@ namespace BilleteraMovil.ViewModels._1_Login.ModuloSeguridadSolvitor
                 if (await IdentityValidationAttempts())
                 {
                     await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
-                    await Current.MainPage.Navigation.PushAsync(new StepProgressBarAutenticationPage());
+                    await Application.Current.MainPage.Navigation.PushAsync(new StepProgressBarAutenticationPage());
                 }
                 else
                 {

@@ -8,7 +8,6 @@ using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
 using Xamarin.Forms;
-using Telnotor.AppMovil.CoreWallet.Helpers.Constants;
 
 
 namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices

@@ -4,6 +4,7 @@ using Telnotor.AppMovil.CoreWallet.Controls.ValidaciónOTP;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Telnotor.AppMovil.CoreWallet.Models.PopUp;
 using Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Model.Table;
+using Device = Xamarin.Forms.Device;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.Exception;
 using Telnotor.Net.Mobile.Wallet.Core.Entities.System;
 using System;

@@ -322,7 +322,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
                 // through ShowErrorTaskResponse instead of throwing into the catch blocks.
                 if (responseTaskConsultInvoice.Status == TaskStatus.Faulted && responseTaskConsultInvoice.Exception != null)
                 {
-                    ShowErrorTaskResponse(responseTaskConsultInvoice);
+                    responseTaskConsultInvoice.ShowErrorTaskResponse();
                     return;
                 }
 

@@ -66,7 +66,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
                     {
                         if (responseTaskGetTirilla.Status == TaskStatus.Faulted && responseTaskGetTirilla.Exception != null)
                         {
-                            ShowErrorTaskResponse(responseTaskGetTirilla);
+                            responseTaskGetTirilla.ShowErrorTaskResponse();
                             return;
                         }
 

@@ -1,8 +1,5 @@
 using BilleteraMovil.Helpers.Utilities;
-using BilleteraMovil.Properties;
 using BilleteraMovil.ViewModels._2_HomeNavigation;
-using Telnotor.Net.Mobile.Wallet.Core.Entities.DataTransferObject.Responses;
-using Telnotor.Net.Mobile.Wallet.Core.Entities.TableEntity.Resources;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -5,7 +5,6 @@ using BilleteraMovil.ViewModels;
 using Telnotor.AppMovil.CoreWallet.Controls.CustomControls;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Telnotor.AppMovil.CoreWallet.Helpers.Behaviors;
-using Telnotor.Net.Mobile.Wallet.Core.Entities.PublicServices;
 using Telnotor.Net.Mobile.Wallet.Core.Utilities;
 using Xamarin.Essentials;
 using Xamarin.Forms;

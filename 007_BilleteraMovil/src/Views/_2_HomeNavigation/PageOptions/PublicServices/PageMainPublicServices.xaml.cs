@@ -2,7 +2,6 @@ using BilleteraMovil.Helpers;
 using BilleteraMovil.Helpers.Utilities.Cache;
 using Telnotor.AppMovil.CoreWallet.Helpers;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
-using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

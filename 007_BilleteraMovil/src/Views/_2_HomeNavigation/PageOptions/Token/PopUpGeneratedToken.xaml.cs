@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Acr.UserDialogs;
-using BilleteraMovil.Helpers.Constants.Extensions;
 using BilleteraMovil.Helpers.Utilities;
 using BilleteraMovil.Models.Core;
 using Telnotor.AppMovil.CoreWallet.Models.General;
@@ -11,7 +10,6 @@ using ZXing;
 using Xamarin.Forms.Xaml;
 using ZXing.Net.Mobile.Forms;
 using Vm = BilleteraMovil.ViewModels._2_HomeNavigation.VMPopUpGeneratedToken;
-using Card = BilleteraMovil.Models.Core.Card.Card;
 
 namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Token
 {

@@ -3,7 +3,6 @@ using BilleteraMovil.Helpers;
 using BilleteraMovil.Helpers.Utilities;
 using BilleteraMovil.Helpers.Utilities.Cache;
 using BilleteraMovil.Models.BindingObject;
-using BilleteraMovil.Resources.Languages;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,9 +1,7 @@
 using BilleteraMovil.Helpers;
 using BilleteraMovil.Models;
 using BilleteraMovil.Models.BindingObject;
-using BilleteraMovil.Utils.Globalization;
 using BilleteraMovil.ViewModels;
-using BilleteraMovil.ViewModels.Transfers;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using System;
 using System.Globalization;

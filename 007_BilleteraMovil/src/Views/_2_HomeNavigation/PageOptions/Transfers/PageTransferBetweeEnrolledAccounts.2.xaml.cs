@@ -24,6 +24,10 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Transfers
         private const string ArrowDownImage = "BilleteraMovil.Resources.Img.ic_arrow_down.png";
         private const string CardImage = "BilleteraMovil.Resources.Img.ic_action_card.png";
 
+        private CustomStandardEntry txtTransferAmount;
+        private BehaviorEntryValidator EntryTransferAmount;
+        private Button buttonContinuePocketCollection;
+
         /// <summary>
         /// Builds the page in code; the named fields are assigned last, so they stay null until the
         /// whole tree exists.

@@ -2,7 +2,6 @@ using BilleteraMovil.Helpers.Utilities;
 using BilleteraMovil.ViewModels;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Rg.Plugins.Popup.Contracts;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -13,7 +12,6 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Transfers
     /// <summary>
     /// Enviar a cuentas inscritas
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PageTransferBetweeEnrolledAccounts : ContentPage
     {
         /// <summary>
@@ -51,7 +49,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Transfers
         private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             GeneralSystemEventsOrActions.ReturnToPreviousView();
-            _ = await BaseViewModel.ShowSurveyForOption(false);
+            await BaseViewModel.ShowSurveyForOption(false);
         }
     }
 }

@@ -3,7 +3,6 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.CreditAccou
     using System;
     using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
     using Telnotor.AppMovil.CoreWallet.Helpers.Resources;
-    using Telnotor.AppMovil.CoreWallet.Helpers.Settings;
     using Views.Home;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;

@@ -6,14 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccountsByProduct
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PageAccountsByProductShowCard : ContentPage
     {
-        public PageAccountsByProductShowCard()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the visual tree for one account card. Each binding resolves against whatever
         /// BindingContext the returned view receives, so the item type must expose Icon, Title,

@@ -6,33 +6,13 @@ using BilleteraMovil.Helpers.Utilities.CoreWallet;
 using BilleteraMovil.ViewModels;
 using BilleteraMovil.ViewModels._2_HomeNavigation;
 using BilleteraMovil.Views.Home;
-using Telnotor.AppMovil.CoreWallet.Controls.Parameters;
 using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.ActiveCard.Input;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.ActiveCard.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.CloseProduct.Input;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.CloseProduct.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.ConfigurationData.Input;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.ConfigurationData.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.DebitAccountsByProduct.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.Misc;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.PaymentTax.Input;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.PaymentTax.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.PhoneBook.Input;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.PhoneBook.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.PrincipalMenu.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.QueryTransactionXUser.Input;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.QueryTransactionXUser.Output;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.TransferCashPin.Input;
-using Telnotor.AppMovil.CoreWallet.Core.Entities.TransferCashPin.Output;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static BilleteraMovil.Helpers.Extension.UtilitiesCoreWalletExtension;
-using static BilleteraMovil.ReferencesMain.ReferencesMain;
 using static BilleteraMovil.ViewModels.BaseViewModel;
 
 
@@ -47,6 +27,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccoun
         public PageAccountsByProductShowCard()
         {
             InitializeComponent();
+            AccountCollectionView.ItemTemplate = new DataTemplate(LoadAccountCardTemplate);
             // The view model comes from the BindingContext set in XAML, so this must run after
             // InitializeComponent.
             vm = (VMPageDebitAccountsByProduct)BindingContext;

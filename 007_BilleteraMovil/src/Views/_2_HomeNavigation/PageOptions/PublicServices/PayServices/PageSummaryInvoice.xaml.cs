@@ -1,5 +1,4 @@
 using System;
-using BilleteraMovil.ViewModels._2_HomeNavigation.CashIn;
 using BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

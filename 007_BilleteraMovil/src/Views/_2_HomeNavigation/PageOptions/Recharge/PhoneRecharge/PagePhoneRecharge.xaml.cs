@@ -1,6 +1,4 @@
 using BilleteraMovil.ViewModels;
-using BilleteraMovil.ViewModels._2_HomeNavigation.PageOptions.Recharge;
-using BilleteraMovil.ViewModels._2_HomeNavigation.PageOptions.Recharge.PhoneRecharge;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;

@@ -3,12 +3,10 @@ using Telnotor.AppMovil.CoreWallet.Helpers.Globalization;
 using Telnotor.AppMovil.CoreWallet.Models;
 using System;
 using System.Reflection;
-using BilleteraMovil.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using BilleteraMovil.Resources.Img;
 using BilleteraMovil.ViewModels._2_HomeNavigation.Product.ManageCard;
-using BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccountsByProduct.ManageCard.OTP;
 using BilleteraMovil.Resources;
 using Rg.Plugins.Popup.Contracts;
 

@@ -11,7 +11,6 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccoun
 {
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/2_HomeNavigation/PageOptions/Product/DebitAccountsByProduct/ManageCard/ManageCardMenu.xaml")]
     public partial class ManageCardMenu : ContentPage
     {
 
