@@ -28,6 +28,7 @@ namespace BilleteraMovil.Views._1_Login.DataCredito
         public StepProgressBarAutenticationPage()
         {
             InitializeComponent();
+            questionsCollectionView.ItemTemplate = new DataTemplate(CreateQuestionTemplate);
             // Parses whatever text the XAML gave the entry using the current culture, then
             // reformats it; the value is overwritten a few lines below with today's date.
             txtIdentificationIssueDate.Text = Convert.ToDateTime(
