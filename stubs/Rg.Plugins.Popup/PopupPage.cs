@@ -43,5 +43,10 @@ namespace Rg.Plugins.Popup.Animations
         public Enums.MoveAnimationOptions PositionOut { get; set; }
         public Easing EasingIn { get; set; }
         public Easing EasingOut { get; set; }
+        public double ScaleIn { get; set; }
+        public double ScaleOut { get; set; }
+        public uint DurationIn { get; set; }
+        public uint DurationOut { get; set; }
+        public bool HasBackgroundAnimation { get; set; }
     }
 }

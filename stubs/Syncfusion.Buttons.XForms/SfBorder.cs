@@ -19,6 +19,15 @@ namespace Syncfusion.XForms.Border
         public static readonly BindableProperty BorderWidthProperty =
             BindableProperty.Create(nameof(BorderWidth), typeof(double), typeof(SfBorder), 0d);
 
+        public static readonly BindableProperty ShadowColorProperty =
+            BindableProperty.Create(nameof(ShadowColor), typeof(Color), typeof(SfBorder), Color.Default);
+
+        public Color ShadowColor
+        {
+            get => (Color)GetValue(ShadowColorProperty);
+            set => SetValue(ShadowColorProperty, value);
+        }
+
         public bool HasShadow
         {
             get => (bool)GetValue(HasShadowProperty);

@@ -18,6 +18,9 @@ namespace Syncfusion.XForms.Buttons
         public static readonly BindableProperty FontFamilyProperty =
             BindableProperty.Create(nameof(FontFamily), typeof(string), typeof(SfButton), null);
 
+        public static readonly BindableProperty FontAttributesProperty =
+            BindableProperty.Create(nameof(FontAttributes), typeof(FontAttributes), typeof(SfButton), FontAttributes.None);
+
         public static readonly BindableProperty TextColorProperty =
             BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(SfButton), Color.Default);
 
@@ -36,6 +39,7 @@ namespace Syncfusion.XForms.Buttons
             label.SetBinding(Label.FontSizeProperty, new Binding(nameof(FontSize), source: this));
             label.SetBinding(Label.FontFamilyProperty, new Binding(nameof(FontFamily), source: this));
             label.SetBinding(Label.TextColorProperty, new Binding(nameof(TextColor), source: this));
+            label.SetBinding(Label.FontAttributesProperty, new Binding(nameof(FontAttributes), source: this));
             Content = label;
 
             var tap = new TapGestureRecognizer();
@@ -59,6 +63,12 @@ namespace Syncfusion.XForms.Buttons
         {
             get => (string)GetValue(FontFamilyProperty);
             set => SetValue(FontFamilyProperty, value);
+        }
+
+        public FontAttributes FontAttributes
+        {
+            get => (FontAttributes)GetValue(FontAttributesProperty);
+            set => SetValue(FontAttributesProperty, value);
         }
 
         public Color TextColor
