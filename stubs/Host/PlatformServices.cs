@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -54,7 +55,8 @@ namespace Host
 
         public Ticker CreateTicker() => new HostTicker(mainThread);
 
-        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+        /// <summary>The loaded assemblies, with Xamarin.Forms' XAML loader (its resource loader is a dependency service).</summary>
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies().Append(typeof(Xamarin.Forms.Xaml.Extensions).Assembly).Distinct().ToArray();
 
         public string GetHash(string input) => GetMD5Hash(input);
 

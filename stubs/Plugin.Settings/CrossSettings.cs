@@ -1,5 +1,5 @@
 // Stand-in for Xam.Plugins.Settings (the app's key/value settings): the values are kept through
-// the Xamarin.Essentials Preferences stand-in, in its file in the app data folder, so they last
+// the Xamarin.Essentials Preferences stand-in, in its file in the device folder, so they last
 // between starts as on a device.
 using Plugin.Settings.Abstractions;
 using Xamarin.Essentials;

@@ -1,6 +1,7 @@
 // Stands in for the wallet server: serves, from data held in memory and loaded from data/,
 // app/version/{appKey} (is the app's version still allowed in its store) and
-// tables/owner/{appKey} (the owner dataset in the sync reply format). Any other path gets a 404.
+// tables/owner/{appKey} (the owner dataset in the sync reply format), and its root (a reachable
+// server, for the device's network check). Any other path gets a 404.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -63,6 +64,7 @@ namespace LocalServers
             string[] path = request.Url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
             (int status, JsonObject body) = path switch
             {
+                [""] => (200, Succeeded("En línea", true)),
                 ["app", "version", var appKey] => (200, AppVersion(appKey, request.QueryString)),
                 ["tables", "owner", var appKey] => (200, TablesOwner(appKey, request.QueryString)),
                 _ => (404, Failed($"No existe el recurso {request.Url.AbsolutePath}"))

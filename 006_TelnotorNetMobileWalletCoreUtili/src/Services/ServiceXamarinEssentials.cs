@@ -10,6 +10,11 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Services
     /// </summary>
     public class ServiceXamarinEssentials : IServiceXamarinEssentials
     {
+        /// <summary>
+        /// Address requested to check that the network really reaches a server.
+        /// </summary>
+        public static string ReachabilityUrl { get; set; } = "https://www.google.com";
+
         public NetworkAccess GetNetworkAccess()
         {
             return Connectivity.NetworkAccess;
@@ -31,7 +36,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Services
                 // exception counts as offline.
                 using (var client = new HttpClient())
                 {
-                    var response = await client.GetAsync("https://www.google.com");
+                    var response = await client.GetAsync(ReachabilityUrl);
                     return response.IsSuccessStatusCode;
                 }
             }
