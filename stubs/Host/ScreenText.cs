@@ -162,6 +162,7 @@ namespace Host
             Picker p => ($"picker {Name(p)} ({p.Title}): {(p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : "")}", new[] { Name(p), p.Title }),
             DatePicker d => ($"date {Name(d)}: {d.Date.ToString(d.Format)}", new[] { Name(d) }),
             WebView w => ($"web: {(w.Source as UrlWebViewSource)?.Url ?? "(html)"}", new[] { Name(w) }),
+            ProgressBar pb => ($"progress {Name(pb)}".TrimEnd() + $": {pb.Progress * 100:0}%", new[] { Name(pb) }),
             _ => null,
         };
 
