@@ -1,5 +1,6 @@
 // Stand-in for the Microsoft.AppCenter crash-report service: Start keeps the secret, the
-// install id is stable for the process, and the user and country are kept for the log.
+// install id is made once and kept in the device's preferences, and the user and country are
+// kept for the log.
 using System;
 using System.Threading.Tasks;
 
@@ -7,8 +8,6 @@ namespace Microsoft.AppCenter
 {
     public static class AppCenter
     {
-        static readonly Guid installId = Guid.NewGuid();
-
         public static string AppSecret { get; private set; }
         public static string UserId { get; private set; }
         public static string CountryCode { get; private set; }
@@ -19,6 +18,14 @@ namespace Microsoft.AppCenter
 
         public static void SetCountryCode(string countryCode) => CountryCode = countryCode;
 
-        public static Task<Guid?> GetInstallIdAsync() => Task.FromResult<Guid?>(installId);
+        public static Task<Guid?> GetInstallIdAsync()
+        {
+            if (!Guid.TryParse(Xamarin.Essentials.Preferences.Get("AppCenter.InstallId", null), out Guid installId))
+            {
+                installId = Guid.NewGuid();
+                Xamarin.Essentials.Preferences.Set("AppCenter.InstallId", installId.ToString());
+            }
+            return Task.FromResult<Guid?>(installId);
+        }
     }
 }
