@@ -25,10 +25,8 @@ namespace Host
 
         public string GetIPAddress() => "127.0.0.1";
 
-        /// <summary>The host's web views keep no cookies, so there are none to clear.</summary>
-        public void ClearCookiesWebView()
-        {
-        }
+        /// <summary>Clears the cookies the host's web views share (see WebViews).</summary>
+        public void ClearCookiesWebView() => WebViews.ClearCookies();
     }
 
     public class HostApplication : IApplication

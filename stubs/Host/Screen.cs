@@ -1,7 +1,8 @@
 // Stand-in for the device's screen and touch input, driven as text: it shows the current page,
 // the top popup and a pending alert or action sheet, and takes the commands tap, type, pick,
-// back and wait, from a console line or from tests. All UI work runs on the host's main thread;
-// call it from another thread. Create it before the app starts so that it sees every alert.
+// back and wait (tap and type reach web pages' buttons and fields too), from a console line or
+// from tests. All UI work runs on the host's main thread; call it from another thread. Create it
+// before the app starts so that it sees every alert.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,10 +46,16 @@ namespace Host
         /// <summary>Taps a button (by text or x:Name), a view with a tap recognizer, a switch, a tab, a list item or a dialog button.</summary>
         public string Tap(string target) => Do(screen => Activate(Find(screen, target, s => true)));
 
-        /// <summary>Types into an Entry or Editor found by x:Name or placeholder, as the keyboard does.</summary>
+        /// <summary>Types into an Entry or Editor found by x:Name or placeholder, as the keyboard does, or into a web page's field (name or placeholder).</summary>
         public string Type(string target, string text) => Do(screen =>
         {
-            var input = (InputView)Find(screen, target, s => s.Element is InputView).Element;
+            var shown = Find(screen, target, s => s.Element is InputView || s.SetText != null);
+            if (shown.SetText != null)
+            {
+                shown.SetText(text);
+                return;
+            }
+            var input = (InputView)shown.Element;
             HostPlatform.Focus(input);
             input.Text = text;
         });
@@ -78,11 +85,16 @@ namespace Host
                 Application.Current.MainPage.Navigation.PopModalAsync();
         });
 
-        /// <summary>Lets the main thread run timers and posted work for a while.</summary>
+        /// <summary>Lets the main thread run timers and posted work for a while, the screen drawn as it goes (a web view that comes into view loads).</summary>
         public string Wait(double seconds)
         {
             OffMainThread();
-            Thread.Sleep(TimeSpan.FromSeconds(seconds));
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            for (TimeSpan left; (left = end - DateTime.UtcNow) > TimeSpan.Zero;)
+            {
+                Thread.Sleep(left < TimeSpan.FromMilliseconds(100) ? left : TimeSpan.FromMilliseconds(100));
+                HostPlatform.Run(() => Render());
+            }
             return Show();
         }
 

@@ -18,6 +18,7 @@ namespace Host
         public Element Element;
         public ListItem Item;
         public Action Tap;
+        public Action<string> SetText;
         public int Layer;
     }
 
@@ -139,6 +140,9 @@ namespace Host
                 case ItemsView items:
                     WalkItemsView(items);
                     return;
+                case WebView web:
+                    WalkWebView(web);
+                    return;
                 case Layout<View> layout when BindableLayout.GetItemsSource(layout) != null:
                     foreach (var child in layout.Children.ToList())
                         AddItem(child, () => TapInside(child), () => Walk(child));
@@ -161,10 +165,23 @@ namespace Host
             CheckBox cb => ($"check {Name(cb)}: {(cb.IsChecked ? "on" : "off")}", new[] { Name(cb) }),
             Picker p => ($"picker {Name(p)} ({p.Title}): {(p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : "")}", new[] { Name(p), p.Title }),
             DatePicker d => ($"date {Name(d)}: {d.Date.ToString(d.Format)}", new[] { Name(d) }),
-            WebView w => ($"web: {(w.Source as UrlWebViewSource)?.Url ?? "(html)"}", new[] { Name(w) }),
             ProgressBar pb => ($"progress {Name(pb)}".TrimEnd() + $": {pb.Progress * 100:0}%", new[] { Name(pb) }),
             _ => null,
         };
+
+        /// <summary>The web view's address, then its page's lines one step in (see WebViews).</summary>
+        void WalkWebView(WebView web)
+        {
+            var lines = WebViews.Show(web);
+            Add(web, lines[0].line, Name(web));
+            depth++;
+            foreach (var (line, keys, tap, setText) in lines.Skip(1))
+            {
+                var shown = Add(null, line, keys);
+                (shown.Tap, shown.SetText) = (tap, setText);
+            }
+            depth--;
+        }
 
         void WalkListView(ListView list)
         {
@@ -243,7 +260,7 @@ namespace Host
             (item, itemStarted) = outer;
         }
 
-        void Add(Element element, string line, params string[] keys)
+        Shown Add(Element element, string line, params string[] keys)
         {
             if (item != null && !itemStarted)
             {
@@ -253,7 +270,9 @@ namespace Host
             else
                 text.Append(' ', 3 * depth);
             text.AppendLine(line);
-            Lines.Add(new Shown { Line = line, Keys = keys.Where(k => !string.IsNullOrEmpty(k)).ToArray(), Element = element, Item = item, Layer = layer });
+            var shown = new Shown { Line = line, Keys = keys.Where(k => !string.IsNullOrEmpty(k)).ToArray(), Element = element, Item = item, Layer = layer };
+            Lines.Add(shown);
+            return shown;
         }
 
         /// <summary>The element's x:Name (XAML sets it as the StyleId), else its AutomationId.</summary>
