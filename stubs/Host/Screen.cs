@@ -44,7 +44,22 @@ namespace Host
         }
 
         /// <summary>Taps a button (by text or x:Name), a view with a tap recognizer, a switch, a tab, a list item or a dialog button.</summary>
-        public string Tap(string target) => Do(screen => Activate(Find(screen, target, s => true)));
+        /// <summary>Where a text shows twice (a typed digit above a keypad), the line that answers a tap is taken.</summary>
+        public string Tap(string target) => Do(screen =>
+        {
+            var tappable = screen.Top.Where(s => s.Keys.Contains(target, StringComparer.OrdinalIgnoreCase) && Answers(s)).Select(s => s.Element).ToList();
+            Activate(Find(screen, target, s => tappable.Count == 0 || tappable.Contains(s.Element)));
+        });
+
+        static bool Answers(Shown shown) => shown.Tap != null || shown.Item != null || shown.Element is Button || shown.Element is ImageButton
+            || shown.Element is Switch || shown.Element is CheckBox || shown.Element is InputView
+            || Ancestors(shown.Element).Any(e => ScreenText.TapRecognizer(e) != null);
+
+        static IEnumerable<Element> Ancestors(Element element)
+        {
+            for (var e = element; e != null && !(e is Page); e = e.Parent)
+                yield return e;
+        }
 
         /// <summary>Types into an Entry or Editor found by x:Name or placeholder, as the keyboard does, or into a web page's field (name or placeholder).</summary>
         public string Type(string target, string text) => Do(screen =>

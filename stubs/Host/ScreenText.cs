@@ -125,8 +125,9 @@ namespace Host
                 return;
             if (Describe(element) is var (line, keys))
             {
-                if (!string.IsNullOrEmpty(line))
-                    Add(element, line, keys);
+                var shown = string.IsNullOrEmpty(line) ? null : Add(element, line, keys);
+                if (element is DatePicker date && shown != null)
+                    shown.SetText = text => date.Date = DateTime.ParseExact(text, DateFormat(date), System.Globalization.CultureInfo.InvariantCulture);
                 return;
             }
             switch (element)
@@ -161,10 +162,10 @@ namespace Host
             Editor ed => ($"editor {Name(ed)} ({ed.Placeholder}): {ed.Text}", new[] { Name(ed), ed.Placeholder }),
             Button b => ($"[{b.Text ?? Name(b)}]", new[] { b.Text, Name(b) }),
             ImageButton ib => ($"[{Name(ib) ?? (ib.Source as FileImageSource)?.File}]", new[] { Name(ib), (ib.Source as FileImageSource)?.File }),
-            Switch sw => ($"switch {Name(sw)}: {(sw.IsToggled ? "on" : "off")}", new[] { Name(sw) }),
+            Switch sw => ($"switch {Name(sw)}: {(sw.IsToggled ? "on" : "off")}", new[] { Name(sw), "switch" }),
             CheckBox cb => ($"check {Name(cb)}: {(cb.IsChecked ? "on" : "off")}", new[] { Name(cb) }),
             Picker p => ($"picker {Name(p)} ({p.Title}): {(p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : "")}", new[] { Name(p), p.Title }),
-            DatePicker d => ($"date {Name(d)}: {d.Date.ToString(d.Format)}", new[] { Name(d) }),
+            DatePicker d => ($"date {Name(d)}: {d.Date.ToString(DateFormat(d))}", new[] { Name(d), "date" }),
             ProgressBar pb => ($"progress {Name(pb)}".TrimEnd() + $": {pb.Progress * 100:0}%", new[] { Name(pb) }),
             _ => null,
         };
@@ -274,6 +275,9 @@ namespace Host
             Lines.Add(shown);
             return shown;
         }
+
+        /// <summary>A date picker's format; its default ("d") reads as day/month/year, as the phone's Spanish does.</summary>
+        static string DateFormat(DatePicker date) => date.Format == "d" ? "dd/MM/yyyy" : date.Format;
 
         /// <summary>The element's x:Name (XAML sets it as the StyleId), else its AutomationId.</summary>
         internal static string Name(Element element) => element.StyleId ?? element.AutomationId;

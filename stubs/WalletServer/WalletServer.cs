@@ -1,13 +1,16 @@
 // Stands in for the wallet server: serves, from data held in memory and loaded from data/,
-// app/version/{appKey} (is the app's version still allowed in its store) and
-// tables/owner/{appKey} (the owner dataset in the sync reply format), and its root (a reachable
-// server, for the device's network check). Any other path gets a 404.
+// app/version/{appKey} (is the app's version still allowed in its store),
+// tables/owner/{appKey} (the owner dataset in the sync reply format), its root (a reachable
+// server, for the device's network check), the sign-in pages (WalletServer.SignIn.cs), the
+// user's resources (WalletServer.Users.cs) and the v2/financial transactions, dispatched on
+// their message type, transaction type and extended type. Any other path gets a 404.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -16,27 +19,50 @@ using System.Threading.Tasks;
 
 namespace LocalServers
 {
-    public sealed class WalletServer
+    public sealed partial class WalletServer
     {
-        private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, PropertyNameCaseInsensitive = true };
 
         private readonly HttpListener listener = new HttpListener();
         private readonly JsonObject tablesOwner;
+        private readonly object gate = new object();
 
-        /// <summary>The application keys the server serves (data/applications.json).</summary>
-        public HashSet<string> ApplicationKeys { get; }
+        /// <summary>The application keys the server serves and the secret each signs its requests with (data/applications.json).</summary>
+        public Dictionary<string, string> Applications { get; }
+
+        /// <summary>The application keys the server serves.</summary>
+        public ICollection<string> ApplicationKeys => Applications.Keys;
 
         /// <summary>The lowest app version each store accepts, by store number (from the OwnersStores rows).</summary>
         public Dictionary<int, Version> MinimumVersions { get; }
 
+        /// <summary>The owner dataset (the tables of data/owner*.json): a change shows in the next sync.</summary>
+        public JsonObject TablesOwner => tablesOwner;
+
+        /// <summary>Text messages and e-mails the bank sent, oldest first: "destination: text".</summary>
+        public List<string> Outbox { get; } = new List<string>();
+
         public WalletServer(string dataFolder = null)
         {
             dataFolder ??= Path.Combine(AppContext.BaseDirectory, "data");
-            tablesOwner = JsonNode.Parse(File.ReadAllText(Path.Combine(dataFolder, "owner.json")))["tablesOwner"].AsObject();
-            ApplicationKeys = JsonSerializer.Deserialize<HashSet<string>>(File.ReadAllText(Path.Combine(dataFolder, "applications.json")));
+            tablesOwner = new JsonObject();
+            // owner.json holds the start-up tables; each owner.<part>.json adds the rows of one part of the app.
+            foreach (string file in Directory.GetFiles(dataFolder, "owner*.json").OrderBy(f => Path.GetFileName(f) != "owner.json").ThenBy(f => f, StringComparer.Ordinal))
+                foreach (var (table, rows) in JsonNode.Parse(File.ReadAllText(file))["tablesOwner"].AsObject().ToList())
+                {
+                    if (tablesOwner[table] is not JsonArray all)
+                        tablesOwner[table] = all = new JsonArray();
+                    foreach (JsonNode row in rows.AsArray().ToList())
+                        all.Add(row.DeepClone());
+                }
+            Applications = Read<Dictionary<string, string>>(dataFolder, "applications.json");
             MinimumVersions = tablesOwner["OwnersStores"].AsArray().ToDictionary(
                 row => (int)row["Store"], row => new Version((int)row["MajorVersion"], (int)row["MinorVersion"], (int)row["Release"]));
+            Users = Read<List<BankUser>>(dataFolder, "users.json");
         }
+
+        private static T Read<T>(string dataFolder, string file) =>
+            JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(dataFolder, file)), JsonOptions);
 
         /// <summary>Starts serving on the prefix (e.g. http://localhost:5080/) and returns.</summary>
         public void Start(string prefix = "http://localhost:5080/")
@@ -50,30 +76,55 @@ namespace LocalServers
                     HttpListenerContext context;
                     try { context = await listener.GetContextAsync(); }
                     catch (Exception) when (!listener.IsListening) { return; }
-                    try { Serve(context); }
-                    catch (Exception ex) { Console.WriteLine($"{context.Request.RawUrl} failed: {ex.Message}"); }
+                    _ = Task.Run(() =>
+                    {
+                        try { Serve(context); }
+                        catch (Exception ex) { Console.WriteLine($"{context.Request.RawUrl} failed: {ex.Message}"); context.Response.Abort(); }
+                    });
                 }
             });
         }
 
         public void Stop() => listener.Close();
 
+        /// <summary>A reply: its status, body and content type, and where a redirect goes.</summary>
+        private sealed record Reply(int Status, string Body, string ContentType = "application/json; charset=utf-8", string Location = null);
+
         private void Serve(HttpListenerContext context)
         {
             HttpListenerRequest request = context.Request;
             string[] path = request.Url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
-            (int status, JsonObject body) = path switch
-            {
-                [""] => (200, Succeeded("En línea", true)),
-                ["app", "version", var appKey] => (200, AppVersion(appKey, request.QueryString)),
-                ["tables", "owner", var appKey] => (200, TablesOwner(appKey, request.QueryString)),
-                _ => (404, Failed($"No existe el recurso {request.Url.AbsolutePath}"))
-            };
-            Console.WriteLine($"{request.HttpMethod} {request.RawUrl} -> {status}");
+            string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
+            Reply reply;
+            lock (gate)
+                reply = (request.HttpMethod, path) switch
+                {
+                    (_, [""]) => Json(Succeeded("En línea", true)),
+                    ("GET", ["app", "version", var appKey]) => Json(AppVersion(appKey, request.QueryString)),
+                    ("GET", ["tables", "owner", var appKey]) => Json(TablesOwnerReply(appKey, request.QueryString)),
+                    ("GET", ["connect", "authorize"]) => Redirect("/connect/index.html?serviceProviderName=Billetera&" + request.Url.Query.TrimStart('?')),
+                    ("GET", ["connect", "index.html"]) => SignInPage(request.Url.Query, null),
+                    ("POST", ["connect", "authorize"]) => SignIn(request.Url.Query, Form(body)),
+                    ("GET", ["connect", "endsession"]) => SignOut(request.QueryString),
+                    ("GET", ["signin", "callback"]) => Html("Sesión", "<p>Volviendo a la billetera...</p>"),
+                    ("POST", ["v2", "authv2", "users"]) => AuthenticateUser(Parse(body)),
+                    ("POST", ["user", "Login"]) => RegisterDevice(Parse(body)),
+                    ("POST", ["user", "Terms"]) => AcceptTerms(Parse(body)),
+                    ("POST", ["synchronizer", "tables", "user"]) => UserTables(Parse(body)),
+                    ("GET", ["EnrolledUsers", "typeenrolledusers", var ouod]) => EnrolmentType(ouod),
+                    ("GET", ["EnrolledUsers", var ouod]) => IsEnrolled(ouod),
+                    ("POST", ["EnrolledUsers"]) => Enrol(Parse(body)),
+                    ("POST", ["enrolledusers", "attempts"]) => AttemptsLeft(Parse(body)),
+                    ("POST", ["v2", "financial"]) => Financial(request, Parse(body)),
+                    _ => Json(Failed($"No existe el recurso {request.Url.AbsolutePath}"), 404)
+                };
+            Console.WriteLine($"{request.HttpMethod} {request.RawUrl} -> {reply.Status}");
 
-            byte[] bytes = Encoding.UTF8.GetBytes(body.ToJsonString(JsonOptions));
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json; charset=utf-8";
+            byte[] bytes = Encoding.UTF8.GetBytes(reply.Body);
+            context.Response.StatusCode = reply.Status;
+            context.Response.ContentType = reply.ContentType;
+            if (reply.Location != null)
+                context.Response.RedirectLocation = reply.Location;
             context.Response.OutputStream.Write(bytes);
             context.Response.Close();
         }
@@ -91,7 +142,7 @@ namespace LocalServers
             return Succeeded(allowed ? "La versión está vigente" : $"Se requiere la versión {minimum} o posterior", allowed);
         }
 
-        private JsonObject TablesOwner(string appKey, NameValueCollection query)
+        private JsonObject TablesOwnerReply(string appKey, NameValueCollection query)
         {
             if (!ApplicationKeys.Contains(appKey))
                 return Failed($"La aplicación {appKey} no está registrada");
@@ -101,6 +152,56 @@ namespace LocalServers
             return Succeeded(since == null ? "Sincronización completa" : $"Sincronización desde {since}",
                 new JsonObject { ["tablesOwner"] = tablesOwner.DeepClone() });
         }
+
+        /// <summary>
+        /// A v2/financial message from a signed-in user: the Bearer JWT must be signed with the
+        /// app's secret and name, in its "token" claim, a session the server opened.
+        /// </summary>
+        private Reply Financial(HttpListenerRequest request, JsonObject message)
+        {
+            BankUser user = SessionUser(request.Headers["Authorization"]);
+            if (user == null)
+                return Json(Failed("401"), 401);
+            string key = string.Join("/", new[] { "MessageType", "TransactionType", "ExtendedTranType" }.Select(name => (string)message[name]).Where(v => v != null));
+            Func<BankUser, JsonObject, JsonObject> transaction = key switch
+            {
+                "0600/91/5022" => IdentityValidation,
+                "0600/91/5023" => VerificationRoute,
+                "0600/91/5018" => SendOtp,
+                "0600/91/5019" => ValidateOtp,
+                "0600/91/5024" => Questionnaire,
+                "0600/91/5025" => ValidateAnswers,
+                _ => null
+            };
+            if (transaction == null)
+                return Json(Answer(message, "12", $"Transacción {key} no soportada"));
+            return Json(transaction(user, message));
+        }
+
+        /// <summary>The reply to a financial message: the message itself with its response code (and the reason of a decline).</summary>
+        private static JsonObject Answer(JsonObject message, string responseCode, string reason = null)
+        {
+            var reply = message.DeepClone().AsObject();
+            reply["ResponseCode"] = responseCode;
+            if (reason != null)
+                reply["AdditionalRspData"] = reason;
+            return reply;
+        }
+
+        /// <summary>A number of the given digits, from the system's random generator.</summary>
+        private static string Digits(int count) => string.Concat(Enumerable.Range(0, count).Select(_ => RandomNumberGenerator.GetInt32(10)));
+
+        private static JsonObject Parse(string body) => string.IsNullOrWhiteSpace(body) ? new JsonObject() : JsonNode.Parse(body).AsObject();
+
+        private static NameValueCollection Form(string body) => System.Web.HttpUtility.ParseQueryString(body);
+
+        private static Reply Json(JsonNode body, int status = 200) => new Reply(status, body.ToJsonString(JsonOptions));
+
+        private static Reply Html(string title, string content) => new Reply(200,
+            $"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>{title}</title></head><body><h1>{title}</h1>{content}</body></html>",
+            "text/html; charset=utf-8");
+
+        private static Reply Redirect(string location) => new Reply(302, "", "text/html; charset=utf-8", location);
 
         private static JsonObject Succeeded(string message, JsonNode data) =>
             new JsonObject { ["succeeded"] = true, ["message"] = message, ["data"] = data };

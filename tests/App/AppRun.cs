@@ -28,12 +28,43 @@ namespace BilleteraMovil.Tests.App
             if (Directory.Exists(device))
                 Directory.Delete(device, true);
             Xamarin.Essentials.FileSystem.DeviceFolder = device;
+            // A new process starts without the home page that an earlier run kept in memory.
+            typeof(BilleteraMovil.App).GetProperty("HomePage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
             Host.Program.Start();
             Screen = new Screen();
             HostApp.Start(() => new BilleteraMovil.App());
             return Screen;
         }
 
-        public void Dispose() => Server.Stop();
+        /// <summary>Closes the app and starts it again on the same device, as after a reboot.</summary>
+        public Screen RestartApp()
+        {
+            Screen.Dispose();
+            Screen = new Screen();
+            HostApp.Start(() => new BilleteraMovil.App());
+            return Screen;
+        }
+
+        /// <summary>Signs in on the sign-in page with a document number.</summary>
+        public void LogIn(string documentNumber)
+        {
+            Screen.WaitFor(text => text.Contains("entry document (Número de documento):"), 60);
+            Screen.Type("document", documentNumber);
+            Screen.Tap("Ingresar");
+        }
+
+        /// <summary>Signs in a user whose device is enrolled and returns the home page shown.</summary>
+        public string StartLoggedIn(string documentNumber = "1020304050")
+        {
+            StartApp();
+            LogIn(documentNumber);
+            return Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil"), 60);
+        }
+
+        public void Dispose()
+        {
+            Screen?.Dispose();
+            Server.Stop();
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace BilleteraMovil.Tests.App
             using var run = new AppRun();
             var screen = run.StartApp();
 
-            screen.WaitFor(text => text.Contains("web: http://localhost:5080/connect/authorize?client_id="), 60);
+            screen.WaitFor(text => text.Contains("web: http://localhost:5080/connect/index.html?serviceProviderName=") && text.Contains("entry document"), 60);
 
             Assert.Contains(BilleteraMovil.App.BDSQLite.SelectDocumentsTypes(), type => type.Acronym == "CC");
             Assert.Contains(BilleteraMovil.App.BDSQLite.GetTableInfo<Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.Model.Table.OwnerUrl>(), url => url.Name == "Redirect Solvitor");
@@ -29,7 +29,7 @@ namespace BilleteraMovil.Tests.App
             string text = screen.WaitFor(shown => shown.Contains("Nueva versión disponible"), 60);
 
             Assert.Contains("Ya está disponible la nueva versión", text);
-            Assert.DoesNotContain("connect/authorize", text);
+            Assert.DoesNotContain("web: ", text);
         }
     }
 }

@@ -21,10 +21,13 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Entities.Enumerators
 
         PopupAlert,
 
-        ErrPersonalized,
+        /// <summary>A field the user must correct: shown as a denied transaction is, in an alert.</summary>
+        ErrPersonalized = TransactionDenied,
 
-        ErrOperationWs,
+        /// <summary>A refusal of the web service: shown as a custom message is, on the error page.</summary>
+        ErrOperationWs = CustomMessage,
 
-        Exception
+        /// <summary>A failed answer of the web service: shown as a custom message is, on the error page.</summary>
+        Exception = CustomMessage
     }
 }

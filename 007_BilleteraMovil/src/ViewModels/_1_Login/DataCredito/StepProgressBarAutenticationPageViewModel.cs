@@ -411,9 +411,10 @@ namespace BilleteraMovil.ViewModels._1_Login.DataCredito
                     await GenerateOTPCode();
                     break;
 
-                // In the questionnaire case nothing happens here, so the screen does not advance
-                // in this branch.
+                // The questionnaire route asks for the questions, as GenerateOTPCode's own
+                // fall-back does.
                 case UtilitiesCoreWallet.UserVerificationType.Questionnaire:
+                    await QuestionnaireRequest();
                     break;
 
                 default:
@@ -467,6 +468,7 @@ namespace BilleteraMovil.ViewModels._1_Login.DataCredito
                     // DateTime.Now records local device time, not UTC.
                     UserDataCredito.EnrolledDate = DateTime.Now;
                     _successfulProcess = true;
+                    await UtilitiesCoreWallet.TaskEnrolledUser(false, UserDataCredito);
                     SwitchNextStep();
                     SwitchNextContainer(true);
                 }
@@ -807,6 +809,8 @@ namespace BilleteraMovil.ViewModels._1_Login.DataCredito
 
                 await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
                 NextStepToValidAsnwers(correctAnswers);
+                if (correctAnswers)
+                    await UtilitiesCoreWallet.TaskEnrolledUser(false, UserDataCredito);
             }
             else
             {

@@ -416,6 +416,7 @@ namespace BilleteraMovil.ViewModels._1_Login.ModuloSeguridadSolvitor
                     if (GetUserData(ref userProfileResult))
                     {
                         SaveAuthenticatedUserProfile(userProfileResult);
+                        SaveUserAccount(new UserAccountData { DocumentNumber = userProfileResult.DocumentNumber, DocumentType = ToDocumentTypeWallet(userProfileResult.AcronymDocumentType).Name });
 
                         userDevice.DocumentNumber = userProfileResult.DocumentNumber;
                         userDevice.DocumentType = userProfileResult.OwnersDocumentsTypes;
