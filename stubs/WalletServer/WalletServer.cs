@@ -59,6 +59,7 @@ namespace LocalServers
             MinimumVersions = tablesOwner["OwnersStores"].AsArray().ToDictionary(
                 row => (int)row["Store"], row => new Version((int)row["MajorVersion"], (int)row["MinorVersion"], (int)row["Release"]));
             Users = Read<List<BankUser>>(dataFolder, "users.json");
+            Products = Read<List<BankProduct>>(dataFolder, "bank.json");
         }
 
         private static T Read<T>(string dataFolder, string file) =>
@@ -171,6 +172,12 @@ namespace LocalServers
                 "0600/91/5019" => ValidateOtp,
                 "0600/91/5024" => Questionnaire,
                 "0600/91/5025" => ValidateAnswers,
+                "0600/91/5021" => ProductInfo,
+                "0200/39" => ProductAccounts,
+                "200/38" => AccountMovements,
+                "0600/90" => BlockCard,
+                "0600/91/5016" => UnblockCard,
+                "0600/91/2250" => GenerateToken,
                 _ => null
             };
             if (transaction == null)

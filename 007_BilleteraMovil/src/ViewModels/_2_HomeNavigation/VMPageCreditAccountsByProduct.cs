@@ -405,7 +405,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             {
                 // The list is told to clear its selection before navigation, so tapping the same
                 // account again sets AccountSelected again.
-                MessagingCenter.Send(this, "Clear_Selected_ItemAccount");
+                MessagingCenter.Send<object>(this, "Clear_Selected_ItemAccount");
                 // The movements page reads the account from this cache entry, so it must be
                 // written before navigating.
                 CachedData.AccountSelected = this.AccountSelected.SerializarObjetoAJSON();

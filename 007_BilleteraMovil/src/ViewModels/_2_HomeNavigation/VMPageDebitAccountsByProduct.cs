@@ -264,7 +264,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// </summary>
         private async Task ManageCard_Tapped()
         {
-            MessagingCenter.Send(this, "Clear_Selected_ItemAccount");
+            MessagingCenter.Send<object>(this, "Clear_Selected_ItemAccount");
             await AppNavigationPage.NavigateOnFlowAccountsOfProduct(AppNavigationPage.PageNavigateOnAccountsOfProduct.ManageCard, responseCodeProductStatus);
         }
 
@@ -392,6 +392,9 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 App.CardExpiryDate = CardExpiryDate = userProductInfo.AdditionalData.Substring(startIndex: 33, length: 4).ToLower().Trim();
                 OriginalCardNumber = string.Copy(CardNumber);
                 OfuscatedCardNumber = CardNumber.Substring(0, 6) + "******" + TasksGeneral.GetLastCharacters(string.Copy(CardNumber), 4);
+                // The number shows masked until the eye ("Mostrar") is tapped.
+                CardNumber = OfuscatedCardNumber;
+                IsCardNumberVisible = false;
                 EvaluateCardStatus();
             }
         }
@@ -473,7 +476,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         {
             if (AccountSelected != null)
             {
-                MessagingCenter.Send(this, "Clear_Selected_ItemAccount");
+                MessagingCenter.Send<object>(this, "Clear_Selected_ItemAccount");
                 CachedData.AccountSelected = TaskNewtonsoft.SerializarObjetoAJSON(AccountSelected);
                 await AppNavigationPage.NavigateOnFlowAccountsOfProduct(AppNavigationPage.PageNavigateOnAccountsOfProduct.AccountMovements, "");
             }

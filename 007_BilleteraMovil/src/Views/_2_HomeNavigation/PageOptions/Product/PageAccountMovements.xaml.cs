@@ -20,7 +20,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product
 		{
             // The message goes out before the pop, so listeners receive it while this page is
             // still on the navigation stack.
-            MessagingCenter.Send(this, "Clear_Selected_ItemAccount");
+            MessagingCenter.Send<object>(this, "Clear_Selected_ItemAccount");
             App.Current.MainPage.Navigation.PopAsync();
             // Returning true cancels the default back handling, so only the PopAsync above removes
             // this page.
