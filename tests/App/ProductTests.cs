@@ -15,15 +15,20 @@ namespace BilleteraMovil.Tests.App
             return run.Screen.WaitFor(text => text.Contains("Estado del producto") && text.Contains("Cuenta: ") && !text.Contains("Cargando..."), 30);
         }
 
-        /// <summary>Taps the keypad's digits and OK, once the notice above the keypad is closed.</summary>
-        static void TypeCode(AppRun run, string code)
+        /// <summary>Closes the notice above the keypad and types the code sent to the phone, or another one, and OK.</summary>
+        static void TypeCode(AppRun run, bool right = true)
         {
             run.Screen.WaitFor(text => text.Contains("Ingresa el valor OTP recibido") && text.Contains("-- popup"), 30);
             run.Screen.Back();
+            string code = run.Server.Outbox.Last().Split(' ').Last();
+            if (!right)
+                code = code == "000000" ? "111111" : "000000";
             foreach (char digit in code)
                 run.Screen.Tap(digit.ToString());
             run.Screen.Tap("OK");
         }
+
+        static string LastUpdate(string screen) => Regex.Match(screen, @"\w+, \d{2} \w+ \d{4} \d{2}:\d{2}:\d{2}").Value;
 
         [Fact]
         public void TheDebitCardShowsItsAccountsAndAnAccountOpensItsMovementsEachTime()
@@ -55,13 +60,14 @@ namespace BilleteraMovil.Tests.App
             run.Screen.WaitFor(text => text.Contains("BLOQUEO TRANSACCIONAL") && text.Contains("Desbloquear"), 30);
             Assert.Equal("02", run.Server.Products.Find(p => p.Document == "1020304050" && p.Product == 3).StatusCode);
 
-            run.Screen.WaitFor(text => !text.Contains("-- popup"), 30);
+            string blocked = run.Screen.WaitFor(text => !text.Contains("-- popup"), 30);
             run.Screen.Tap("SwitchBlock");
             run.Screen.Tap("Si");
-            TypeCode(run, run.Server.Outbox.Last().Split(' ').Last());
+            TypeCode(run);
 
             run.Screen.WaitFor(text => text.Contains("Transacción exitosa. Tarjeta desbloqueada."), 30);
-            run.Screen.WaitFor(text => Regex.IsMatch(text, @"Estado del producto\s+ACTIVA"), 30);
+            // The accounts reload after the unblock: their time of update changes.
+            run.Screen.WaitFor(text => Regex.IsMatch(text, @"Estado del producto\s+ACTIVA") && LastUpdate(text) != LastUpdate(blocked), 30);
             Assert.Equal("01", run.Server.Products.Find(p => p.Document == "1020304050" && p.Product == 3).StatusCode);
         }
 
@@ -74,7 +80,7 @@ namespace BilleteraMovil.Tests.App
 
             run.Screen.Tap("SwitchBlock");
             run.Screen.Tap("Si");
-            TypeCode(run, run.Server.Outbox.Last().EndsWith("000000") ? "111111" : "000000");
+            TypeCode(run, right: false);
 
             run.Screen.WaitFor(text => text.Contains("El código ingresado no coincide con el código enviado."), 30);
             Assert.Equal("02", run.Server.Products.Find(p => p.Document == "1020304050" && p.Product == 3).StatusCode);
