@@ -1,5 +1,6 @@
 // Stand-in for the device's screen and touch input, driven as text: it shows the current page,
-// the top popup and a pending alert or action sheet, and takes the commands tap, type, pick,
+// the top popup, a pending alert or action sheet and what the app handed to other apps since
+// the last command (an address opened, a text shared), and takes the commands tap, type, pick,
 // back and wait (tap and type reach web pages' buttons and fields too), from a console line or
 // from tests. All UI work runs on the host's main thread; call it from another thread. Create it
 // before the app starts so that it sees every alert.
@@ -19,6 +20,9 @@ namespace Host
         /// <summary>Alerts and action sheets waiting for an answer, oldest first (main thread only).</summary>
         readonly List<object> dialogs = new List<object>();
 
+        /// <summary>What the app handed to other apps of the device since the last command: addresses opened, texts shared.</summary>
+        readonly List<string> handed = new List<string>();
+
         /// <summary>The page last shown: a page that comes into view gets Appearing, the one it covers Disappearing.</summary>
         static Page shown;
 
@@ -27,12 +31,25 @@ namespace Host
             HostPlatform.Init();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) => dialogs.Add(alert));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, sheet) => dialogs.Add(sheet));
+            MessagingCenter.Subscribe<Application, Xamarin.Essentials.ShareTextRequest>(this, Xamarin.Essentials.Share.RequestSignalName, (app, share) =>
+                Hand($"-- shared ({share.Title}): {share.Subject} {share.Text} {share.Uri}"));
+            HostPlatform.UriOpened += OnUriOpened;
         }
 
         public void Dispose()
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Application, Xamarin.Essentials.ShareTextRequest>(this, Xamarin.Essentials.Share.RequestSignalName);
+            HostPlatform.UriOpened -= OnUriOpened;
+        }
+
+        void OnUriOpened(Uri uri) => Hand($"-- opened: {uri}");
+
+        void Hand(string line)
+        {
+            lock (handed)
+                handed.Add(line);
         }
 
         /// <summary>The screen as text.</summary>
@@ -175,6 +192,8 @@ namespace Host
         string Do(Action<ScreenText> command)
         {
             OffMainThread();
+            lock (handed)
+                handed.Clear();
             HostPlatform.Run(() => command(Render()));
             HostPlatform.Run(() => { });
             return Show();
@@ -214,6 +233,8 @@ namespace Host
                 screen.AddAlert(alert.Title, alert.Message, new[] { (alert.Accept, (Action)(() => Answer(alert, true))), (alert.Cancel, () => Answer(alert, false)) });
             else if (dialogs.FirstOrDefault() is ActionSheetArguments sheet)
                 screen.AddSheet(sheet.Title, sheet.Buttons, option => Answer(sheet, option), new[] { sheet.Cancel, sheet.Destruction });
+            lock (handed)
+                handed.ForEach(screen.AddNote);
             return screen;
         }
 

@@ -92,6 +92,9 @@ namespace Host
             Walk(page);
         }
 
+        /// <summary>A line that takes no tap, on the layer last added.</summary>
+        public void AddNote(string line) => Add(null, line);
+
         public void AddAlert(string title, string message, IEnumerable<(string text, Action answer)> buttons) =>
             AddButtons($"-- alert {title}: {message}", buttons);
 

@@ -1,5 +1,6 @@
-// Stand-in for Syncfusion.XForms.Buttons.SfButton: a bordered view that shows its text and, when
-// tapped while enabled, raises Clicked and runs Command with CommandParameter.
+// Stand-in for Syncfusion.XForms.Buttons.SfButton: a bordered view that shows its text (named
+// by the button's x:Name too) and, when tapped while enabled, raises Clicked and runs Command
+// with CommandParameter.
 using System;
 using System.Windows.Input;
 using Syncfusion.XForms.Border;
@@ -87,6 +88,13 @@ namespace Syncfusion.XForms.Buttons
         {
             get => GetValue(CommandParameterProperty);
             set => SetValue(CommandParameterProperty, value);
+        }
+
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == nameof(StyleId))
+                Content.StyleId = StyleId;
         }
 
         void OnTapped()

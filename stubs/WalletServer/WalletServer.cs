@@ -2,7 +2,8 @@
 // app/version/{appKey} (is the app's version still allowed in its store),
 // tables/owner/{appKey} (the owner dataset in the sync reply format), its root (a reachable
 // server, for the device's network check), the sign-in pages (WalletServer.SignIn.cs), the
-// user's resources (WalletServer.Users.cs) and the v2/financial transactions, dispatched on
+// user's resources (WalletServer.Users.cs), the bank's pages and banner traces
+// (WalletServer.Home.cs) and the v2/financial transactions, dispatched on
 // their message type, transaction type and extended type. Any other path gets a 404.
 using System;
 using System.Collections.Generic;
@@ -59,6 +60,7 @@ namespace LocalServers
             MinimumVersions = tablesOwner["OwnersStores"].AsArray().ToDictionary(
                 row => (int)row["Store"], row => new Version((int)row["MajorVersion"], (int)row["MinorVersion"], (int)row["Release"]));
             Users = Read<List<BankUser>>(dataFolder, "users.json");
+            Pages = Read<Dictionary<string, WebPage>>(dataFolder, "pages.json");
         }
 
         private static T Read<T>(string dataFolder, string file) =>
@@ -116,6 +118,9 @@ namespace LocalServers
                     ("POST", ["EnrolledUsers"]) => Enrol(Parse(body)),
                     ("POST", ["enrolledusers", "attempts"]) => AttemptsLeft(Parse(body)),
                     ("POST", ["v2", "financial"]) => Financial(request, Parse(body)),
+                    ("POST", ["TraceabilityBanners"]) => TraceBanner(Parse(body)),
+                    ("POST", ["pages", "encuesta"]) => AnswerSurvey(Form(body)),
+                    ("GET", _) when Pages.ContainsKey(string.Join("/", path)) => ShowPage(string.Join("/", path)),
                     _ => Json(Failed($"No existe el recurso {request.Url.AbsolutePath}"), 404)
                 };
             Console.WriteLine($"{request.HttpMethod} {request.RawUrl} -> {reply.Status}");

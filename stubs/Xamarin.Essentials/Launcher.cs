@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Essentials' Launcher, Browser and Share (handing an address or a text to
-// another app of the device): each goes to the platform's OpenUri, which the host shows on its
-// screen, as the device would show the other app.
+// another app of the device): an address goes to the platform's OpenUri, a text to share is
+// sent to the platform as a MessagingCenter message; the host shows both on its screen, as the
+// device would show the other app or its share sheet.
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -39,6 +40,13 @@ namespace Xamarin.Essentials
 
     public static class Share
     {
-        public static Task RequestAsync(ShareTextRequest request) => Launcher.OpenAsync(request.Uri);
+        /// <summary>The message that hands a ShareTextRequest to the platform, sent by the current Application.</summary>
+        public const string RequestSignalName = "Xamarin.Essentials.ShareRequest";
+
+        public static Task RequestAsync(ShareTextRequest request)
+        {
+            MessagingCenter.Send(Application.Current, RequestSignalName, request);
+            return Task.CompletedTask;
+        }
     }
 }

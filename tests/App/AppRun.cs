@@ -53,12 +53,12 @@ namespace BilleteraMovil.Tests.App
             Screen.Tap("Ingresar");
         }
 
-        /// <summary>Signs in a user whose device is enrolled and returns the home page shown.</summary>
+        /// <summary>Signs in a user whose device is enrolled and returns the home page shown, once the start popup has closed by itself.</summary>
         public string StartLoggedIn(string documentNumber = "1020304050")
         {
             StartApp();
             LogIn(documentNumber);
-            return Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil"), 60);
+            return Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil") && !text.Contains("-- popup"), 60);
         }
 
         public void Dispose()

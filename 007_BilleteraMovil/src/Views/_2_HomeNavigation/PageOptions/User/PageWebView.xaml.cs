@@ -1,4 +1,5 @@
 using System;
+using Telnotor.AppMovil.CoreWallet.Controls.PopUp;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -14,6 +15,15 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.User
         {
             InitializeComponent();
             webView.Source = url;
+        }
+
+        /// <summary>
+        /// PageUser shows the loading popup before it opens this page; it closes once the page
+        /// has loaded, as in PageManagerWebView.
+        /// </summary>
+        private async void WebView_Navigated(object sender, WebNavigatedEventArgs e)
+        {
+            await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
         }
 
         private async void ImageButton_ClickedBack(object sender, EventArgs e)
