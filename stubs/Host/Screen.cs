@@ -70,13 +70,7 @@ namespace Host
 
         static bool Answers(Shown shown) => shown.Tap != null || shown.Item != null || shown.Element is Button || shown.Element is ImageButton
             || shown.Element is Switch || shown.Element is CheckBox || shown.Element is InputView
-            || Ancestors(shown.Element).Any(e => ScreenText.TapRecognizer(e) != null);
-
-        static IEnumerable<Element> Ancestors(Element element)
-        {
-            for (var e = element; e != null && !(e is Page); e = e.Parent)
-                yield return e;
-        }
+            || ScreenText.Ancestors(shown.Element).Any(e => ScreenText.TapRecognizer(e) != null);
 
         /// <summary>Types into an Entry or Editor found by x:Name or placeholder, as the keyboard does, or into a web page's field (name or placeholder).</summary>
         public string Type(string target, string text) => Do(screen =>

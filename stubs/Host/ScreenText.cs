@@ -43,6 +43,7 @@ namespace Host
         bool itemStarted;
         int depth;
         int layer;
+        int images;
 
         public string Text => text.ToString().TrimEnd();
 
@@ -88,6 +89,7 @@ namespace Host
         public void AddPage(Page page, int onLayer)
         {
             layer = onLayer;
+            images = 0;
             Add(page, (onLayer == 1 ? "-- popup " : "== ") + page.Title + (onLayer == 1 ? "" : " =="));
             Walk(page);
         }
@@ -126,6 +128,14 @@ namespace Host
         {
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
+            // An image a finger can tap (it, or a view around it, has a tap recognizer) shows as a
+            // button, named by its x:Name or by its number on the page ("image 2").
+            if (element is Image image && Ancestors(image).Any(e => TapRecognizer(e) != null))
+            {
+                string number = "image " + ++images;
+                Add(image, $"[{Name(image) ?? number}]", Name(image), number);
+                return;
+            }
             if (Describe(element) is var (line, keys))
             {
                 var shown = string.IsNullOrEmpty(line) ? null : Add(element, line, keys);
@@ -246,6 +256,12 @@ namespace Host
         static IEnumerable<Element> Descendants(Element root) => root is VisualElement visual && !visual.IsVisible
             ? Enumerable.Empty<Element>()
             : new[] { root }.Concat(((IElementController)root).LogicalChildren.ToList().SelectMany(Descendants));
+
+        internal static IEnumerable<Element> Ancestors(Element element)
+        {
+            for (var e = element; e != null && !(e is Page); e = e.Parent)
+                yield return e;
+        }
 
         internal static TapGestureRecognizer TapRecognizer(Element element) =>
             (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();

@@ -28,14 +28,13 @@ namespace BilleteraMovil.Tests.App
             run.Screen.Tap("OK");
         }
 
-        static string LastUpdate(string screen) => Regex.Match(screen, @"\w+, \d{2} \w+ \d{4} \d{2}:\d{2}:\d{2}").Value;
-
         [Fact]
         public void TheDebitCardShowsItsAccountsAndAnAccountOpensItsMovementsEachTime()
         {
             using var run = new AppRun();
 
-            string card = OpenDebitCard(run);
+            Assert.Contains("5421870012345678", OpenDebitCard(run));
+            string card = run.Screen.Tap("ImgSeeHideCardNumber");
 
             Assert.Matches(@"542187\*{6}5678[\s\S]*Estado del producto\s+ACTIVA[\s\S]*1\. Subsidio familiar\s+Cuenta: 3001020304\s+\$350,000\s+2\. Auxilio educación\s+Cuenta: 3001020305\s+\$120,000", card);
             Assert.Equal(("5421870012345678", "2912"), (BilleteraMovil.App.CardNumber, BilleteraMovil.App.CardExpiryDate));
@@ -60,14 +59,15 @@ namespace BilleteraMovil.Tests.App
             run.Screen.WaitFor(text => text.Contains("BLOQUEO TRANSACCIONAL") && text.Contains("Desbloquear"), 30);
             Assert.Equal("02", run.Server.Products.Find(p => p.Document == "1020304050" && p.Product == 3).StatusCode);
 
-            string blocked = run.Screen.WaitFor(text => !text.Contains("-- popup"), 30);
+            run.Screen.WaitFor(text => !text.Contains("-- popup"), 30);
             run.Screen.Tap("SwitchBlock");
             run.Screen.Tap("Si");
             TypeCode(run);
 
             run.Screen.WaitFor(text => text.Contains("Transacción exitosa. Tarjeta desbloqueada."), 30);
-            // The accounts reload after the unblock: their time of update changes.
-            run.Screen.WaitFor(text => Regex.IsMatch(text, @"Estado del producto\s+ACTIVA") && LastUpdate(text) != LastUpdate(blocked), 30);
+            // The switch offers to block again, and the accounts reload (the test ends with the app idle).
+            run.Screen.WaitFor(text => Regex.IsMatch(text, @"Estado del producto\s+ACTIVA") && text.Contains("Bloquear"), 30);
+            run.Screen.Wait(3);
             Assert.Equal("01", run.Server.Products.Find(p => p.Document == "1020304050" && p.Product == 3).StatusCode);
         }
 

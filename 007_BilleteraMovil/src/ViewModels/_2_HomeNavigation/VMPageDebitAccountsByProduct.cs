@@ -392,9 +392,6 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 App.CardExpiryDate = CardExpiryDate = userProductInfo.AdditionalData.Substring(startIndex: 33, length: 4).ToLower().Trim();
                 OriginalCardNumber = string.Copy(CardNumber);
                 OfuscatedCardNumber = CardNumber.Substring(0, 6) + "******" + TasksGeneral.GetLastCharacters(string.Copy(CardNumber), 4);
-                // The number shows masked until the eye ("Mostrar") is tapped.
-                CardNumber = OfuscatedCardNumber;
-                IsCardNumberVisible = false;
                 EvaluateCardStatus();
             }
         }

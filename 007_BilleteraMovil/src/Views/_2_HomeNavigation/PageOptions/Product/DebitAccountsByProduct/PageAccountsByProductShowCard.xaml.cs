@@ -96,12 +96,12 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccoun
         {
             if (vm.IsCardNumberVisible)
             {
-                vm.CardNumber = vm.OfuscatedCardNumber;
+                vm.CardNumber = vm.OriginalCardNumber;
                 vm.IsCardNumberVisible = false;
             }
             else
             {
-                vm.CardNumber = vm.OriginalCardNumber;
+                vm.CardNumber = vm.OfuscatedCardNumber;
                 vm.IsCardNumberVisible = true;
             }
         }
