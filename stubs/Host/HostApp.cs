@@ -1,6 +1,6 @@
 // Stand-in for the Android activity's part in the app's life: it loads the Application, shows
-// its MainPage (Appearing, and Disappearing for the page it replaces) and sends start, sleep
-// and resume, each on the host's main thread.
+// its MainPage (Appearing, and Disappearing for the page it replaces, whose modal pages go) and
+// sends start, sleep and resume, each on the host's main thread.
 using System;
 using System.ComponentModel;
 using Xamarin.Forms;
@@ -32,6 +32,9 @@ namespace Host
                 shown = app.MainPage;
                 if (shown == null)
                     return;
+                // A new root drops the modal pages shown over the old one, as the platform does.
+                while (shown.Navigation.ModalStack.Count > 0)
+                    shown.Navigation.PopModalAsync(false);
                 HostPlatform.EnablePage(shown);
                 shown.SendAppearing();
             }

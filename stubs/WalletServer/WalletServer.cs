@@ -3,7 +3,8 @@
 // tables/owner/{appKey} (the owner dataset in the sync reply format), its root (a reachable
 // server, for the device's network check), the sign-in pages (WalletServer.SignIn.cs), the
 // user's resources (WalletServer.Users.cs), the bank's pages and banner traces
-// (WalletServer.Home.cs) and the v2/financial transactions, dispatched on
+// (WalletServer.Home.cs), the registrations of the screens only the app's navigation helpers
+// open (WalletServer.Screens.cs) and the v2/financial transactions, dispatched on
 // their message type, transaction type and extended type. Any other path gets a 404.
 using System;
 using System.Collections.Generic;
@@ -121,6 +122,7 @@ namespace LocalServers
                     ("POST", ["TraceabilityBanners"]) => TraceBanner(Parse(body)),
                     ("POST", ["pages", "encuesta"]) => AnswerSurvey(Form(body)),
                     ("GET", _) when Pages.ContainsKey(string.Join("/", path)) => ShowPage(string.Join("/", path)),
+                    ("POST", ["getaccounts"]) => GetAccounts(Parse(body)),
                     _ => Json(Failed($"No existe el recurso {request.Url.AbsolutePath}"), 404)
                 };
             Console.WriteLine($"{request.HttpMethod} {request.RawUrl} -> {reply.Status}");
@@ -176,6 +178,7 @@ namespace LocalServers
                 "0600/91/5019" => ValidateOtp,
                 "0600/91/5024" => Questionnaire,
                 "0600/91/5025" => ValidateAnswers,
+                "0600/91/5012" => RegisterAccount,
                 _ => null
             };
             if (transaction == null)

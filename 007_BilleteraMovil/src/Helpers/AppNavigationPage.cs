@@ -283,8 +283,9 @@ namespace BilleteraMovil.Helpers
 
 				case PageNavigateOnPublicServices.PayServices:
 					await Application.Current.MainPage.Navigation.PushAsync(new BilleteraMovil.Views._2_HomeNavigation.PageOptions.PublicServices.PagePayServices(), true);
-					// ValidationOTP has no case here, so asking for it in this flow leaves
-					// navigation untouched.
+					break;
+				case PageNavigateOnPublicServices.ValidationOTP:
+					await Application.Current.MainPage.Navigation.PushAsync(new BilleteraMovil.Views._2_HomeNavigation.PageOptions.ValidaciónOTP.PageTecladoValidacionOTP(), true);
 					break;
 				case PageNavigateOnPublicServices.InvoiceConsulted:
 					await Application.Current.MainPage.Navigation.PushAsync(new PageInvoiceConsulted(), true);

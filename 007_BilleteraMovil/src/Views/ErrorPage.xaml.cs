@@ -6,6 +6,7 @@ namespace BilleteraMovil.Views {
 
         public ErrorPage(bool viewHiddenData = false) {
             InitializeComponent();
+            hiddenData.IsVisible = viewHiddenData;
         }
 
         /// <summary>

@@ -19,6 +19,11 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         private int _idSelectedService;
 
         /// <summary>
+        /// Proveedor elegido
+        /// </summary>
+        private int _idSelectedProvider;
+
+        /// <summary>
         /// Lista los servicios de la opción elegida en el home
         /// </summary>
         private async Task ActionEvent_SelectedService()
@@ -51,7 +56,11 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                     DescriptionElement = provider.Name
                 }).ToList();
 
-            await InvokePopUpListElements(providers, "Proveedor servicio público", item => SelectedProvider = item.DescriptionElement);
+            await InvokePopUpListElements(providers, "Proveedor servicio público", item =>
+            {
+                SelectedProvider = item.DescriptionElement;
+                _idSelectedProvider = item.IdElement;
+            });
         }
 
         private static async Task InvokePopUpListElements(System.Collections.Generic.List<ItemIconDescription> elements, string title, Action<ItemIconDescription> selected)

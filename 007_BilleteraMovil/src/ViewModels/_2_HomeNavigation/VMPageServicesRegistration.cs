@@ -62,9 +62,12 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
         private async System.Threading.Tasks.Task ActionEvent_RegisterInvoice()
         {
-            // Registration does not use the selected product or account here; the command only
-            // moves the public-services flow on to the OTP step.
+            // The fields are checked and a code sent first; the code typed on the OTP step posts
+            // the registration (VMPageServicesRegistration.Registration.cs).
+            if (!await SendRegistrationCode())
+                return;
             await Helpers.AppNavigationPage.NavigateOnFlowPublicServices(Helpers.AppNavigationPage.PageNavigateOnPublicServices.ValidationOTP);
+            ListenToCodeEntered();
         }
 
         #endregion

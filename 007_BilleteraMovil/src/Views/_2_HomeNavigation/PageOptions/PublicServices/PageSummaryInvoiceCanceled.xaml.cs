@@ -28,7 +28,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.PublicServices
                 // no decimals, whatever the device culture.
                 lblAmountPayable.Text = string.Format(new CultureInfo("en-US"), "{0:C0}",decimal.Parse(valorParcial.ToString()));
                 lblServices.Text = Invoice.NameSelectedServices;
-                lblReferenceNumber.Text = Invoice.NameSelectedProduct;
+                lblReferenceNumber.Text = Invoice.ReferenceNumber;
                 lblNameAccount.Text = Invoice.NameSelectedProduct;
                 lblAccountNumber.Text = Invoice.NameSelectedAccount;
             }            
