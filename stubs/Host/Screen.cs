@@ -26,6 +26,9 @@ namespace Host
         /// <summary>The page last shown: a page that comes into view gets Appearing, the one it covers Disappearing.</summary>
         static Page shown;
 
+        /// <summary>The application whose navigation draws the screen.</summary>
+        Application watched;
+
         public Screen()
         {
             HostPlatform.Init();
@@ -42,6 +45,7 @@ namespace Host
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Application, Xamarin.Essentials.ShareTextRequest>(this, Xamarin.Essentials.Share.RequestSignalName);
             HostPlatform.UriOpened -= OnUriOpened;
+            HostPlatform.Run(Unwatch);
         }
 
         void OnUriOpened(Uri uri) => Hand($"-- opened: {uri}");
@@ -206,6 +210,7 @@ namespace Host
             if (main == null)
                 return screen;
             HostPlatform.EnablePage(main);
+            Watch(Application.Current);
             var modals = main.Navigation.ModalStack;
             var page = screen.Current(modals.Count > 0 ? modals[modals.Count - 1] : main);
             if (page != shown)
@@ -230,6 +235,41 @@ namespace Host
             lock (handed)
                 handed.ForEach(screen.AddNote);
             return screen;
+        }
+
+        /// <summary>
+        /// As on a device, a page pushed or popped appears when the navigation happens, not when the
+        /// screen is next drawn: each navigation of the application draws the screen on the main
+        /// thread's next turn.
+        /// </summary>
+        void Watch(Application app)
+        {
+            if (app == watched)
+                return;
+            Unwatch();
+            watched = app;
+            app.DescendantAdded += OnNavigated;
+            app.DescendantRemoved += OnNavigated;
+            app.ModalPushed += OnNavigated;
+            app.ModalPopped += OnNavigated;
+        }
+
+        void Unwatch()
+        {
+            if (watched == null)
+                return;
+            watched.DescendantAdded -= OnNavigated;
+            watched.DescendantRemoved -= OnNavigated;
+            watched.ModalPushed -= OnNavigated;
+            watched.ModalPopped -= OnNavigated;
+            watched = null;
+        }
+
+        void OnNavigated(object sender, EventArgs e)
+        {
+            if (e is ElementEventArgs added && !(added.Element is Page))
+                return;
+            Device.BeginInvokeOnMainThread(() => Render());
         }
 
         /// <summary>Answers a dialog; null (the back button) is "no" for an alert and no option for a sheet.</summary>

@@ -3,6 +3,7 @@
 // the top of the stack above the MainPage.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Pages;
@@ -32,6 +33,7 @@ namespace Rg.Plugins.Popup.Services
     internal class PopupNavigationStack : IPopupNavigation
     {
         readonly List<PopupPage> stack = new List<PopupPage>();
+        readonly Dictionary<PopupPage, Task> removing = new Dictionary<PopupPage, Task>();
 
         public IReadOnlyList<PopupPage> PopupStack => stack.AsReadOnly();
 
@@ -53,18 +55,30 @@ namespace Rg.Plugins.Popup.Services
             return RemovePageAsync(stack[stack.Count - 1], animate);
         }
 
-        public async Task PopAllAsync(bool animate = true)
-        {
-            while (stack.Count > 0)
-                await RemovePageAsync(stack[stack.Count - 1], animate);
-        }
+        /// <summary>Removes the pages on the stack when it is called (not those pushed while they go).</summary>
+        public Task PopAllAsync(bool animate = true) =>
+            Task.WhenAll(stack.ToList().Select(page => RemovePageAsync(page, animate)));
 
+        /// <summary>
+        /// As on a device, the page leaves the stack when the main thread gets to it; a second
+        /// removal meanwhile (a PopAsync that finds it still on top) gets the same task.
+        /// </summary>
         public Task RemovePageAsync(PopupPage page, bool animate = true)
         {
-            if (page == null || !stack.Remove(page))
+            if (page == null || !stack.Contains(page))
                 throw new InvalidOperationException("The page has not been pushed yet or has been removed already");
-            page.SendDisappearing();
-            return Task.CompletedTask;
+            if (removing.TryGetValue(page, out Task pending))
+                return pending;
+            var removed = new TaskCompletionSource<bool>();
+            removing[page] = removed.Task;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                stack.Remove(page);
+                removing.Remove(page);
+                page.SendDisappearing();
+                removed.SetResult(true);
+            });
+            return removed.Task;
         }
     }
 }

@@ -171,7 +171,7 @@ namespace LocalServers
             if (user == null)
                 return Json(Failed("401"), 401);
             string key = string.Join("/", new[] { "MessageType", "TransactionType", "ExtendedTranType" }.Select(name => (string)message[name]).Where(v => v != null));
-            Func<BankUser, JsonObject, JsonObject> transaction = key switch
+            Func<BankUser, JsonObject, JsonNode> transaction = key switch
             {
                 "0600/91/5022" => IdentityValidation,
                 "0600/91/5023" => VerificationRoute,
@@ -186,6 +186,11 @@ namespace LocalServers
                 "0600/91/5016" => UnblockCard,
                 "0600/91/2250" => GenerateToken,
                 "0600/91/5012" => RegisterAccount,
+                "0800" => IssueKey,
+                "0810" => ConfirmKey,
+                "0600/91/5011" => ActivateCard,
+                "0600/92" => ChangePin,
+                "0600/91/5020" => ReassignPin,
                 _ => null
             };
             if (transaction == null)

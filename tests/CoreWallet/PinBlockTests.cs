@@ -37,6 +37,15 @@ namespace BilleteraMovil.Tests.CoreWallet
         }
 
         [Fact]
+        public void AWorkingKeySentUnderAnotherKeyEncryptingKeyFailsItsCheck()
+        {
+            string kwpCheck = Convert.ToHexString(TripleDes(new byte[8], Hex(Kwp), true)).Substring(0, 4);
+            string kwpUnderAnotherKek = Convert.ToHexString(TripleDes(Hex(Kwp), Hex(Kwp), true));
+
+            Assert.False((bool)TasksDynamicKeys.GetJobKey(kwpUnderAnotherKek + kwpCheck, Hex(Kek))["IsValidKey"]);
+        }
+
+        [Fact]
         public void PinBlockIsIso0XoredWithThePanAndEncryptedUnderTheWorkingKey()
         {
             string pinBlock = TasksDynamicKeys.GetWorkingPINBLOCK("1234", "4000001234567899", Hex(Kwp));

@@ -17,6 +17,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccoun
         public ManageCardMenu()
         {
             InitializeComponent();
+            BindingContext = new VMManageCard(string.Empty);
             TasksGeneral.SetBarNavigationPage("#ff6600", "#ffffff");
         }
 
@@ -37,6 +38,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccoun
         /// </summary>
         protected override void OnAppearing()
         {
+            base.OnAppearing();
 
             ((VMManageCard)BindingContext).GetPropertiesTrxAdministrativas();
         }
