@@ -41,6 +41,9 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// Campo que almacena el color del progreso temporal
         private Color _barProgressColor;
 
+        /// Campo que almacena la posición del carrusel del código QR
+        private int _position;
+
         /// <summary>
         /// Atributo para manejo del token enmascarado
         /// </summary>
@@ -192,6 +195,22 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             {
                 _barProgressColor = value;
                 OnPropertyChanged(nameof(BarProgressColor));
+            }
+        }
+
+        /// <summary>
+        /// Atributo para manejo de la posición del carrusel del código QR
+        /// </summary>
+        public int Position
+        {
+            get
+            {
+                return _position;
+            }
+
+            set
+            {
+                SetProperty(ref _position, value);
             }
         }
 
