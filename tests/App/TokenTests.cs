@@ -87,6 +87,25 @@ namespace BilleteraMovil.Tests.App
             Assert.True(string.CompareOrdinal(later, first) < 0, $"{first} then {later}");
         }
 
+        /// <summary>The credit product has one account type: it is chosen for the user, with its balance from the credit records.</summary>
+        [Fact]
+        public void TheTokenOfTheCreditProductIsForItsOnlyAccount()
+        {
+            using var run = new AppRun();
+            OpenTokenPage(run);
+            run.Screen.Tap("Indica el producto");
+            run.Screen.WaitFor(text => text.Contains("Selecciona producto origen"), 10);
+            run.Screen.Pick(2);
+            run.Screen.WaitFor(text => Regex.IsMatch(text, @"Cuenta origen\s+\[image 3\]\s+Cupo rotativo") && !text.Contains("-- popup"), 30);
+
+            run.Screen.Tap("Generar token");
+            run.Screen.WaitFor(text => text.Contains("Hemos enviado el token a los datos de contacto registrados."), 30);
+            run.Screen.Back();
+
+            string popup = run.Screen.WaitFor(text => Countdown(text) != "", 10);
+            Assert.True(Regex.IsMatch(popup, @"-- popup\s+\d{6}\s+\[image 1\][\s\S]*Cuenta origen\s+CupoRotativo\s+Cupo rotativo"), popup);
+        }
+
         [Fact]
         public void NoTokenIsAskedWithoutAProductAndAnAccount()
         {

@@ -317,11 +317,10 @@ namespace BilleteraMovil.ViewModels
                     //Seteo the image to show in XAML
                     var iconImage = accountType.Icon;
                     ImgSelectedAccount = TasksGeneral.ConvertByteArrayToImageSource(iconImage);
-                    // Here Id comes from accountType.Id, while the manual pick in
-                    // PagePopUpListElement_EventHandlerSelectedAccount uses ProductAccountId, and
-                    // Name/NameShow hold product and account in the opposite order; consumers of
-                    // SelectedAccountType see different shapes depending on the path taken.
-                    SelectedAccountType = new Item { Name = productSelected.Name, NameShow = accountType.Label, Id = Convert.ToInt32(accountType.Id) };
+                    // Id is the ProductAccountId, as in the manual pick in
+                    // PagePopUpListElement_EventHandlerSelectedAccount; Name/NameShow hold product
+                    // and account in the opposite order of that pick.
+                    SelectedAccountType = new Item { Name = productSelected.Name, NameShow = accountType.Label, Id = Convert.ToInt32(accountType.ProductAccountId) };
                     #region ---- CheckAccountsTypeByProductSelected ----
 
                     //Selected Lable to show in XAML

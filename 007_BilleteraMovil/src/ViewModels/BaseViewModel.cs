@@ -132,7 +132,13 @@ namespace BilleteraMovil.ViewModels
                     else
                     {
                         var responseAccountsAssociated = await responseTaskAccountAssociated;
-                        if (responseAccountsAssociated != null)
+                        // The credit product (4) has a cache of its own, the one
+                        // GetAccountAssociatedExternalCredit reads.
+                        if (responseAccountsAssociated != null && productId == 4)
+                        {
+                            UtilitiesCachedData.SaveAccountsAssociatedToUserProductCredit(responseAccountsAssociated);
+                        }
+                        else if (responseAccountsAssociated != null)
                         {
                             SaveAccountsAssociated(responseAccountsAssociated);
                         }
