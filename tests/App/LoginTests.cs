@@ -135,8 +135,8 @@ namespace BilleteraMovil.Tests.App
             run.LogIn("1020304050");
             run.Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil"), 60);
 
-            string text = run.Screen.WaitFor(shown => shown.Contains("Tu sesión ha caducado"), 30);
-            Assert.Contains("web: http://localhost:5080/connect/", text);
+            // The alert may come before the sign-in page has loaded.
+            run.Screen.WaitFor(shown => shown.Contains("Tu sesión ha caducado") && shown.Contains("web: http://localhost:5080/connect/"), 30);
         }
     }
 }
