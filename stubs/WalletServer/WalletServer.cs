@@ -4,7 +4,8 @@
 // server, for the device's network check), the sign-in pages (WalletServer.SignIn.cs), the
 // user's resources (WalletServer.Users.cs), the bank's pages and banner traces
 // (WalletServer.Home.cs), the registrations of the screens only the app's navigation helpers
-// open (WalletServer.Screens.cs) and the v2/financial transactions, dispatched on
+// open (WalletServer.Screens.cs), the deletion of a registered account (WalletServer.Transfers.cs)
+// and the v2/financial transactions, dispatched on
 // their message type, transaction type and extended type. Any other path gets a 404.
 using System;
 using System.Collections.Generic;
@@ -124,6 +125,7 @@ namespace LocalServers
                     ("POST", ["pages", "encuesta"]) => AnswerSurvey(Form(body)),
                     ("GET", _) when Pages.ContainsKey(string.Join("/", path)) => ShowPage(string.Join("/", path)),
                     ("POST", ["getaccounts"]) => GetAccounts(Parse(body)),
+                    ("DELETE", ["registeredaccount", var id]) => DeleteRegisteredAccount(request, id),
                     _ => Json(Failed($"No existe el recurso {request.Url.AbsolutePath}"), 404)
                 };
             Console.WriteLine($"{request.HttpMethod} {request.RawUrl} -> {reply.Status}");
@@ -186,6 +188,7 @@ namespace LocalServers
                 "0600/91/5016" => UnblockCard,
                 "0600/91/2250" => GenerateToken,
                 "0600/91/5012" => RegisterAccount,
+                "0200/40/9568" => Transfer,
                 _ => null
             };
             if (transaction == null)

@@ -132,7 +132,13 @@ namespace BilleteraMovil.ViewModels
                     else
                     {
                         var responseAccountsAssociated = await responseTaskAccountAssociated;
-                        if (responseAccountsAssociated != null)
+                        // The credit product's accounts are read back from the credit cache
+                        // (GetAccountAssociatedExternalCredit), not from the debit card's.
+                        if (responseAccountsAssociated != null && productId == 4)
+                        {
+                            UtilitiesCachedData.SaveAccountsAssociatedToUserProductCredit(responseAccountsAssociated);
+                        }
+                        else if (responseAccountsAssociated != null)
                         {
                             SaveAccountsAssociated(responseAccountsAssociated);
                         }

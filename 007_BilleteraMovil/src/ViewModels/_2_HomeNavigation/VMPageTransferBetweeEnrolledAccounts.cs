@@ -125,6 +125,14 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                             TransferBetweenAccounts.NameSelectedAccount = SelectedAccount;
                             TransferBetweenAccounts.idOwnerProductOwnerAccountTypeOrigin = selectedAccount.OwnerProductOwnerAccountTypeOriginId.ToString();
                         }
+                        // The only origin account type is chosen here, not in the account popup,
+                        // so its destination accounts are loaded here as that popup's handler does.
+                        Device.BeginInvokeOnMainThread(async () =>
+                        {
+                            await BilleteraMovil.Helpers.Extension.UtilitiesCoreWalletExtension.CallControlLoadingPopUp("Cargando...");
+                            _registeredAccountsDestinationByUser = await Helpers.Utilities.CoreWallet.UtilitiesCoreWallet.GetRegisteredAccounts(Convert.ToInt32(TransferBetweenAccounts.idOwnerProductOwnerAccountTypeOrigin));
+                            await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
+                        });
                     });
                 }
             }

@@ -36,7 +36,13 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Transfers
         {
             Color fieldColor = Color.FromRgb(252, 246, 242);
 
-            Color ResourceColor(string key) => (Color)Application.Current.Resources[key];
+            // The colors are in the dictionary App.xaml merges by Source, which the indexer does
+            // not search; TryGetValue does.
+            Color ResourceColor(string key)
+            {
+                Application.Current.Resources.TryGetValue(key, out object color);
+                return (Color)color;
+            }
 
             ImageSource ResourceImage(string source) =>
                 (ImageSource)((IMarkupExtension)new ImageResources { Source = source }).ProvideValue(null);
