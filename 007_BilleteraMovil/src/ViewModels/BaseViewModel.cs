@@ -132,8 +132,8 @@ namespace BilleteraMovil.ViewModels
                     else
                     {
                         var responseAccountsAssociated = await responseTaskAccountAssociated;
-                        // The credit product's accounts are read back from the credit cache
-                        // (GetAccountAssociatedExternalCredit), not from the debit card's.
+                        // The credit product (4) has a cache of its own, the one
+                        // GetAccountAssociatedExternalCredit reads.
                         if (responseAccountsAssociated != null && productId == 4)
                         {
                             UtilitiesCachedData.SaveAccountsAssociatedToUserProductCredit(responseAccountsAssociated);
