@@ -32,9 +32,12 @@ namespace Host
                 shown = app.MainPage;
                 if (shown == null)
                     return;
-                // A new root drops the modal pages shown over the old one, as the platform does.
-                while (shown.Navigation.ModalStack.Count > 0)
-                    shown.Navigation.PopModalAsync(false);
+                // A new root drops the modal pages shown over the old one, as the platform does,
+                // from the application's own stack (a Shell root would route each pop through its
+                // routes, and the pops would not finish while this runs).
+                INavigation modals = app.NavigationProxy;
+                while (modals.ModalStack.Count > 0)
+                    modals.PopModalAsync(false);
                 HostPlatform.EnablePage(shown);
                 shown.SendAppearing();
             }

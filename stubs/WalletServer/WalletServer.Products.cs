@@ -174,7 +174,7 @@ namespace LocalServers
             return reply;
         }
 
-        /// <summary>2250: a six-digit token for the user's account of type ProductAcctId, good for 30 minutes and one use.</summary>
+        /// <summary>2250: a six-digit token for the user's account of type ProductAcctId, good for 30 minutes and one use, also sent to the user's phone.</summary>
         private JsonObject GenerateToken(BankUser user, JsonObject message)
         {
             BankAccount account = Products.Where(p => p.Document == user.DocumentNumber).SelectMany(p => p.Accounts)
@@ -183,6 +183,8 @@ namespace LocalServers
                 return Answer(message, "14", "Cuenta no disponible");
             var token = new IssuedToken { User = user, Account = account, Code = Digits(6), Expires = DateTime.UtcNow.AddMinutes(30) };
             tokens.Add(token);
+            Outbox.Add($"{user.Phone}: Tu token es {token.Code}");
+            Console.WriteLine($"SMS {Outbox[^1]}");
             var reply = Answer(message, "00");
             reply["Token"] = token.Code;
             return reply;

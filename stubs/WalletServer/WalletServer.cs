@@ -63,6 +63,7 @@ namespace LocalServers
             Users = Read<List<BankUser>>(dataFolder, "users.json");
             Products = Read<List<BankProduct>>(dataFolder, "bank.json");
             Pages = Read<Dictionary<string, WebPage>>(dataFolder, "pages.json");
+            Payments = Read<BankPayments>(dataFolder, "payments.json");
         }
 
         private static T Read<T>(string dataFolder, string file) =>
@@ -186,6 +187,10 @@ namespace LocalServers
                 "0600/91/5016" => UnblockCard,
                 "0600/91/2250" => GenerateToken,
                 "0600/91/5012" => RegisterAccount,
+                "0200/00/9570" => PhoneRecharge,
+                "0200/32/9002" => ConsultInvoice,
+                "0200/50/9569" => PayInvoice,
+                "0200/32/9003" => InvoiceTicket,
                 _ => null
             };
             if (transaction == null)

@@ -163,8 +163,9 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.LocalResources
             ServiceColumns + " FROM Services AS s" + ServiceJoins + " WHERE s.Parent = ? ORDER BY os.\"Order\"";
 
         internal static string GetAllServicesProvidersByService =>
-            "SELECT DISTINCT sp.Id AS ServicesProviderId, sp.Name AS ServicesProviderName, sp.Name AS Label, os.Service AS ServiceId, NULL AS Icon" +
-            " FROM OwnersServices AS os INNER JOIN OwnersServicesServicesProvidersAgreementsAuthorizers AS osspaa ON osspaa.OwnerService = os.Id" +
+            "SELECT DISTINCT sp.Id AS ServicesProviderId, sp.Name AS ServicesProviderName, l.Label AS Label, os.Service AS ServiceId, NULL AS Icon" +
+            " FROM OwnersServices AS os LEFT OUTER JOIN OwnersLabels AS ol ON ol.Id = os.OwnerLabel LEFT OUTER JOIN Labels AS l ON l.Id = ol.Label" +
+            " INNER JOIN OwnersServicesServicesProvidersAgreementsAuthorizers AS osspaa ON osspaa.OwnerService = os.Id" +
             " INNER JOIN ServicesProvidersAgreementsAuthorizers AS spaa ON spaa.Id = osspaa.ServiceProviderAgreementAuthorizer" +
             " INNER JOIN ServicesProviders AS sp ON sp.Id = spaa.ServiceProvider WHERE os.Service = ? ORDER BY sp.Name";
 
