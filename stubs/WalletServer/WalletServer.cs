@@ -4,7 +4,8 @@
 // server, for the device's network check), the sign-in pages (WalletServer.SignIn.cs), the
 // user's resources (WalletServer.Users.cs), the bank's pages and banner traces
 // (WalletServer.Home.cs), the registrations of the screens only the app's navigation helpers
-// open (WalletServer.Screens.cs) and the v2/financial transactions, dispatched on
+// open (WalletServer.Screens.cs), the deletion of a registered account (WalletServer.Transfers.cs)
+// and the v2/financial transactions, dispatched on
 // their message type, transaction type and extended type. Any other path gets a 404.
 using System;
 using System.Collections.Generic;
@@ -63,6 +64,7 @@ namespace LocalServers
             Users = Read<List<BankUser>>(dataFolder, "users.json");
             Products = Read<List<BankProduct>>(dataFolder, "bank.json");
             Pages = Read<Dictionary<string, WebPage>>(dataFolder, "pages.json");
+            Payments = Read<BankPayments>(dataFolder, "payments.json");
         }
 
         private static T Read<T>(string dataFolder, string file) =>
@@ -124,6 +126,7 @@ namespace LocalServers
                     ("POST", ["pages", "encuesta"]) => AnswerSurvey(Form(body)),
                     ("GET", _) when Pages.ContainsKey(string.Join("/", path)) => ShowPage(string.Join("/", path)),
                     ("POST", ["getaccounts"]) => GetAccounts(Parse(body)),
+                    ("DELETE", ["registeredaccount", var id]) => DeleteRegisteredAccount(request, id),
                     _ => Json(Failed($"No existe el recurso {request.Url.AbsolutePath}"), 404)
                 };
             Console.WriteLine($"{request.HttpMethod} {request.RawUrl} -> {reply.Status}");
@@ -191,6 +194,11 @@ namespace LocalServers
                 "0600/91/5011" => ActivateCard,
                 "0600/92" => ChangePin,
                 "0600/91/5020" => ReassignPin,
+                "0200/40/9568" => Transfer,
+                "0200/00/9570" => PhoneRecharge,
+                "0200/32/9002" => ConsultInvoice,
+                "0200/50/9569" => PayInvoice,
+                "0200/32/9003" => InvoiceTicket,
                 _ => null
             };
             if (transaction == null)
