@@ -26,8 +26,10 @@ namespace Host
         /// <summary>The page last shown: a page that comes into view gets Appearing, the one it covers Disappearing.</summary>
         static Page shown;
 
-        /// <summary>The application whose navigation draws the screen.</summary>
-        Application watched;
+        /// <summary>The application and navigation page whose navigation draws the screen, and whether a drawing is on its way.</summary>
+        Application watchedApp;
+        NavigationPage watchedNavigation;
+        bool drawing;
 
         public Screen()
         {
@@ -45,7 +47,7 @@ namespace Host
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Application, Xamarin.Essentials.ShareTextRequest>(this, Xamarin.Essentials.Share.RequestSignalName);
             HostPlatform.UriOpened -= OnUriOpened;
-            HostPlatform.Run(Unwatch);
+            HostPlatform.Run(() => Watch(null, null));
         }
 
         void OnUriOpened(Uri uri) => Hand($"-- opened: {uri}");
@@ -210,7 +212,7 @@ namespace Host
             if (main == null)
                 return screen;
             HostPlatform.EnablePage(main);
-            Watch(Application.Current);
+            Watch(Application.Current, main as NavigationPage);
             var modals = main.Navigation.ModalStack;
             var page = screen.Current(modals.Count > 0 ? modals[modals.Count - 1] : main);
             if (page != shown)
@@ -239,37 +241,49 @@ namespace Host
 
         /// <summary>
         /// As on a device, a page pushed or popped appears when the navigation happens, not when the
-        /// screen is next drawn: each navigation of the application draws the screen on the main
-        /// thread's next turn.
+        /// screen is next drawn: a navigation of the main NavigationPage, or a modal page, draws the
+        /// screen on the main thread's next turn.
         /// </summary>
-        void Watch(Application app)
+        void Watch(Application app, NavigationPage navigation)
         {
-            if (app == watched)
-                return;
-            Unwatch();
-            watched = app;
-            app.DescendantAdded += OnNavigated;
-            app.DescendantRemoved += OnNavigated;
-            app.ModalPushed += OnNavigated;
-            app.ModalPopped += OnNavigated;
-        }
-
-        void Unwatch()
-        {
-            if (watched == null)
-                return;
-            watched.DescendantAdded -= OnNavigated;
-            watched.DescendantRemoved -= OnNavigated;
-            watched.ModalPushed -= OnNavigated;
-            watched.ModalPopped -= OnNavigated;
-            watched = null;
+            if (app != watchedApp)
+            {
+                if (watchedApp != null)
+                {
+                    watchedApp.ModalPushed -= OnNavigated;
+                    watchedApp.ModalPopped -= OnNavigated;
+                }
+                if ((watchedApp = app) != null)
+                {
+                    app.ModalPushed += OnNavigated;
+                    app.ModalPopped += OnNavigated;
+                }
+            }
+            if (navigation != watchedNavigation)
+            {
+                if (watchedNavigation != null)
+                {
+                    watchedNavigation.Pushed -= OnNavigated;
+                    watchedNavigation.Popped -= OnNavigated;
+                }
+                if ((watchedNavigation = navigation) != null)
+                {
+                    navigation.Pushed += OnNavigated;
+                    navigation.Popped += OnNavigated;
+                }
+            }
         }
 
         void OnNavigated(object sender, EventArgs e)
         {
-            if (e is ElementEventArgs added && !(added.Element is Page))
+            if (drawing)
                 return;
-            Device.BeginInvokeOnMainThread(() => Render());
+            drawing = true;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                drawing = false;
+                Render();
+            });
         }
 
         /// <summary>Answers a dialog; null (the back button) is "no" for an alert and no option for a sheet.</summary>
