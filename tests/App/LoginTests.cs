@@ -128,7 +128,7 @@ namespace BilleteraMovil.Tests.App
         public void TheSessionEndsAfterTheOwnersSessionTime()
         {
             using var run = new AppRun();
-            run.Server.TablesOwner["Owners"][0]["SessionTimeOut"] = "00:00:03";
+            run.Server.TablesOwner["Owners"][0]["SessionTimeOut"] = "00:00:10";
             run.StartLoggedIn();
 
             run.RestartApp();

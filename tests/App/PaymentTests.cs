@@ -61,6 +61,12 @@ namespace BilleteraMovil.Tests.App
             Assert.Matches(@"Valor\s+\$10,000\s+Información de la recarga\s+Móvil Andina\s+3001234567\s+Información del producto origen\s+Tarjeta Naranja\s+Subsidio familiar", summary);
             run.Screen.Back();
             run.Screen.Tap("Aceptar");
+            // The option's survey (J17) opens over the home; its answer reaches the server.
+            run.Screen.WaitFor(text => text.Contains("entry calificacion (De 1 a 5)"), 30);
+            run.Screen.Type("calificacion", "5");
+            run.Screen.Tap("Enviar");
+            run.Screen.WaitFor(text => run.Server.SurveyAnswers.Contains("5"), 30);
+            run.Screen.Tap("SfButton");
             run.Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil"), 30);
             run.Screen.Tap("Débito");
             run.Screen.WaitFor(text => text.Contains("Cuenta: 3001020304") && text.Contains("$340,000") && !text.Contains("Cargando..."), 30);

@@ -203,9 +203,14 @@ namespace BilleteraMovil.ViewModels
         /// </summary>
         public static async Task ShowSurveyForOption(bool returnToPreviousViewFromWebView = false)
         {
-            if (!string.IsNullOrEmpty(CachedData.OptionSurveyNavigationView))
+            // The callers set the new main page first (AppNavigationPage.SetMainPage posts it to
+            // the main thread, and a new PageShell clears the option's survey): the survey is read
+            // now and goes over that page once it is in place.
+            string surveyNavigationView = CachedData.OptionSurveyNavigationView;
+            await Task.Yield();
+            if (!string.IsNullOrEmpty(surveyNavigationView))
             {
-                NavegationViewPageOption navegationViewPageOption = GetPageFromNavegationView(CachedData.OptionSurveyNavigationView,
+                NavegationViewPageOption navegationViewPageOption = GetPageFromNavegationView(surveyNavigationView,
                     returnToPreviousViewFromWebView, true);
                 await Application.Current.MainPage.Navigation.PushModalAsync(
                    navegationViewPageOption.Page, true);
