@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using LocalServers;
 using Telnotor.Net.Mobile.Wallet.Core.DataAccess;
@@ -59,6 +60,16 @@ namespace BilleteraMovil.Tests.App
             StartApp();
             LogIn(documentNumber);
             return Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil") && !text.Contains("-- popup"), 60);
+        }
+
+        /// <summary>Closes the notice above the keypad and types the token the bank sent to the phone, and OK.</summary>
+        public void TypeToken()
+        {
+            Screen.WaitFor(text => text.Contains("Ingresa el valor OTP recibido") && text.Contains("-- popup"), 30);
+            Screen.Back();
+            foreach (char digit in Server.Outbox.Last().Split(' ').Last())
+                Screen.Tap(digit.ToString());
+            Screen.Tap("OK");
         }
 
         public void Dispose()

@@ -24,16 +24,6 @@ namespace BilleteraMovil.Tests.App
             run.Screen.Pick(1);
         }
 
-        /// <summary>Closes the notice above the keypad and types the token the bank sent to the phone, and OK.</summary>
-        static void TypeToken(AppRun run)
-        {
-            run.Screen.WaitFor(text => text.Contains("Ingresa el valor OTP recibido") && text.Contains("-- popup"), 30);
-            run.Screen.Back();
-            foreach (char digit in run.Server.Outbox.Last().Split(' ').Last())
-                run.Screen.Tap(digit.ToString());
-            run.Screen.Tap("OK");
-        }
-
         /// <summary>Opens the phone recharge from the home and chooses the account, the operator (1 Conecta Celular, 2 Móvil Andina), the phone and the value.</summary>
         static void FillRecharge(AppRun run, int mobileOperator, int value)
         {
@@ -55,7 +45,7 @@ namespace BilleteraMovil.Tests.App
         {
             using var run = new AppRun();
             FillRecharge(run, mobileOperator: 2, value: 2);
-            TypeToken(run);
+            run.TypeToken();
 
             string summary = run.Screen.WaitFor(text => text.Contains("Recarga Celular Exitosa") && text.Contains("fue recargada exitosamente"), 30);
             Assert.Matches(@"Valor\s+\$10,000\s+Información de la recarga\s+Móvil Andina\s+3001234567\s+Información del producto origen\s+Tarjeta Naranja\s+Subsidio familiar", summary);
@@ -105,7 +95,7 @@ namespace BilleteraMovil.Tests.App
             Assert.Matches(@"Servicio\s+Pago de facturas\s+Proveedor\s+Energía del Sur\s+Número de referencia\s+1002003001\s+Valor a pagar\s+entry  \(Valor a pagar\): \$85,400\.00", consulted);
             PickDebitAccount(run);
             run.Screen.Tap("Pagar");
-            TypeToken(run);
+            run.TypeToken();
 
             string summary = run.Screen.WaitFor(text => text.Contains("Ver soporte del pago"), 30);
             var invoice = run.Server.Payments.Invoices.Find(i => i.Reference == "1002003001");

@@ -24,14 +24,19 @@ namespace BilleteraMovil.Tests.App
             run.Screen.Pick(int.Parse(Regex.Match(list, @"(\d+)\. " + Regex.Escape(item)).Groups[1].Value));
         }
 
-        /// <summary>Closes the notice above the keypad and types the token the bank sent to the phone, and OK.</summary>
-        static void TypeToken(AppRun run)
+        /// <summary>Opens the registration and fills it but for the alias: the user's subsidy account as origin, the brother's document and account.</summary>
+        static void FillRegistration(AppRun run)
         {
-            run.Screen.WaitFor(text => text.Contains("Ingresa el valor OTP recibido") && text.Contains("-- popup"), 30);
-            run.Screen.Back();
-            foreach (char digit in run.Server.Outbox.Last().Split(' ').Last())
-                run.Screen.Tap(digit.ToString());
-            run.Screen.Tap("OK");
+            OpenTransferOption(run, "Inscribir una cuenta");
+            run.Screen.WaitFor(text => text.Contains("Registra una cuenta"), 30);
+            run.Screen.Tap("Indica el producto");
+            PickItem(run, "Tarjeta Naranja");
+            run.Screen.Tap("Indica la cuenta");
+            PickItem(run, "Subsidio familiar");
+            run.Screen.Tap("Tipo de documento");
+            PickItem(run, "Cédula de ciudadanía");
+            run.Screen.Type("Número de documento", "1030405060");
+            run.Screen.Type("Número de cuenta", "3001030405");
         }
 
         /// <summary>The user's brother's account at the bank, registered as 5012 leaves it (a "Subsidio familiar" account, destination 3001).</summary>
@@ -83,20 +88,10 @@ namespace BilleteraMovil.Tests.App
         public void AnAccountIsRegisteredWithTheTokenAndShowsInTheList()
         {
             using var run = new AppRun();
-            OpenTransferOption(run, "Inscribir una cuenta");
-            run.Screen.WaitFor(text => text.Contains("Registra una cuenta"), 30);
-
-            run.Screen.Tap("Indica el producto");
-            PickItem(run, "Tarjeta Naranja");
-            run.Screen.Tap("Indica la cuenta");
-            PickItem(run, "Subsidio familiar");
-            run.Screen.Tap("Tipo de documento");
-            PickItem(run, "Cédula de ciudadanía");
-            run.Screen.Type("Número de documento", "1030405060");
-            run.Screen.Type("Número de cuenta", "3001030405");
+            FillRegistration(run);
             run.Screen.Type("Alias", "Hermano");
             run.Screen.Tap("Registrar cuenta");
-            TypeToken(run);
+            run.TypeToken();
 
             string summary = run.Screen.WaitFor(text => text.Contains("¡Cuenta inscrita exitosamente!"), 30);
             Assert.Matches(@"Se ha inscrito la cuenta\s+Subsidio familiar\s+3001030405\s+Información del titular de la cuenta\s+Cédula de ciudadanía\s+1030405060\s+Hermano", summary);
@@ -125,7 +120,7 @@ namespace BilleteraMovil.Tests.App
             ChooseDestination(run);
             run.Screen.Type("txtTransferAmount", "50000");
             run.Screen.Tap("Transferir");
-            TypeToken(run);
+            run.TypeToken();
 
             string summary = run.Screen.WaitFor(text => text.Contains("¡Transferencia exitosa!"), 30);
             Assert.Matches(@"\$50,000[\s\S]*Tarjeta Naranja[\s\S]*Subsidio familiar[\s\S]*Hermano[\s\S]*3001030405", summary);
@@ -152,7 +147,7 @@ namespace BilleteraMovil.Tests.App
             ChooseDestination(run);
             run.Screen.Type("txtTransferAmount", "1300000");
             run.Screen.Tap("Transferir");
-            TypeToken(run);
+            run.TypeToken();
 
             run.Screen.WaitFor(text => text.Contains("Transacción declinada: fondos insuficientes"), 30);
             // OK again on the keypad, which still holds the token: the declined transfer used it up.
@@ -167,16 +162,7 @@ namespace BilleteraMovil.Tests.App
         public void AnEmptyAliasOrAmountIsRefusedBeforeAnyToken()
         {
             using var run = new AppRun();
-            OpenTransferOption(run, "Inscribir una cuenta");
-            run.Screen.WaitFor(text => text.Contains("Registra una cuenta"), 30);
-            run.Screen.Tap("Indica el producto");
-            PickItem(run, "Tarjeta Naranja");
-            run.Screen.Tap("Indica la cuenta");
-            PickItem(run, "Subsidio familiar");
-            run.Screen.Tap("Tipo de documento");
-            PickItem(run, "Cédula de ciudadanía");
-            run.Screen.Type("Número de documento", "1030405060");
-            run.Screen.Type("Número de cuenta", "3001030405");
+            FillRegistration(run);
 
             run.Screen.Tap("Registrar cuenta");
             run.Screen.WaitFor(text => text.Contains("Es necesario describir el alias para identificar la cuenta"), 30);
