@@ -133,10 +133,11 @@ namespace BilleteraMovil.Tests.App
 
             run.RestartApp();
             run.LogIn("1020304050");
-            run.Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil"), 60);
 
-            // The alert may come before the sign-in page has loaded.
-            run.Screen.WaitFor(shown => shown.Contains("Tu sesión ha caducado") && shown.Contains("web: http://localhost:5080/connect/"), 30);
+            // The session starts only once the home shell is set, so the alert follows a sign-in that
+            // reached home (on a slow machine home may not be drawn before the 10 s are over); it may
+            // come before the sign-in page has loaded.
+            run.Screen.WaitFor(shown => shown.Contains("Tu sesión ha caducado") && shown.Contains("web: http://localhost:5080/connect/"), 90);
         }
     }
 }
