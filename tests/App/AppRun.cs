@@ -29,9 +29,18 @@ namespace BilleteraMovil.Tests.App
             if (Directory.Exists(device))
                 Directory.Delete(device, true);
             Xamarin.Essentials.FileSystem.DeviceFolder = device;
-            // A new process starts without the home page that an earlier run kept in memory.
-            typeof(BilleteraMovil.App).GetProperty("HomePage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
             Host.Program.Start();
+            return StartProcess();
+        }
+
+        /// <summary>
+        /// Starts the app as a new process: without the home page and the running session that an
+        /// earlier run kept in memory (a session left running would end this run's session early).
+        /// </summary>
+        Screen StartProcess()
+        {
+            typeof(BilleteraMovil.App).GetProperty("HomePage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+            Telnotor.Net.Mobile.Wallet.Core.Utilities.Task.TaskAppSessionManager.Instance.ExecuteEndSession(fromClose: false);
             Screen = new Screen();
             HostApp.Start(() => new BilleteraMovil.App());
             return Screen;
@@ -41,9 +50,7 @@ namespace BilleteraMovil.Tests.App
         public Screen RestartApp()
         {
             Screen.Dispose();
-            Screen = new Screen();
-            HostApp.Start(() => new BilleteraMovil.App());
-            return Screen;
+            return StartProcess();
         }
 
         /// <summary>Signs in on the sign-in page with a document number.</summary>
