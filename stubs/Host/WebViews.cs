@@ -1,7 +1,8 @@
 // Stand-in for the device's web engine behind the app's WebViews, as text: a WebView on screen
 // loads its URL source (Navigating for each address, redirects followed by hand, cookies kept in
 // one container, then Navigated), and the page is shown as its text lines, its form fields and
-// its submit buttons; typing fills a field and a tap on a button submits its form.
+// its submit buttons (read with AngleSharp's HTML parser); typing fills a field and a tap on a
+// button submits its form.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +11,9 @@ using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
+using AngleSharp.Dom;
+using AngleSharp.Html.Dom;
+using AngleSharp.Html.Parser;
 using Xamarin.Forms;
 
 namespace Host
@@ -20,16 +24,13 @@ namespace Host
         static readonly HttpClient http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = cookies });
         static readonly ConditionalWeakTable<WebView, Browser> browsers = new ConditionalWeakTable<WebView, Browser>();
 
-        static readonly Regex tokens = new Regex(@"<!--.*?-->|<[!?][^>]*>|<(script|style|head)\b.*?</\1\s*>|<(/?)([a-zA-Z][\w-]*)((?:[^>""']|""[^""]*""|'[^']*')*)>|[^<]+|<",
-            RegexOptions.Singleline | RegexOptions.IgnoreCase);
-        static readonly Regex attributes = new Regex(@"([\w:-]+)(?:\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+)))?");
         static readonly HashSet<string> blocks = new HashSet<string> { "p", "div", "h1", "h2", "h3", "h4", "h5", "h6", "li", "ul", "ol", "label", "br", "hr",
             "tr", "td", "th", "table", "form", "section", "article", "header", "footer", "main", "nav", "fieldset", "legend", "select", "option", "body" };
 
         /// <summary>What a WebView shows: the source it was given, the address loaded and the page's parts.</summary>
         sealed class Browser
         {
-            public WebViewSource Source;
+            public UrlWebViewSource Source;
             public string Requested;
             public string Url;
             public List<Part> Parts = new List<Part>();
@@ -40,12 +41,7 @@ namespace Host
         sealed class Part
         {
             public string Kind, Name, Placeholder, Value, Text;
-            public Form Form;
-        }
-
-        sealed class Form
-        {
-            public string Action, Method;
+            public IHtmlFormElement Form;
         }
 
         /// <summary>The lines a WebView shows, the first its address; a source not loaded yet starts loading.</summary>
@@ -57,9 +53,7 @@ namespace Host
                 (browser.Source, browser.Requested) = (url, url.Url);
                 Go(view, browser, url.Url, null);
             }
-            else if (view.Source is HtmlWebViewSource html && (html != browser.Source || html.Html != browser.Requested))
-                (browser.Source, browser.Requested, browser.Url, browser.Parts) = (html, html.Html, html.BaseUrl, Parse(html.Html ?? ""));
-            var lines = new List<(string, string[], Action, Action<string>)> { ($"web: {browser.Url ?? (view.Source as UrlWebViewSource)?.Url ?? "(html)"}", null, null, null) };
+            var lines = new List<(string, string[], Action, Action<string>)> { ($"web: {browser.Url ?? (view.Source as UrlWebViewSource)?.Url}", null, null, null) };
             foreach (var part in browser.Parts)
             {
                 var keys = new[] { part.Name, part.Placeholder, part.Text }.Where(k => !string.IsNullOrEmpty(k)).ToArray();
@@ -129,77 +123,75 @@ namespace Host
                 .Select(p => new KeyValuePair<string, string>(p.Name, p.Value ?? "")).ToList();
             if (button.Name != null)
                 values.Add(new KeyValuePair<string, string>(button.Name, button.Value ?? ""));
-            var action = new Uri(new Uri(browser.Url), form.Action ?? "");
-            if (form.Method == "post")
+            var action = new Uri(new Uri(browser.Url), form.GetAttribute("action") ?? "");
+            if (string.Equals(form.Method, "post", StringComparison.OrdinalIgnoreCase))
                 Go(view, browser, action.AbsoluteUri, new FormUrlEncodedContent(values));
             else
                 Go(view, browser, new UriBuilder(action) { Query = string.Join("&", values.Select(v => Uri.EscapeDataString(v.Key) + "=" + Uri.EscapeDataString(v.Value))) }.Uri.AbsoluteUri, null);
         }
 
-        /// <summary>A page's parts from simple HTML: text broken into lines at block tags, inputs, text areas and buttons, each in its form.</summary>
+        /// <summary>A page's parts: its body's text broken into lines at block elements, its inputs, text areas and buttons, each with its form.</summary>
         static List<Part> Parse(string html)
         {
             var parts = new List<Part>();
             var line = new StringBuilder();
-            StringBuilder inner = null;
-            Part open = null;
-            Form form = null;
-            string Text(StringBuilder text) => Regex.Replace(WebUtility.HtmlDecode(text.ToString()), @"\s+", " ").Trim();
+            string Text(string text) => Regex.Replace(text, @"\s+", " ").Trim();
             void Flush()
             {
-                if (Text(line) is var text && text != "")
+                if (Text(line.ToString()) is var text && text != "")
                     parts.Add(new Part { Kind = "text", Text = text });
                 line.Clear();
             }
-            foreach (Match token in tokens.Matches(html))
+            Part Field(IElement field, string kind, IHtmlFormElement form) => new Part
             {
-                if (!token.Groups[3].Success)
-                {
-                    if (!token.Value.StartsWith("<!") && !token.Value.StartsWith("<?") && !token.Groups[1].Success)
-                        (inner ?? line).Append(token.Value);
-                    continue;
-                }
-                var tag = token.Groups[3].Value.ToLowerInvariant();
-                bool closing = token.Groups[2].Value == "/";
-                var a = attributes.Matches(token.Groups[4].Value).GroupBy(m => m.Groups[1].Value.ToLowerInvariant())
-                    .ToDictionary(g => g.Key, g => WebUtility.HtmlDecode(g.First().Groups[2].Value + g.First().Groups[3].Value + g.First().Groups[4].Value));
-                string type = a.TryGetValue("type", out var t) ? t.ToLowerInvariant() : null;
-                Part Field(string kind) => new Part { Kind = kind, Name = a.GetValueOrDefault("name"), Placeholder = a.GetValueOrDefault("placeholder"), Value = a.GetValueOrDefault("value"), Form = form };
-                if (tag == "form")
-                {
-                    Flush();
-                    form = closing ? null : new Form { Action = a.GetValueOrDefault("action"), Method = a.GetValueOrDefault("method")?.ToLowerInvariant() };
-                }
-                else if (tag == "input" && (type == "submit" || type == "image"))
-                {
-                    Flush();
-                    var button = Field("submit");
-                    button.Text = button.Value ?? "Submit";
-                    parts.Add(button);
-                }
-                else if (tag == "input" && type != "button" && type != "reset" && type != "checkbox" && type != "radio" && type != "file")
-                {
-                    Flush();
-                    parts.Add(Field(type == "hidden" || type == "password" ? type : "entry"));
-                }
-                else if ((tag == "button" || tag == "textarea") && !closing)
-                {
-                    Flush();
-                    (open, inner) = (Field(tag == "textarea" ? "entry" : type == "button" || type == "reset" ? "text" : "submit"), new StringBuilder());
-                }
-                else if ((tag == "button" || tag == "textarea") && closing && open != null)
-                {
-                    if (tag == "textarea")
-                        open.Value = WebUtility.HtmlDecode(inner.ToString());
-                    else
-                        open.Text = Text(inner);
-                    if (open.Kind != "text" || open.Text != "")
-                        parts.Add(open);
-                    (open, inner) = (null, null);
-                }
-                else if (blocks.Contains(tag))
-                    Flush();
+                Kind = kind, Name = field.GetAttribute("name"), Placeholder = field.GetAttribute("placeholder"), Value = field.GetAttribute("value"), Form = form
+            };
+            void Walk(INode node)
+            {
+                foreach (INode child in node.ChildNodes)
+                    switch (child)
+                    {
+                        case IText text:
+                            line.Append(text.Data);
+                            break;
+                        case IHtmlScriptElement or IHtmlStyleElement:
+                            break;
+                        case IHtmlInputElement input when input.Type is "submit" or "image":
+                            Flush();
+                            var submit = Field(input, "submit", input.Form);
+                            submit.Text = submit.Value ?? "Submit";
+                            parts.Add(submit);
+                            break;
+                        case IHtmlInputElement input when input.Type is not ("button" or "reset" or "checkbox" or "radio" or "file"):
+                            Flush();
+                            parts.Add(Field(input, input.Type is "hidden" or "password" ? input.Type : "entry", input.Form));
+                            break;
+                        case IHtmlInputElement:
+                            break;
+                        case IHtmlTextAreaElement area:
+                            Flush();
+                            var entry = Field(area, "entry", area.Form);
+                            entry.Value = area.Value;
+                            parts.Add(entry);
+                            break;
+                        case IHtmlButtonElement button:
+                            Flush();
+                            var part = Field(button, button.Type is "button" or "reset" ? "text" : "submit", button.Form);
+                            part.Text = Text(button.TextContent);
+                            if (part.Kind != "text" || part.Text != "")
+                                parts.Add(part);
+                            break;
+                        case IElement element when blocks.Contains(element.LocalName):
+                            Flush();
+                            Walk(element);
+                            Flush();
+                            break;
+                        default:
+                            Walk(child);
+                            break;
+                    }
             }
+            Walk(new HtmlParser().ParseDocument(html).Body);
             Flush();
             return parts;
         }

@@ -1,4 +1,4 @@
-// Stands in for the wallet server: starts the WalletServer (app version check and owner tables)
+// Stands in for the wallet server: starts the WalletServer (see WalletServer.cs for what it serves)
 // on http://localhost:<port>/, the port taken from the first argument, else WALLET_SERVER_PORT,
 // else 5080, and serves until the process is stopped.
 using System;

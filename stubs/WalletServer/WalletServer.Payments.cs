@@ -57,6 +57,11 @@ namespace LocalServers
         private BankInvoice InvoiceOf(JsonObject message) =>
             Payments.Invoices.Find(i => i.Provider == ((string)message["Payee"])?.Trim() && i.Reference == (string)message["GeneralRef1"]);
 
+        /// <summary>The decline of a consult or payment of the invoice: none, or paid already; null when it can be paid.</summary>
+        private static JsonObject Unpayable(BankInvoice invoice, JsonObject message) =>
+            invoice == null ? Answer(message, "14", "No existe una factura con esa referencia")
+            : invoice.Paid ? Answer(message, "12", "La factura ya fue pagada") : null;
+
         /// <summary>9570: recharges the phone in GeneralRef1 with the operator in Payee, debiting the token's account.</summary>
         private JsonObject PhoneRecharge(BankUser user, JsonObject message)
         {
@@ -82,10 +87,8 @@ namespace LocalServers
         private JsonObject ConsultInvoice(BankUser user, JsonObject message)
         {
             BankInvoice invoice = InvoiceOf(message);
-            if (invoice == null)
-                return Answer(message, "14", "No existe una factura con esa referencia");
-            if (invoice.Paid)
-                return Answer(message, "12", "La factura ya fue pagada");
+            if (Unpayable(invoice, message) is JsonObject decline)
+                return decline;
             var reply = Answer(message, "00");
             reply["AmountTran"] = Number(invoice.Amount * 100, 12);
             return reply;
@@ -95,10 +98,8 @@ namespace LocalServers
         private JsonObject PayInvoice(BankUser user, JsonObject message)
         {
             BankInvoice invoice = InvoiceOf(message);
-            if (invoice == null)
-                return Answer(message, "14", "No existe una factura con esa referencia");
-            if (invoice.Paid)
-                return Answer(message, "12", "La factura ya fue pagada");
+            if (Unpayable(invoice, message) is JsonObject decline)
+                return decline;
             if (Pesos(message) != invoice.Amount)
                 return Answer(message, "13", "El valor no corresponde al de la factura");
             BankAccount account = UseToken(user, (string)message["Token"]);

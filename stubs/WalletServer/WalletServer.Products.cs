@@ -183,8 +183,7 @@ namespace LocalServers
                 return Answer(message, "14", "Cuenta no disponible");
             var token = new IssuedToken { User = user, Account = account, Code = Digits(6), Expires = DateTime.UtcNow.AddMinutes(30) };
             tokens.Add(token);
-            Outbox.Add($"{user.Phone}: Tu token es {token.Code}");
-            Console.WriteLine($"SMS {Outbox[^1]}");
+            SendText(user.Phone, $"Tu token es {token.Code}");
             var reply = Answer(message, "00");
             reply["Token"] = token.Code;
             return reply;

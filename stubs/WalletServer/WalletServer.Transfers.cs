@@ -43,9 +43,9 @@ namespace LocalServers
                 && a.InternalAccountIdentification == (string)message["ToAcctId"]);
             if (registered == null)
                 return Answer(message, "14", "La cuenta destino no está inscrita");
-            if (!long.TryParse((string)message["AmountTran"], out long cents) || cents <= 0)
+            decimal amount = Pesos(message);
+            if (amount <= 0)
                 return Answer(message, "13", "Monto no válido");
-            decimal amount = cents / 100m;
             if (amount > origin.Balance)
                 return Answer(message, "51", "Fondos insuficientes");
             Post(origin, -amount, "40", "BILLETERA MOVIL", $"TRANSFERENCIA A {registered.Nickname.ToUpper()}", registered.InternalAccountIdentification);
