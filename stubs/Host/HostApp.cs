@@ -1,8 +1,10 @@
 // Stand-in for the Android activity's part in the app's life: it loads the Application, shows
 // its MainPage (Appearing, and Disappearing for the page it replaces, whose modal pages go) and
-// sends start, sleep and resume, each on the host's main thread.
+// sends start, sleep and resume, and tells the session of each user action, each on the host's
+// main thread.
 using System;
 using System.ComponentModel;
+using Telnotor.Net.Mobile.Wallet.Core.Utilities.Task;
 using Xamarin.Forms;
 
 namespace Host
@@ -45,6 +47,9 @@ namespace Host
             app.SendStart();
             Show(app, new PropertyChangedEventArgs(nameof(Application.MainPage)));
         });
+
+        /// <summary>A user's touch or key, as the activity sees each one: the session's inactivity count starts again (main thread).</summary>
+        public static void UserInteraction() => TaskAppSessionManager.Instance.ExtendSession();
 
         /// <summary>The app goes to the background (home button, another app).</summary>
         public static void Sleep(Application app) => HostPlatform.Run(app.SendSleep);

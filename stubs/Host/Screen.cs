@@ -1,7 +1,8 @@
 // Stand-in for the device's screen and touch input, driven as text: it shows the current page,
 // the top popup, a pending alert or action sheet and what the app handed to other apps since
 // the last command (an address opened, a text shared), and takes the commands tap, type, pick,
-// back and wait (tap and type reach web pages' buttons and fields too), from a console line or
+// back and wait (tap and type reach web pages' buttons and fields too; tap also the title view
+// that a navigation bar draws above the page), from a console line or
 // from tests. All UI work runs on the host's main thread; call it from another thread. Create it
 // before the app starts so that it sees every alert.
 using System;
@@ -188,13 +189,17 @@ namespace Host
             }
         }
 
-        /// <summary>Runs a command on the main thread, lets the work it posted run, and returns the new screen.</summary>
+        /// <summary>Runs a user's command on the main thread, as the activity sees it, lets the work it posted run, and returns the new screen.</summary>
         string Do(Action<ScreenText> command)
         {
             OffMainThread();
             lock (handed)
                 handed.Clear();
-            HostPlatform.Run(() => command(Render()));
+            HostPlatform.Run(() =>
+            {
+                HostApp.UserInteraction();
+                command(Render());
+            });
             HostPlatform.Run(() => { });
             return Show();
         }

@@ -1,5 +1,5 @@
-// Stand-in for the device's screen, as text: what a person sees of the current page, the popup
-// above it and a pending alert or action sheet, one line per element, and what each line is
+// Stand-in for the device's screen, as text: what a person sees of the current page (under the
+// title view that its navigation bar draws), the popup above it and a pending alert or action sheet, one line per element, and what each line is
 // (the element a tap on it reaches, the names it answers to, the list item it belongs to).
 using System;
 using System.Collections.Generic;
@@ -52,6 +52,9 @@ namespace Host
 
         public IEnumerable<ListItem> TopItems => Items.Where(i => i.Layer == layer);
 
+        /// <summary>The title view that the navigation bar above the current page draws, if any.</summary>
+        View titleView;
+
         /// <summary>The page shown for a root page: through navigation, tabs, Shell and flyout; tabs get a line.</summary>
         public Page Current(Page page)
         {
@@ -61,6 +64,7 @@ namespace Host
                 {
                     case NavigationPage navigation:
                         page = navigation.CurrentPage;
+                        titleView = NavigationPage.GetHasNavigationBar(page) ? NavigationPage.GetTitleView(page) : null;
                         break;
                     case TabbedPage tabbed:
                         AddTabs(tabbed.Children.Select(c => (c.Title, c == tabbed.CurrentPage, (Action)(() => tabbed.CurrentPage = c))));
@@ -74,9 +78,10 @@ namespace Host
                             AddTabs(shellItem.Items.Select(s => (s.Title, s == shellItem.CurrentItem,
                                 (Action)(() => ((IShellItemController)shellItem).ProposeSection(s, true)))));
                         var section = shellItem.CurrentItem;
-                        if (section.Stack.Count > 1)
-                            return section.Stack[section.Stack.Count - 1];
-                        return ((IShellContentController)section.CurrentItem).GetOrCreateContent();
+                        var content = section.Stack.Count > 1 ? section.Stack[section.Stack.Count - 1]
+                            : ((IShellContentController)section.CurrentItem).GetOrCreateContent();
+                        titleView = Shell.GetNavBarIsVisible(content) ? Shell.GetTitleView(content) : null;
+                        return content;
                     case FlyoutPage flyout:
                         page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
                         break;
@@ -91,6 +96,8 @@ namespace Host
             layer = onLayer;
             images = 0;
             Add(page, (onLayer == 1 ? "-- popup " : "== ") + page.Title + (onLayer == 1 ? "" : " =="));
+            if (onLayer == 0 && titleView != null)
+                Walk(titleView);
             Walk(page);
         }
 
@@ -237,7 +244,10 @@ namespace Host
         static void Select(ItemsView items, object data, View view)
         {
             var selectable = items as SelectableItemsView;
-            if (selectable?.SelectionMode == SelectionMode.Single)
+            // A finger on an item whose view has a tap gesture fires that gesture.
+            if (TapRecognizer(view) != null)
+                Screen.TapElement(view, null);
+            else if (selectable?.SelectionMode == SelectionMode.Single)
                 selectable.SelectedItem = data;
             else if (selectable?.SelectionMode == SelectionMode.Multiple)
                 selectable.SelectedItems.Add(data);
