@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace BilleteraMovil.Tests.App
@@ -125,18 +126,19 @@ namespace BilleteraMovil.Tests.App
         }
 
         [Fact]
-        public void TheSessionEndsAfterTheOwnersSessionTime()
+        public void TheSessionEndsAfterTheOwnersSessionTimeWithoutAUserAction()
         {
             using var run = new AppRun();
-            run.Server.TablesOwner["Owners"][0]["SessionTimeOut"] = "00:00:10";
+            run.Server.TablesOwner["Owners"][0]["SessionTimeOut"] = "00:00:20";
             run.StartLoggedIn();
 
             run.RestartApp();
             run.LogIn("1020304050");
+            run.Screen.WaitFor(shown => shown.Contains("tabs: Inicio* | Mi Perfil") && !shown.Contains("-- popup"), 60);
+            for (int action = 0; action < 4; action++, Thread.Sleep(8000))
+                Assert.DoesNotContain("Tu sesión ha caducado", run.Screen.Tap("Inicio"));
 
-            // The session starts only once the home shell is set, so the alert follows a sign-in that
-            // reached home (on a slow machine home may not be drawn before the 10 s are over); it may
-            // come before the sign-in page has loaded.
+            // Once the user stops, the session ends; the alert may come before the sign-in page has loaded.
             run.Screen.WaitFor(shown => shown.Contains("Tu sesión ha caducado") && shown.Contains("web: http://localhost:5080/connect/"), 90);
         }
     }

@@ -46,6 +46,9 @@ namespace BilleteraMovil.Tests.App
                 run.Screen.Back();
                 run.Screen.WaitFor(text => text.Contains("Estado del producto"), 10);
             }
+
+            run.Screen.Tap("Volver");
+            run.Screen.WaitFor(text => text.Contains("tabs: Inicio* | Mi Perfil"), 30);
         }
 
         [Fact]

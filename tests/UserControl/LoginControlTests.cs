@@ -50,9 +50,11 @@ namespace BilleteraMovil.Tests.UserControl
         }
 
         [Fact]
-        public Task RaisesAuthenticationWithTheEnteredData() => HostPlatform.RunAsync(async () =>
+        public Task RaisesAuthenticationWithTheEnteredDataAfterAnEmptySubmit() => HostPlatform.RunAsync(async () =>
         {
             var login = ShowLogin();
+            TapLogin(login);
+            Assert.Null(entered);
             FillValid(login);
 
             TapLogin(login);
