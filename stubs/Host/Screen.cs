@@ -2,9 +2,9 @@
 // the top popup, a pending alert or action sheet and what the app handed to other apps since
 // the last command (an address opened, a text shared), and takes the commands tap, type, pick,
 // back and wait (tap and type reach web pages' buttons and fields too; tap also the title view
-// that a navigation bar draws above the page), from a console line or
-// from tests. All UI work runs on the host's main thread; call it from another thread. Create it
-// before the app starts so that it sees every alert.
+// that a navigation bar draws above the page), from a console line or from tests. All UI work
+// runs on the host's main thread; call it from another thread. Create it before the app starts
+// so that it sees every alert.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,7 @@
 // Stand-in for the device's screen, as text: what a person sees of the current page (under the
-// title view that its navigation bar draws), the popup above it and a pending alert or action sheet, one line per element, and what each line is
-// (the element a tap on it reaches, the names it answers to, the list item it belongs to).
+// title view that its navigation bar draws), the popup above it and a pending alert or action
+// sheet, one line per element, and what each line is (the element a tap on it reaches, the names
+// it answers to, the list item it belongs to).
 using System;
 using System.Collections.Generic;
 using System.Linq;

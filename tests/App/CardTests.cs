@@ -61,6 +61,14 @@ namespace BilleteraMovil.Tests.App
             return run.Screen.WaitFor(text => text.Contains("Cambio de clave realizado exitosamente.") || text.Contains("Ha ocurrido un error al cambiar el pin"), 30);
         }
 
+        /// <summary>Closes the notice above the summary and accepts it; the card menu shows again.</summary>
+        static void BackToTheMenu(AppRun run)
+        {
+            run.Screen.Back();
+            run.Screen.Tap("Aceptar");
+            run.Screen.WaitFor(text => text.Contains("Administra tu tarjeta") && !text.Contains("-- popup"), 10);
+        }
+
         [Fact]
         public void ACardWaitingForActivationIsActivatedWithAPinAndTheCodeAndThenShowsActive()
         {
@@ -96,9 +104,7 @@ namespace BilleteraMovil.Tests.App
             string summary = ChangePin(run, "1234", "5678");
             Assert.Contains("Resumen de cambio de clave", summary);
             Assert.Equal("5678", Card(run, "1020304050").Pin);
-            run.Screen.Back();
-            run.Screen.Tap("Aceptar");
-            run.Screen.WaitFor(text => text.Contains("Administra tu tarjeta") && !text.Contains("-- popup"), 10);
+            BackToTheMenu(run);
         }
 
         [Fact]
@@ -115,9 +121,7 @@ namespace BilleteraMovil.Tests.App
 
             run.Screen.WaitFor(text => text.Contains("Clave reasignada exitosamente."), 30);
             Assert.Equal("4321", Card(run, "1020304050").Pin);
-            run.Screen.Back();
-            run.Screen.Tap("Aceptar");
-            run.Screen.WaitFor(text => text.Contains("Administra tu tarjeta") && !text.Contains("-- popup"), 10);
+            BackToTheMenu(run);
         }
 
         [Fact]
@@ -145,9 +149,7 @@ namespace BilleteraMovil.Tests.App
             using var run = new AppRun();
             OpenCardMenu(run, "1020304050");
             ChangePin(run, "1234", "5678");
-            run.Screen.Back();
-            run.Screen.Tap("Aceptar");
-            run.Screen.WaitFor(text => text.Contains("Administra tu tarjeta") && !text.Contains("-- popup"), 10);
+            BackToTheMenu(run);
 
             run.Server.UserPinKeys.Clear();
             Assert.Contains("No se pudo leer la clave, intenta de nuevo", ChangePin(run, "5678", "1357"));
@@ -157,9 +159,7 @@ namespace BilleteraMovil.Tests.App
             Assert.Contains("Cambio de clave realizado exitosamente.", ChangePin(run, "5678", "1357"));
             Assert.Equal("1357", Card(run, "1020304050").Pin);
             Assert.NotNull(run.Server.UserPinKeys.Single().Value.Kwp);
-            run.Screen.Back();
-            run.Screen.Tap("Aceptar");
-            run.Screen.WaitFor(text => text.Contains("Administra tu tarjeta") && !text.Contains("-- popup"), 10);
+            BackToTheMenu(run);
         }
     }
 }

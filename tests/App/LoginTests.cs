@@ -135,8 +135,11 @@ namespace BilleteraMovil.Tests.App
             run.RestartApp();
             run.LogIn("1020304050");
             run.Screen.WaitFor(shown => shown.Contains("tabs: Inicio* | Mi Perfil") && !shown.Contains("-- popup"), 60);
-            for (int action = 0; action < 4; action++, Thread.Sleep(8000))
+            for (int action = 0; action < 4; action++)
+            {
                 Assert.DoesNotContain("Tu sesión ha caducado", run.Screen.Tap("Inicio"));
+                Thread.Sleep(8000);
+            }
 
             // Once the user stops, the session ends; the alert may come before the sign-in page has loaded.
             run.Screen.WaitFor(shown => shown.Contains("Tu sesión ha caducado") && shown.Contains("web: http://localhost:5080/connect/"), 90);
