@@ -38,14 +38,35 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.PopUp
 
             // Only a message with this exact text, sent as an AdministratorPopUpNavegation, closes
             // the overlay; any other sender type or text is ignored.
-            MessagingCenter.Subscribe<AdministratorPopUpNavegation>(this, "Close Control Loading PopUp", async sender =>
+            MessagingCenter.Subscribe<AdministratorPopUpNavegation>(this, "Close Control Loading PopUp", CloseLoadingPopUp);
+        }
+
+        private bool _closeSubscribed = true;
+
+        private async void CloseLoadingPopUp(AdministratorPopUpNavegation sender)
+        {
+            // Skips PopAsync when no popup is open, so nothing is popped from an empty stack.
+            if (PopupNavigation.Instance.PopupStack.Count != 0)
             {
-                // Skips PopAsync when no popup is open, so nothing is popped from an empty stack.
-                if (PopupNavigation.Instance.PopupStack.Count != 0)
-                {
-                    await PopupNavigation.Instance.PopAsync(true);
-                }
-            });
+                await PopupNavigation.Instance.PopAsync(true);
+            }
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (!_closeSubscribed)
+            {
+                MessagingCenter.Subscribe<AdministratorPopUpNavegation>(this, "Close Control Loading PopUp", CloseLoadingPopUp);
+                _closeSubscribed = true;
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            MessagingCenter.Unsubscribe<AdministratorPopUpNavegation>(this, "Close Control Loading PopUp");
+            _closeSubscribed = false;
+            base.OnDisappearing();
         }
     }
 }
