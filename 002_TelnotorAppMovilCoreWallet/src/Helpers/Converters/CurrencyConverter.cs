@@ -128,9 +128,9 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Converters
             if (valueConvert.Length <= 0)
                 return 0.0D;
 
-            // Parsed in the current culture: under en-US, "1,234.50" gives 1234.5. Zero, negative
+            // Parsed in en-US, matching Convert: "1,234.50" gives 1234.5. Zero, negative
             // or unparsable text gives 0.0.
-            if (double.TryParse(valueConvert, out double resultValue))
+            if (double.TryParse(valueConvert, NumberStyles.Float | NumberStyles.AllowThousands, new CultureInfo("en-US", false), out double resultValue))
             {
                 if (resultValue <= 0)
                     return 0.0D;
