@@ -1234,11 +1234,13 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite
                                                            }).ToList()
                                                        }).ToList();
 
-            // The root level is taken from the Grandpa of the first group, so it depends on the
-            // order in which the query returns rows; if the first row is not a top-level control,
-            // the nodes above it are left out. An empty list makes First() throw
-            // InvalidOperationException, which the caller logs and rethrows.
-            return GetCreateList(TypeOwnersObjectsControlsProperties.First().Grandpa, TypeOwnersObjectsControlsProperties);
+            // The root level is taken from the Grandpa of a group whose Grandpa matches no other
+            // group's Parent, falling back to the first group. An empty list gives an empty tree.
+            if (TypeOwnersObjectsControlsProperties.Count == 0)
+                return new List<Node>();
+            var root = TypeOwnersObjectsControlsProperties.FirstOrDefault(r => !TypeOwnersObjectsControlsProperties.Any(p => p.Parent == r.Grandpa))
+                       ?? TypeOwnersObjectsControlsProperties.First();
+            return GetCreateList(root.Grandpa, TypeOwnersObjectsControlsProperties);
         }
 
         /// <summary>
