@@ -231,9 +231,9 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
            BindableProperty.Create(nameof(TextTitleButtonRememberPassword), typeof(string), typeof(CustuomLoginAuthentication), "Recordar Contraseña");
 
         /// <summary>
-        /// Defines the TextTitleButtonLoginPasswordProperty.
+        /// Defines the TextTitleButtonLoginProperty.
         /// </summary>
-        public static readonly BindableProperty TextTitleButtonLoginPasswordProperty =
+        public static readonly BindableProperty TextTitleButtonLoginProperty =
            BindableProperty.Create(nameof(TextTitleButtonLogin), typeof(string), typeof(CustuomLoginAuthentication), "Iniciar Sesión");
 
         /// <summary>

@@ -375,8 +375,8 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
         /// </summary>
         public string TextTitleButtonLogin
         {
-            get { return (string)GetValue(TextTitleButtonLoginPasswordProperty); }
-            set { SetValue(TextTitleButtonLoginPasswordProperty, value); }
+            get { return (string)GetValue(TextTitleButtonLoginProperty); }
+            set { SetValue(TextTitleButtonLoginProperty, value); }
         }
 
         /// <summary>
