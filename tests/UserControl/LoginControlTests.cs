@@ -18,13 +18,14 @@ namespace BilleteraMovil.Tests.UserControl
     {
         AuthenticationDataEventArgs entered;
 
-        CustuomLoginAuthentication ShowLogin()
+        CustuomLoginAuthentication ShowLogin(EnumRememberData remember = EnumRememberData.RememberAutenticationData, string deviceFolder = null)
         {
             var login = new CustuomLoginAuthentication
             {
                 IsVisibleIdentification = true,
                 IsVisibleEmail = true,
-                TypeRememberData = EnumRememberData.RememberAutenticationData,
+                TypeRememberData = remember,
+                IsRememberPassword = remember == EnumRememberData.RememberPasswordData,
                 RegularExpressionEmail = @"^[^@\s]+@[^@\s]+\.[a-z]+$",
                 DocumentsTypes = new System.Collections.ObjectModel.ObservableCollection<DocumentType>
                 {
@@ -33,7 +34,7 @@ namespace BilleteraMovil.Tests.UserControl
                 },
                 LoginCommand = new Command<AuthenticationDataEventArgs>(data => entered = data)
             };
-            Screen.Show(login);
+            Screen.Show(login, deviceFolder);
             return login;
         }
 
@@ -63,6 +64,26 @@ namespace BilleteraMovil.Tests.UserControl
             Assert.Equal("1234567", entered.DocumentNumber);
             Assert.Equal("ana@bank.test", entered.Email);
             Assert.Equal("secret", entered.Password);
+            await Task.CompletedTask;
+        });
+
+        /// <summary>Remembered, the user signs in from the profile view, with the entries hidden; the next start still has the whole record.</summary>
+        [Fact]
+        public Task SigningInFromTheProfileViewKeepsTheRememberedIdentity() => HostPlatform.RunAsync(async () =>
+        {
+            var login = ShowLogin(EnumRememberData.RememberPasswordData);
+            string device = Xamarin.Essentials.FileSystem.DeviceFolder;
+            FillValid(login);
+            login.FindByName<SfSwitch>("switchRememberData").IsOn = true;
+            TapLogin(login);
+
+            var profile = ShowLogin(EnumRememberData.RememberPasswordData, device);
+            Assert.False(profile.IsVisibleIdentification);
+            TapLogin(profile);
+
+            entered = null;
+            TapLogin(ShowLogin(EnumRememberData.RememberPasswordData, device));
+            Assert.Equal(("CC", "1234567", "secret"), (entered.DocumentType?.Acronym, entered.DocumentNumber, entered.Password));
             await Task.CompletedTask;
         });
 

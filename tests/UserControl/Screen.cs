@@ -11,10 +11,10 @@ namespace BilleteraMovil.Tests.UserControl
     /// </summary>
     static class Screen
     {
-        /// <summary>Shows the view on a new platform-enabled page, with a device folder of its own.</summary>
-        public static ContentPage Show(View view)
+        /// <summary>Shows the view on a new platform-enabled page, with a device folder of its own unless one is given.</summary>
+        public static ContentPage Show(View view, string deviceFolder = null)
         {
-            Xamarin.Essentials.FileSystem.DeviceFolder = Path.Combine(Path.GetTempPath(), "wallet-tests", Path.GetRandomFileName());
+            Xamarin.Essentials.FileSystem.DeviceFolder = deviceFolder ?? Path.Combine(Path.GetTempPath(), "wallet-tests", Path.GetRandomFileName());
             var page = new ContentPage { Content = view };
             HostPlatform.EnablePage(page);
             page.BindingContext = new object();

@@ -428,7 +428,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
                         data = "IsVisibleIdentification |";
                         // Assumes the stored record has a document type whenever identification is
                         // shown.
-                        txtDocumentType.Text = _rememberAuthenticationData.DocumentType.Acronym;
+                        txtDocumentType.Text = _rememberAuthenticationData.DocumentType?.Acronym;
                         txtDocumentNumber.Text = _rememberAuthenticationData.DocumentNumber;
                     }
 
@@ -758,13 +758,15 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
         /// </summary>
         private void RememberData()
         {
-            // Replaces the cached record, so fields that are not visible stay null in what gets
-            // stored.
+            // Replaces the cached record, so fields that are neither visible nor hidden behind the
+            // profile view stay null in what gets stored.
             _rememberAuthenticationData = new AuthenticationData();
 
             bool save = false;
 
-            if (IsVisibleIdentification)
+            string data = UserProfile.IsVisible ? Preferences.Get("ConfiguredAuthenticationData", string.Empty) : string.Empty;
+
+            if (IsVisibleIdentification || data.Contains("IsVisibleIdentification"))
             {
                 save = true;
                 _rememberAuthenticationData.DocumentType = (from docType in DocumentsTypes
@@ -774,19 +776,19 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
                 _rememberAuthenticationData.DocumentNumber = txtDocumentNumber.Text;
             }
 
-            if (IsVisibleEmail)
+            if (IsVisibleEmail || data.Contains("IsVisibleEmail"))
             {
                 save = true;
                 _rememberAuthenticationData.Email = txtEmail.Text;
             }
 
-            if (IsVisibleUser)
+            if (IsVisibleUser || data.Contains("IsVisibleUser"))
             {
                 save = true;
                 _rememberAuthenticationData.UserName = txtUser.Text;
             }
 
-            if (IsVisiblePhoneNumber)
+            if (IsVisiblePhoneNumber || data.Contains("IsVisiblePhoneNumber"))
             {
                 save = true;
                 _rememberAuthenticationData.PhoneNumber = txtPhoneNumber.Text;
