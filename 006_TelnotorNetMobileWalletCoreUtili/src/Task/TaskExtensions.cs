@@ -64,6 +64,10 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
             {
                 return false;
             }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         public static string GetDescription(this Enum genericEnum)
