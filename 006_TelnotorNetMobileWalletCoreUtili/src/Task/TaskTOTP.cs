@@ -12,8 +12,8 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
     public static class TaskTOTP
     {
         /// <summary>
-        /// Counts down from _validationTime and is decremented once per timer tick to drive the
-        /// progress value.
+        /// Counts down from _validationTime and is set from the remaining seconds at each timer
+        /// tick to drive the progress value.
         /// </summary>
         private static int timeLeft { get; set; }
         private static bool _renewTokenAutomatically { get; set; }
@@ -43,10 +43,10 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
             {
                 _totp = new Totp(secretKey: secretKey, totpSize: totpSize, step: validationTime, mode: algorithmMode);
             }
-            if (notifyTokenStatus)
+            if (notifyTokenStatus && !_notifyTokenStatus)
             {
-                // Each call with notifyTokenStatus starts another 2-second timer. A timer stops
-                // only when _notifyTokenStatus is false at its next tick.
+                // A call with notifyTokenStatus starts a 2-second timer unless one is already
+                // running. A timer stops only when _notifyTokenStatus is false at its next tick.
                 Device.StartTimer(TimeSpan.FromSeconds(2), Event_NotiStateTOTP);
             }
             _validationTime = validationTime;
@@ -67,7 +67,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
             if (_totp != null)
             {
                 window = _totp.RemainingSeconds(DateTime.UtcNow);
-                success = _totp.VerifyTotp(_lastGeneratedToken, out timeWindowUsed, OtpNet.VerificationWindow.RfcSpecifiedNetworkDelay);
+                success = _totp.VerifyTotp(_lastGeneratedToken, out timeWindowUsed, new OtpNet.VerificationWindow(previous: 0, future: 0));
                 if (_renewTokenAutomatically && !success)
                 {
                     _lastGeneratedToken = GetToken();
@@ -103,7 +103,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.Utilities.Task
             if (Event_NotiTOTP != null && _totp != null)
             {
                 long remainingTime = GetRemainingTime();
-                timeLeft--;
+                timeLeft = (int)remainingTime;
                 if (_renewTokenAutomatically && remainingTime <= 0)
                 {
                     //The remaining time is set to zero if it passes through a previously generated token
