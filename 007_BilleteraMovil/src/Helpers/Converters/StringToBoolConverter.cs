@@ -11,8 +11,8 @@ namespace BilleteraMovil.Helpers.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Only "1" or "true" in any letter case gives true. A null value throws.
-            return value.ToString().Equals("1") || value.ToString().ToLower().Equals("true");
+            // Only "1" or "true" in any letter case gives true. A null value gives false.
+            return value != null && (value.ToString().Equals("1") || value.ToString().ToLower().Equals("true"));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
