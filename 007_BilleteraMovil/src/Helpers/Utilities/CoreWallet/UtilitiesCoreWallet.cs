@@ -1218,7 +1218,7 @@ namespace BilleteraMovil.Helpers.Utilities.CoreWallet
             }
             if (transaction != null && transaction.ResponseCode == "00")
             {
-                return (httpResponseService as Transaction).FormData;
+                return transaction.FormData;
             }
             throw BadReponseInterfaceServiceDataCredito(transaction?.ResponseCode, "QuestionnaireRequest();",
                 $"{transaction?.AdditionalRspData}|{transaction?.AdditionalData} - Peticion: {requestData}");
@@ -1920,12 +1920,12 @@ namespace BilleteraMovil.Helpers.Utilities.CoreWallet
             // No body is sent. Resource is set to "registeredaccount/{id}" on the shared
             // configuration.
             var httpResponseService = await HttpResponse(ServiceType.GenerarToken, DataServices, null, NumberOfRetries);
-            JObject jsonResult = JObject.Parse(httpResponseService as string);
+            JObject jsonResult = httpResponseService is string ? JObject.Parse(httpResponseService as string) : null;
             if (httpResponseService is bool)
             {
                 return (bool)httpResponseService;
             }
-            else if (jsonResult.ContainsKey("succeeded") && (bool)jsonResult.GetValue("succeeded"))
+            else if (jsonResult != null && jsonResult.ContainsKey("succeeded") && (bool)jsonResult.GetValue("succeeded"))
             {
                 return (bool)jsonResult.GetValue("succeeded");
             }
