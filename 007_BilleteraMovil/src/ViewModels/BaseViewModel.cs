@@ -125,6 +125,7 @@ namespace BilleteraMovil.ViewModels
                         return;
                     }
 
+                    await Task.WhenAny(responseTaskAccountAssociated);
                     if (responseTaskAccountAssociated.Status == TaskStatus.Faulted && responseTaskAccountAssociated.Exception != null)
                     {
                         await ShowErrorGetAccountsAssociatedToUser(responseTaskAccountAssociated, productName);
@@ -312,7 +313,7 @@ namespace BilleteraMovil.ViewModels
             sectionElements.ImageSource = sectionElements.TypeImageSource switch
             {
                 Item.TypeImageInBD.MaterialDesing => (string)typeof(MaterialDesignFontIcons).GetField(sectionElements.ImageSource).GetValue(null),
-                _ => throw new NotSupportedException(),
+                _ => sectionElements.ImageSource,
             };
         }
 

@@ -356,6 +356,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 if (responseTaskAccountsAssociatedToUserProduct == null)
                     return;
 
+                await Task.WhenAny(responseTaskAccountsAssociatedToUserProduct);
                 if (responseTaskAccountsAssociatedToUserProduct.Status == TaskStatus.Faulted && responseTaskAccountsAssociatedToUserProduct.Exception != null)
                 {
                     await ShowErrorGetAccountsAssociatedToUser(responseTaskAccountsAssociatedToUserProduct, ProductName);
