@@ -213,15 +213,15 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
         {
             try
             {
-                // An Id of 0 means no service has been chosen yet; the provider list is keyed on
-                // that Id, so the lookup is skipped and a toast is shown instead.
+                // An Id of 0 means no service has been chosen yet, so the lookup is skipped and a
+                // toast is shown instead.
                 if (App.SelectedProvider.Id == 0)
                 {
                     Device.BeginInvokeOnMainThread(() => AdministratorPopUpNavegation.Instance.CallControlToastMessagePopUp("Error", "Es necesario seleccionar el servicio a pagar", TypesMessage.Error));
                     return;
                 }
                 //Consulta los datos para la respectiva categoria
-                var providers = App.BDSQLite.SelectAllServicesProvidersByService(App.SelectedProvider.Id);
+                var providers = App.BDSQLite.SelectAllServicesProvidersByService(_invoiceInformation.IdService != 0 ? _invoiceInformation.IdService : App.SelectedProvider.ServiceId.GetValueOrDefault());
                 List<Telnotor.AppMovil.CoreWallet.Models.PopUp.ItemIconDescription> itemIconDescriptions = new List<Telnotor.AppMovil.CoreWallet.Models.PopUp.ItemIconDescription>();
 
                 foreach (Provider provider in providers)
