@@ -71,7 +71,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
                         }
 
                         await SuccessGetTirilla(responseTaskGetTirilla);
-                    });
+                    }).Unwrap();
 
                     return;
                 }
@@ -117,23 +117,39 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    if (_invoice != null)
+                    try
                     {
-                        invoice.Ticket = GetTicketFormat('|', ':', transaction?.Ticket);
-
-                        if (!string.IsNullOrEmpty(invoice.Ticket.Valor))
+                        if (_invoice != null)
                         {
-                            // Formats the amount with no decimals using en-US currency rules, for
-                            // example "150000" becomes "$150,000"; decimal.Parse throws on text
-                            // that is not a number.
-                            invoice.Ticket.Valor = string.Format(new CultureInfo("en-US"), "{0:C0}", decimal.Parse(invoice.Ticket.Valor));
+                            invoice.Ticket = GetTicketFormat('|', ':', transaction?.Ticket);
+
+                            if (!string.IsNullOrEmpty(invoice.Ticket.Valor))
+                            {
+                                // Formats the amount with no decimals using en-US currency rules, for
+                                // example "150000" becomes "$150,000"; decimal.Parse throws on text
+                                // that is not a number.
+                                invoice.Ticket.Valor = string.Format(new CultureInfo("en-US"), "{0:C0}", decimal.Parse(invoice.Ticket.Valor));
+                            }
+
+                            // Cached so later taps on the receipt reuse this invoice instead of
+                            // calling the service again.
+                            App.CachedInMemoryInvoice = invoice;
+
+                            await NavigateOnFlowPublicServices(PageNavigateOnPublicServices.InvoiceDetail, invoice);
                         }
+                    }
+                    catch (Exception AppException)
+                    {
+                        _ = AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
 
-                        // Cached so later taps on the receipt reuse this invoice instead of
-                        // calling the service again.
-                        App.CachedInMemoryInvoice = invoice;
-
-                        await NavigateOnFlowPublicServices(PageNavigateOnPublicServices.InvoiceDetail, invoice);
+                        await BaseViewModel.TraceException(new AppNotificationException
+                            (
+                                AppException.Message,
+                                AppException,
+                                $"VMPageSummaryInvoice() => SuccessGetTirilla();",
+                                $"Han surgido fallas al mostrar resumen del pago de factura, por favor intenta nuevamente. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.",
+                                $"Han surgido fallas al intentar mostrar resumen del pago de factura"
+                            ));
                     }
                 });
             }
