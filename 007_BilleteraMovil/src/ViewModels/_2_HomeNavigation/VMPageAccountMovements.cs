@@ -147,10 +147,12 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                     this.AccountBalance = this.accountSelected.AvailableDalance;
                 }
 
-                // The commands are assigned after construction and raise no property change, so
-                // bindings made earlier may not see them.
+                // The commands are assigned after construction, so a property change is raised for
+                // each one to let bindings made earlier see them.
                 this.OnClickButton_RefreshListMovementXAccount = new Command(async () => await this.ActionEvent_RefreshMovementsAssociatedWithAccount());
                 this.OnClickButton_UpdateListMovementXAccount = new Command(async () => await this.ActionEvent_UpdateListMovementsAssociatedWithAccount());
+                OnPropertyChanged(nameof(OnClickButton_RefreshListMovementXAccount));
+                OnPropertyChanged(nameof(OnClickButton_UpdateListMovementXAccount));
 
                 await this.GetMovementsAssociatedWithAccount();
             }
