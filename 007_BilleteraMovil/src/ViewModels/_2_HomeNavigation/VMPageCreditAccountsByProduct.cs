@@ -78,9 +78,8 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             set
             {
                 this._accountSelected = value;
-                // Navigation runs synchronously inside the setter by blocking on the task; on the
-                // UI thread this can deadlock if the navigation continuation needs that thread.
-                this.SeeAccountMovements().Wait();
+                // Navigation is started from the setter without blocking the calling thread.
+                _ = this.SeeAccountMovements();
                 OnPropertyChanged(nameof(AccountSelected));
             }
         }
@@ -362,9 +361,8 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
                 if (CachedData.OptionSelected != 0)
                 {
-                    // The ContinueWith delegate is async, so the await finishes when the inner
-                    // task starts, not after the accounts are saved; the flags below may reset
-                    // before the list updates.
+                    // The async continuation runs on the calling context and is unwrapped, so the
+                    // await finishes after the accounts are saved.
                     await UtilitiesCoreWallet.GetAccountsAssociatedToUserProduct(CachedData.OptionSelected).ContinueWith(async responseTaskAccountAssociated =>
                     {
                         if (responseTaskAccountAssociated.Status == TaskStatus.Faulted && responseTaskAccountAssociated.Exception != null)
@@ -376,7 +374,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                             var listAccountServices = await responseTaskAccountAssociated;
                             this.SaveAccountsAssociated(listAccountServices);
                         }
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
                 }
                 else
                 {
