@@ -46,6 +46,11 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
 
                 OwnerUrl urlInfo = CachedData.GetOwnerUrlsNotReplicated()?.Find(x => x.Id == idURL);
+                if (urlInfo == null)
+                {
+                    await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
+                    return;
+                }
 
 
 
