@@ -192,7 +192,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                                     // keeps the deleted account until the next load.
                                     if (await UtilitiesCoreWallet.ManageSynchronizationUserTables(true))
                                     {
-                                        await GetRegisteredAccounts();
+                                        await Device.InvokeOnMainThreadAsync(async () => await GetRegisteredAccounts());
                                     }
 
                                     // GetRegisteredAccounts closes the popup itself. This call
@@ -203,7 +203,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                                 {
                                     throw new AppNotificationException("Transacción declinada. Puedes contactar a nuestro equipo de atención al cliente, si necesitas algún tipo de asistencia.");
                                 }
-                            });
+                            }).Unwrap();
 
             }
             catch (AppNotificationException ex)
