@@ -209,10 +209,20 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    ///Invocamos el LoadingPage
-                    await BilleteraMovil.Helpers.Extension.UtilitiesCoreWalletExtension.CallControlLoadingPopUp("Cargando...");
-                    _registeredAccountsDestinationByUser = await Helpers.Utilities.CoreWallet.UtilitiesCoreWallet.GetRegisteredAccounts(Convert.ToInt32(TransferBetweenAccounts.idOwnerProductOwnerAccountTypeOrigin));
-                    await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
+                    try
+                    {
+                        ///Invocamos el LoadingPage
+                        await BilleteraMovil.Helpers.Extension.UtilitiesCoreWalletExtension.CallControlLoadingPopUp("Cargando...");
+                        _registeredAccountsDestinationByUser = await Helpers.Utilities.CoreWallet.UtilitiesCoreWallet.GetRegisteredAccounts(Convert.ToInt32(TransferBetweenAccounts.idOwnerProductOwnerAccountTypeOrigin));
+                        await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
+                    }
+                    catch (Exception ex)
+                    {
+                        AppNotificationException appException = new AppNotificationException(ex.Message, ex,
+                                $"{nameof(VMPageTransferBetweeEnrolledAccounts) + "() => " + nameof(PagePopUpListElement_EventHandlerSelectedAccount)}();",
+                                "Han surgido fallas al intentar consultar cuentas relacionadas, por favor intenta nuevamente.", "");
+                        await TraceException(appException, true);
+                    }
                 });
             }
             catch (Exception exception)
