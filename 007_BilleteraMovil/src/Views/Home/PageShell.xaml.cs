@@ -78,9 +78,6 @@ namespace BilleteraMovil.Views.Home
                     }
 
                 }
-                // The handler detaches after the first CurrentItem change, so only the first tab
-                // switch updates the cached values. It is detached whether or not a tab matched.
-                TabbarMenufooter.PropertyChanged -= TabbarMenufooter_PropertyChanged;
             }
         }
 
