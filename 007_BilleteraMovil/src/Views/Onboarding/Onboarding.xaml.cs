@@ -26,14 +26,14 @@ namespace BilleteraMovil.Views.Onboarding
             catch (System.Exception ex)
             {
                 var strMsg = "Nuestro autorizador presenta problemas de disponibilidad";
-                // The constructor cannot await, so Wait() blocks until the trace and the user
-                // message complete, which happens before App.CloseApp.
-                ViewModels.BaseViewModel.TraceException(new AppNotificationException(ex.Message, ex)
+                // The constructor cannot await, so the trace and the user message run without
+                // blocking the UI thread, and App.CloseApp follows once they complete.
+                _ = ViewModels.BaseViewModel.TraceException(new AppNotificationException(ex.Message, ex)
                 {
                     Source = "Onboarding() => Onboarding()",
                     DatabaseMessage = "¡Error! Estimado usuario, " + strMsg.ToLower(),
                     Observations = "No fue posible inicializar la aplicación, error en banner de apertura."
-                }, true, App.CloseApp, true).Wait();
+                }, true, App.CloseApp, true);
             }
         }
 
