@@ -42,9 +42,13 @@ namespace BilleteraMovil.Views._1_Login
         {
             if (PopupNavigation.Instance.PopupStack.Count > 0)
             {
-                // Removes the bottom popup on the stack, not necessarily this one; if the loading
-                // popup sits above this popup, this popup is the one removed.
-                await PopupNavigation.Instance.RemovePageAsync(PopupNavigation.Instance.PopupStack[0], true);
+                // Removes the bottom popup on the stack, the loading popup pushed before this one,
+                // and never this popup.
+                var bottomPopup = PopupNavigation.Instance.PopupStack[0];
+                if (!ReferenceEquals(bottomPopup, this))
+                {
+                    await PopupNavigation.Instance.RemovePageAsync(bottomPopup, true);
+                }
             }
         }
 
