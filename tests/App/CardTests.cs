@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J6, J6a, J6b, J6c: the card menu, the card's activation with its first PIN, the PIN change and the reassignment of a forgotten PIN.</summary>
+    /// <summary>The card menu, the card's activation with its first PIN, the PIN change and the reassignment of a forgotten PIN.</summary>
     public class CardTests
     {
         static BankProduct Card(AppRun run, string documentNumber) => run.Server.Products.Find(p => p.Document == documentNumber && p.Product == 3);

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J4, J16, J17: the home's sections, banners, start popup and tabs; the profile; web content.</summary>
+    /// <summary>The home's sections, banners, start popup and tabs; the profile; web content.</summary>
     public class HomeTests
     {
         /// <summary>The owner object of the dataset's node that has a property of this value.</summary>

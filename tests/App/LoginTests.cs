@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J1-J3: sign-in, identity validation of a device not yet enrolled, log out and session end.</summary>
+    /// <summary>Sign-in, identity validation of a device not yet enrolled, log out and session end.</summary>
     public class LoginTests
     {
         [Fact]

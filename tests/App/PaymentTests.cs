@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J13, J14: a phone recharge, and a utility bill consulted, paid and its receipt.</summary>
+    /// <summary>A phone recharge, and a utility bill consulted, paid and its receipt.</summary>
     public class PaymentTests
     {
         /// <summary>Picks the debit card and its first account (Subsidio familiar) in the page's product and account pickers.</summary>
@@ -51,7 +51,7 @@ namespace BilleteraMovil.Tests.App
             Assert.Matches(@"Valor\s+\$10,000\s+Información de la recarga\s+Móvil Andina\s+3001234567\s+Información del producto origen\s+Tarjeta Naranja\s+Subsidio familiar", summary);
             run.Screen.Back();
             run.Screen.Tap("Aceptar");
-            // The option's survey (J17) opens over the home; its answer reaches the server.
+            // The option's survey opens over the home; its answer reaches the server.
             run.Screen.WaitFor(text => text.Contains("entry calificacion (De 1 a 5)"), 30);
             run.Screen.Type("calificacion", "5");
             run.Screen.Tap("Enviar");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J5, J5b, J5c, J7, J8: the debit card with its accounts, block and unblock, the credit product, an account's movements.</summary>
+    /// <summary>The debit card with its accounts, block and unblock, the credit product, an account's movements.</summary>
     public class ProductTests
     {
         /// <summary>Signs the user in and opens the debit card from the home; returns the card's page once its accounts show.</summary>

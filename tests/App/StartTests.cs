@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J0: the app starts, checks its version, downloads the owner's configuration and opens the login page.</summary>
+    /// <summary>The app starts, checks its version, downloads the owner's configuration and opens the login page.</summary>
     public class StartTests
     {
         [Fact]

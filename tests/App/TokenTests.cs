@@ -15,7 +15,7 @@ using ZXing.QrCode;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J15: a withdrawal or purchase token with its QR code, from the home's "Más" option "Token".</summary>
+    /// <summary>A withdrawal or purchase token with its QR code, from the home's "Más" option "Token".</summary>
     public class TokenTests
     {
         /// <summary>Signs the user in and opens the token page from the home's other options.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BilleteraMovil.Tests.App
 {
-    /// <summary>J9-J12: the transfer menu, registering a destination account, the registered accounts and their deletion, the transfer.</summary>
+    /// <summary>The transfer menu, registering a destination account, the registered accounts and their deletion, the transfer.</summary>
     public class TransferTests
     {
         /// <summary>Signs the user in, opens the transfer menu and one of its options.</summary>
