@@ -22,7 +22,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
 
         public static readonly BindableProperty EnableTapRotateProperty = BindableProperty.Create(nameof(EnableTapRotate), typeof(bool), typeof(CustomBanner), true);
         public static readonly BindableProperty EnableAutoRotateProperty = BindableProperty.Create(nameof(EnableAutoRotate), typeof(bool), typeof(CustomBanner), false);
-        public static readonly BindableProperty EnableBlucleRotateProperty = BindableProperty.Create(nameof(EnableBlucleRotate), typeof(bool), typeof(CustomBanner), false);
+        public static readonly BindableProperty EnableLoopingRotateProperty = BindableProperty.Create(nameof(EnableLoopingRotate), typeof(bool), typeof(CustomBanner), false);
         public static readonly BindableProperty ItemIndicatorColorProperty = BindableProperty.Create(nameof(ItemIndicatorColor), typeof(Color), typeof(CustomBanner), Color.LightGray);
         public static readonly BindableProperty ItemIndicatorBorderColorProperty = BindableProperty.Create(nameof(ItemIndicatorBorderColor), typeof(Color), typeof(CustomBanner), Color.Default);
         public static readonly BindableProperty ItemSelectedIndicatorColorProperty = BindableProperty.Create(nameof(ItemSelectedIndicatorColor), typeof(Color), typeof(CustomBanner), Color.Gray);
@@ -51,7 +51,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls
 
         public bool EnableTapRotate { get => (bool)GetValue(EnableTapRotateProperty); set => SetValue(EnableTapRotateProperty, value); }
         public bool EnableAutoRotate { get => (bool)GetValue(EnableAutoRotateProperty); set => SetValue(EnableAutoRotateProperty, value); }
-        public bool EnableBlucleRotate { get => (bool)GetValue(EnableBlucleRotateProperty); set => SetValue(EnableBlucleRotateProperty, value); }
+        public bool EnableLoopingRotate { get => (bool)GetValue(EnableLoopingRotateProperty); set => SetValue(EnableLoopingRotateProperty, value); }
         public Color ItemIndicatorColor { get => (Color)GetValue(ItemIndicatorColorProperty); set => SetValue(ItemIndicatorColorProperty, value); }
         public Color ItemIndicatorBorderColor { get => (Color)GetValue(ItemIndicatorBorderColorProperty); set => SetValue(ItemIndicatorBorderColorProperty, value); }
         public Color ItemSelectedIndicatorColor { get => (Color)GetValue(ItemSelectedIndicatorColorProperty); set => SetValue(ItemSelectedIndicatorColorProperty, value); }

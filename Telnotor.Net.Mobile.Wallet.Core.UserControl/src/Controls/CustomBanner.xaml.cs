@@ -38,7 +38,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Controls {
 
 			_SfRotator1.SetBinding(global::Syncfusion.SfRotator.XForms.SfRotator.EnableSwipingProperty, new Binding("EnableTapRotate", source: this));
 			_SfRotator1.SetBinding(global::Syncfusion.SfRotator.XForms.SfRotator.EnableAutoPlayProperty, new Binding("EnableAutoRotate", source: this));
-			_SfRotator1.SetBinding(global::Syncfusion.SfRotator.XForms.SfRotator.EnableLoopingProperty, new Binding("EnableBlucleRotate", source: this));
+			_SfRotator1.SetBinding(global::Syncfusion.SfRotator.XForms.SfRotator.EnableLoopingProperty, new Binding("EnableLoopingRotate", source: this));
 			_SfRotator1.SetBinding(global::Syncfusion.SfRotator.XForms.SfRotator.UnselectedDotColorProperty, new Binding("ItemIndicatorColor", source: this));
 			_SfRotator1.SetBinding(global::Syncfusion.SfRotator.XForms.SfRotator.NavigationDelayProperty, new Binding("IndicatorRotationDelay", source: this));
 			_SfRotator1.SetBinding(global::Syncfusion.SfRotator.XForms.SfRotator.DotsBorderColorProperty, new Binding("ItemIndicatorBorderColor", source: this));

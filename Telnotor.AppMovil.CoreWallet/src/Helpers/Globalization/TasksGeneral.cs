@@ -212,7 +212,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
         /// <param name="nameField">Nombre del campo AutomationId</param>
         /// <param name="regex">Expresión regular</param>
         /// <param name="messageError">Mensaje de error si no cumple la expresión</param>
-        public static void ShowErrorForFieldSynfutionWithRegex(View chil, string value, string nameField, string regex, string messageError)
+        public static void ShowErrorForFieldSyncfusionWithRegex(View chil, string value, string nameField, string regex, string messageError)
         {
             // The cast requires a SfTextInputLayout; any other view throws InvalidCastException.
             SfTextInputLayout textInputLayout = (SfTextInputLayout)chil;
