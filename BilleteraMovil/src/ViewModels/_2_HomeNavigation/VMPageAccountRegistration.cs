@@ -274,15 +274,15 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
                 await UtilitiesCoreWalletExtension.CallControlLoadingPopUp();
 
-                Task<string> responseTask1 = UtilitiesCoreWallet.GenerateToken(AccountRegistration.IdSelectedAccount.ToString().PadLeft(2, '0'));
+                Task<string> tokenTask = UtilitiesCoreWallet.GenerateToken(AccountRegistration.IdSelectedAccount.ToString().PadLeft(2, '0'));
 
-                if (responseTask1.Status == TaskStatus.Faulted && responseTask1.Exception != null)
+                if (tokenTask.Status == TaskStatus.Faulted && tokenTask.Exception != null)
                 {
-                    TaskErrorResponse.ShowErrorTaskResponse(responseTask1);
+                    TaskErrorResponse.ShowErrorTaskResponse(tokenTask);
                     return;
                 }
 
-                await SuccessGenerateToken(responseTask1);
+                await SuccessGenerateToken(tokenTask);
             }
             catch (Exception exception)
             {
@@ -294,10 +294,10 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// <summary>
         /// Metodo encargado de redireccionar a la page del Teclado OTP
         /// </summary>
-        /// <param name="responseTask1">response del servicio</param>
-        private async Task SuccessGenerateToken(Task<string> responseTask1)
+        /// <param name="tokenTask">response del servicio</param>
+        private async Task SuccessGenerateToken(Task<string> tokenTask)
         {
-            string tokenResponse = await responseTask1;
+            string tokenResponse = await tokenTask;
             if (AccountRegistration != null && !string.IsNullOrEmpty(tokenResponse))
             {
                 AccountRegistration.TokenOTP = tokenResponse;
@@ -403,15 +403,15 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         {
             try
             {
-                Task<bool> responseTask1 = UtilitiesCoreWallet.RegisterAccount(AccountRegistration);
+                Task<bool> registrationTask = UtilitiesCoreWallet.RegisterAccount(AccountRegistration);
 
-                if (responseTask1.Status == TaskStatus.Faulted && responseTask1.Exception != null)
+                if (registrationTask.Status == TaskStatus.Faulted && registrationTask.Exception != null)
                 {
-                    TaskErrorResponse.ShowErrorTaskResponse(responseTask1);
+                    TaskErrorResponse.ShowErrorTaskResponse(registrationTask);
                     return;
                 }
 
-                await SuccessRegistration(responseTask1);
+                await SuccessRegistration(registrationTask);
             }
             catch (AppNotificationException exception)
             {
@@ -430,10 +430,10 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// <summary>
         /// Metodo encargado de redireccionar a la page de la cuenta inscrita
         /// </summary>
-        /// <param name="responseTask1">response del servicio</param>
-        private async Task SuccessRegistration(Task<bool> responseTask1)
+        /// <param name="registrationTask">response del servicio</param>
+        private async Task SuccessRegistration(Task<bool> registrationTask)
         {
-            if (await responseTask1)
+            if (await registrationTask)
             {
                 await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
 

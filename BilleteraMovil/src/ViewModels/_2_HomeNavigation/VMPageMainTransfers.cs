@@ -73,10 +73,10 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 // With no stored controls the list stays empty and no message is shown.
                 if (response == null || !response.Any()) return;
 
-                var dt = TaskGeneralData.CreateModelWithObjectsControlsProperties<TransferOption>(response).ToList();
+                var transferOptions = TaskGeneralData.CreateModelWithObjectsControlsProperties<TransferOption>(response).ToList();
 
                 int countElements = 0;
-                foreach (var item in dt)
+                foreach (var item in transferOptions)
                 {
                     try
                     {

@@ -119,23 +119,23 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 // empty list.
                 ListAccountRegister = new ObservableCollection<AppAccountType>();
 
-                var mClientQueryResult = await UtilitiesCoreWallet.GetRegisteredAccounts(0);
+                var registeredAccounts = await UtilitiesCoreWallet.GetRegisteredAccounts(0);
 
                 // The loading popup is closed as soon as the query returns, whether or not it
                 // found accounts.
                 await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
 
                 // A null or empty result shows a warning and leaves the list empty.
-                if (mClientQueryResult?.Count > 0)
+                if (registeredAccounts?.Count > 0)
                 {
 
-                    foreach (RegisteredAccount tempRegisteredAccount in mClientQueryResult)
+                    foreach (RegisteredAccount registeredAccount in registeredAccounts)
                     {
                         var response = new AppAccountType
                         {
-                            Title = tempRegisteredAccount.Name,
-                            Id = tempRegisteredAccount.Id.ToString(),
-                            CardNumber = tempRegisteredAccount.InternalAccountIdentification
+                            Title = registeredAccount.Name,
+                            Id = registeredAccount.Id.ToString(),
+                            CardNumber = registeredAccount.InternalAccountIdentification
                         };
 
                         ListAccountRegister.Add(response);
@@ -179,13 +179,13 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 // are resynchronised. If it returned false, the result is treated as a declined
                 // transaction.
                 await UtilitiesCoreWallet.DeleteRegisteredAccount(appAccountType.Id)
-                            .ContinueWith(async responseTask1 =>
+                            .ContinueWith(async deleteTask =>
                             {
-                                if (responseTask1.Status == TaskStatus.Faulted && responseTask1.Exception != null)
+                                if (deleteTask.Status == TaskStatus.Faulted && deleteTask.Exception != null)
                                 {
-                                    TaskErrorResponse.ShowErrorTaskResponse(responseTask1);
+                                    TaskErrorResponse.ShowErrorTaskResponse(deleteTask);
                                 }
-                                else if (await responseTask1)
+                                else if (await deleteTask)
                                 {
                                     // The list is reloaded only after a successful
                                     // resynchronisation. If the resync reports false, the list

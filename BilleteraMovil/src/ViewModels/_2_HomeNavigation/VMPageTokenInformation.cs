@@ -49,16 +49,16 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
                 await UtilitiesCoreWalletExtension.CallControlLoadingPopUp();
 
-                string tokenResponse = await UtilitiesCoreWallet.GenerateToken((SelectedAccountType.Id).ToString().PadLeft(2, '0'));
+                string token = await UtilitiesCoreWallet.GenerateToken((SelectedAccountType.Id).ToString().PadLeft(2, '0'));
 
-                if (!string.IsNullOrEmpty(tokenResponse))
+                if (!string.IsNullOrEmpty(token))
                 {
-                    TokenResponse tokenResponse1 = new TokenResponse();
-                    tokenResponse1.GmtExpiresAt = DateTime.Now.AddMinutes(30);
-                    tokenResponse1.ExpirationMinutes = 30;
-                    tokenResponse1.Token = tokenResponse;
+                    TokenResponse generatedToken = new TokenResponse();
+                    generatedToken.GmtExpiresAt = DateTime.Now.AddMinutes(30);
+                    generatedToken.ExpirationMinutes = 30;
+                    generatedToken.Token = token;
 
-                    await CallControlTokenPopUp(tokenResponse1, SelectedAccountType);
+                    await CallControlTokenPopUp(generatedToken, SelectedAccountType);
                 }
                 else
                 {
@@ -83,7 +83,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
 
         private async Task CallControlTokenPopUp(TokenResponse tokenResponse, Item selectedAccountType)
         {
-            PopUpGeneratedToken pageinformationTransfer = new PopUpGeneratedToken(tokenResponse, selectedAccountType);
+            PopUpGeneratedToken tokenPopup = new PopUpGeneratedToken(tokenResponse, selectedAccountType);
             ScaleAnimation popUpAnimations = new ScaleAnimation
             {
                 PositionIn = Rg.Plugins.Popup.Enums.MoveAnimationOptions.Bottom,
@@ -92,10 +92,10 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 EasingOut = Easing.CubicOut
             };
 
-            pageinformationTransfer.Animation = popUpAnimations;
-            pageinformationTransfer.CloseWhenBackgroundIsClicked = true;
-            pageinformationTransfer.Disappearing += PagePopUpToken_Disappearing;
-            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(pageinformationTransfer);
+            tokenPopup.Animation = popUpAnimations;
+            tokenPopup.CloseWhenBackgroundIsClicked = true;
+            tokenPopup.Disappearing += PagePopUpToken_Disappearing;
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(tokenPopup);
             AdministratorPopUpNavegation.Instance.CallControlToastMessagePopUp("Advertencia", "Hemos enviado el token a los datos de contacto registrados. El monto máximo de retiro y/o compra está sujeto a políticas de Solvitor.", TypesMessage.Warning);
         }
 

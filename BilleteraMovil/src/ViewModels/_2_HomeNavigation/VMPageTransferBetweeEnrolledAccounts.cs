@@ -107,12 +107,12 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             try
             {
                 //Realizamos la conversion para capturar el valor de la respuesta seleccionada por el usuario
-                PopUpListElementsIconDescription evento = (PopUpListElementsIconDescription)sender;
+                PopUpListElementsIconDescription productPopup = (PopUpListElementsIconDescription)sender;
                 ///Metodo para establecer los datos seleccionados por el usuario en el pup de seleccion de productos
-                SetProductSelected(evento);
+                SetProductSelected(productPopup);
 
                 AccountsWithBalance =
-                   await ProductExtension.ExistsProductById(evento.ElementoSeleccionado.IdElement, TransferBetweenAccounts.IdSelectedProduct, AccountsWithBalance);
+                   await ProductExtension.ExistsProductById(productPopup.ElementoSeleccionado.IdElement, TransferBetweenAccounts.IdSelectedProduct, AccountsWithBalance);
 
                 if (AccountsWithBalance?.Count > 0)
                 {
@@ -192,9 +192,9 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             try
             {
                 //Realizamos la conversion para capturar el valor de la respuesta seleccionada por el usuario
-                PopUpListElementsIconDescriptionEnchanced evento = (PopUpListElementsIconDescriptionEnchanced)sender;
+                PopUpListElementsIconDescriptionEnchanced accountPopup = (PopUpListElementsIconDescriptionEnchanced)sender;
                 //Dependiendo de la opción seleccionada por el usuario actualizamos la propiedad de la vista
-                ItemIconDescriptionEnchanced selectedAccountPopup = evento?.ElementoSeleccionado;
+                ItemIconDescriptionEnchanced selectedAccountPopup = accountPopup?.ElementoSeleccionado;
                 AccountType selectedAccount = _accountsTypeByProductSelected?.First(a => a.Label == selectedAccountPopup.UpperDescriptionElement);
 
                 if (TransferBetweenAccounts != null)
@@ -305,10 +305,10 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             try
             {
                 //Realizamos el casteo para capturar el elemento seleccionado
-                PopUpListElementsIconDescription evento = (PopUpListElementsIconDescription)sender;
+                PopUpListElementsIconDescription destinationPopup = (PopUpListElementsIconDescription)sender;
 
                 //Dependiendo del elemento seleccionado obtenemos su descripción e id
-                ItemIconDescription selectedAccount = evento.ElementoSeleccionado;
+                ItemIconDescription selectedAccount = destinationPopup.ElementoSeleccionado;
                 RegisteredAccount account = _registeredAccountsDestinationByUser?.Find(a =>
                 a.Id.ToString() == selectedAccount.StringIdElement);
                 if (TransferBetweenAccounts != null && account != null)
@@ -359,17 +359,17 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
                 await Helpers.Extension.UtilitiesCoreWalletExtension.CallControlLoadingPopUp("Cargando...");
 
                 //Generamos el token para realizar la transferencia
-                Task<string> responseTask1 = Helpers.Utilities.CoreWallet.UtilitiesCoreWallet.GenerateToken(TransferBetweenAccounts?.IdSelectedAccount.ToString().PadLeft(2, '0'));
+                Task<string> tokenTask = Helpers.Utilities.CoreWallet.UtilitiesCoreWallet.GenerateToken(TransferBetweenAccounts?.IdSelectedAccount.ToString().PadLeft(2, '0'));
 
                 //Verificamos si se generó o no la exception
-                if (responseTask1.Status == TaskStatus.Faulted && responseTask1.Exception != null)
+                if (tokenTask.Status == TaskStatus.Faulted && tokenTask.Exception != null)
                 {
-                    TaskErrorResponse.ShowErrorTaskResponse(responseTask1);
+                    TaskErrorResponse.ShowErrorTaskResponse(tokenTask);
                     return;
                 }
 
                 //Indicamos que vamos a realizar una accion si y solo si la task finaliza sin excepciones
-                await SuccessGenerateToken(responseTask1);
+                await SuccessGenerateToken(tokenTask);
             }
             catch (AppNotificationException exception)
             {
@@ -388,10 +388,10 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// <summary>
         /// Método para continuar con la transferencia al generar el token exitosamente.
         /// </summary>
-        /// <param name="responseTask1">Respuesta de la consulta del token.</param>
-        private async Task SuccessGenerateToken(Task<string> responseTask1)
+        /// <param name="tokenTask">Respuesta de la consulta del token.</param>
+        private async Task SuccessGenerateToken(Task<string> tokenTask)
         {
-            string token = await responseTask1;
+            string token = await tokenTask;
             if (TransferBetweenAccounts != null && !string.IsNullOrEmpty(token))
             {
                 TransferBetweenAccounts.TokenOTP = token;
@@ -468,14 +468,14 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             string messageError = string.Empty;
             try
             {
-                Task<bool> responseTask1 = Helpers.Utilities.CoreWallet.UtilitiesCoreWallet.TransfersBetweenRegisteredAccountWithToken(TransferBetweenAccounts);
+                Task<bool> transferTask = Helpers.Utilities.CoreWallet.UtilitiesCoreWallet.TransfersBetweenRegisteredAccountWithToken(TransferBetweenAccounts);
 
-                if (responseTask1.Status == TaskStatus.Faulted && responseTask1.Exception != null)
+                if (transferTask.Status == TaskStatus.Faulted && transferTask.Exception != null)
                 {
-                    TaskErrorResponse.ShowErrorTaskResponse(responseTask1);
+                    TaskErrorResponse.ShowErrorTaskResponse(transferTask);
                     return;
                 }
-                messageError = await SuccessTransfer(responseTask1, messageError);
+                messageError = await SuccessTransfer(transferTask, messageError);
             }
             catch (AppNotificationException exception)
             {
@@ -495,14 +495,14 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// <summary>
         /// Método en respuesta al éxito del servicio de transferencia.
         /// </summary>
-        /// <param name="responseTask1">Resultado del servicio.</param>
+        /// <param name="transferTask">Resultado del servicio.</param>
         /// <param name="messgError">Mensaje de error para la excepción.</param>
         /// <returns>Mensgae de error.</returns>
-        private async Task<string> SuccessTransfer(Task<bool> responseTask1, string messgError)
+        private async Task<string> SuccessTransfer(Task<bool> transferTask, string messgError)
         {
             string messageError = messgError;
             AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
-            if (await responseTask1)
+            if (await transferTask)
             {
                 Device.BeginInvokeOnMainThread(() =>
                      {

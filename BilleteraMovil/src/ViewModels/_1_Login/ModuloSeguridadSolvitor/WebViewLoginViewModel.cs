@@ -454,10 +454,10 @@ namespace BilleteraMovil.ViewModels._1_Login.ModuloSeguridadSolvitor
                 Device.BeginInvokeOnMainThread(async () =>
                     await TraceException(appNotification, true, TryAgain, true, null));
             }
-            catch (Exception dt)
+            catch (Exception ex)
             {
                 {
-                    var AppException = new AppNotificationException(dt.Message, dt,
+                    var AppException = new AppNotificationException(ex.Message, ex,
                                                                     "WebViewLoginViewModel() => ValidateUserInWallet();",
                                                                     "¡Error! Han surgido fallas al intentar autenticar al usuario",
                                                                     "Han surgido fallas al intentar autenticar al usuario con la BD Telnotor");
@@ -606,11 +606,11 @@ namespace BilleteraMovil.ViewModels._1_Login.ModuloSeguridadSolvitor
             if(data != null)
             {
                 var codeType = data[0].Split('=')[1].Split('-')[1];
-                var docuemnt = data[1].Split('=')[1];
+                var documentNumber = data[1].Split('=')[1];
 
                 var documentType = ToDocumentTypeWallet(codeType);
 
-                userProfile.DocumentNumber = docuemnt;
+                userProfile.DocumentNumber = documentNumber;
 
                 // An unknown code leaves the document type fields unset, while the number and
                 // names are still filled in.

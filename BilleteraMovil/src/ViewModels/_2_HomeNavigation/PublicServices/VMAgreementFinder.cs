@@ -60,9 +60,9 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
         {
             try
             {
-                List<Provider> productSelected = App.BDSQLite.SelectAllServicesProvidersByService(CachedData.OptionSelected);
-                App.Providers = GetProvidersQuery(productSelected);
-                if (!productSelected.Any())
+                List<Provider> providers = App.BDSQLite.SelectAllServicesProvidersByService(CachedData.OptionSelected);
+                App.Providers = GetProvidersQuery(providers);
+                if (!providers.Any())
                 {
                     IsNotServicesAvailables = true;
                 }
@@ -71,11 +71,11 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
                     IsNotServicesAvailables = false;
                 }
 
-                productSelected = productSelected.GroupBy(s => s.Name).Select(s => s.FirstOrDefault()).ToList();
+                providers = providers.GroupBy(s => s.Name).Select(s => s.FirstOrDefault()).ToList();
 
-                CompleteServicesList = new ObservableCollection<Provider>(productSelected);
+                CompleteServicesList = new ObservableCollection<Provider>(providers);
 
-                ServicesList = new ObservableCollection<Provider>(productSelected);
+                ServicesList = new ObservableCollection<Provider>(providers);
             }
             catch (Exception ex)
             {
@@ -101,14 +101,14 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.PublicServices
             }
         }
 
-        private List<Provider> GetProvidersQuery(List<Provider> productSelected)
+        private List<Provider> GetProvidersQuery(List<Provider> providers)
         {
-            List<Provider> passitems = new List<Provider>();
-            foreach (Provider put in productSelected)
+            List<Provider> copiedProviders = new List<Provider>();
+            foreach (Provider provider in providers)
             {
-                passitems.Add(put);
+                copiedProviders.Add(provider);
             }
-            return passitems;
+            return copiedProviders;
         }
         #endregion
     }
