@@ -575,7 +575,7 @@ namespace BilleteraMovil.ViewModels
                     SuccessCommand = succesCommand,
                     ErrorCommand = ErrorCommandPin,
                     Validator = (pin) => ValidatePinOtp(pin, tokenOTP),
-                    IsVisiblePin = true,
+                    IsMaskedPin = true,
                     TitlePin = "Ingresa el valor del OTP recibido",
                     BarPopupBackgroundColor = Color.FromHex("#FF6600"),
                     BarPopupTextColor = Color.White

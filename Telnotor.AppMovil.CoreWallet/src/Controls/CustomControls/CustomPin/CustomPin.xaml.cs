@@ -54,10 +54,10 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.CustomControls.CustomPin
             BindableProperty.Create(nameof(ErrorCommand), typeof(ICommand), typeof(CustomPin), null, BindingMode.TwoWay);
 
         /// <summary>
-        /// Bindable property for whether the PIN is visible or hidden.
+        /// Bindable property for whether the PIN's characters are masked.
         /// </summary>
-        public static readonly BindableProperty IsVisiblePinProperty =
-            BindableProperty.Create(nameof(IsVisiblePin), typeof(bool), typeof(CustomPin), false, BindingMode.TwoWay);
+        public static readonly BindableProperty IsMaskedPinProperty =
+            BindableProperty.Create(nameof(IsMaskedPin), typeof(bool), typeof(CustomPin), false, BindingMode.TwoWay);
 
         /// <summary>
         /// Bindable property for whether the PIN is numeric or alphanumeric.
@@ -140,12 +140,12 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.CustomControls.CustomPin
         }
 
         /// <summary>
-        /// Gets or sets whether the PIN is visible or hidden.
+        /// Gets or sets whether the PIN's characters are masked.
         /// </summary>
-        public bool IsVisiblePin
+        public bool IsMaskedPin
         {
-            get => (bool)GetValue(IsVisiblePinProperty);
-            set => SetValue(IsVisiblePinProperty, value);
+            get => (bool)GetValue(IsMaskedPinProperty);
+            set => SetValue(IsMaskedPinProperty, value);
         }
 
         /// <summary>
@@ -197,13 +197,13 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.CustomControls.CustomPin
             {
                 // MaxLength is 2 so that a character typed after an existing one stays in this box
                 // long enough for FocusEntry or End_TextChanged to move or drop it. IsPassword
-                // follows IsVisiblePin, so true masks the characters. AutomationId holds the
-                // 1-based position that the other handlers parse or match. IsVisiblePin,
+                // follows IsMaskedPin, so true masks the characters. AutomationId holds the
+                // 1-based position that the other handlers parse or match. IsMaskedPin,
                 // IsNumericPin and TitlePin are read only while building, so later changes to them
                 // apply on the next length change.
                 var entry = new Entry
                 {
-                    IsPassword = IsVisiblePin,
+                    IsPassword = IsMaskedPin,
                     MaxLength = 2,
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
                     HorizontalTextAlignment = TextAlignment.Center,

@@ -76,10 +76,10 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.CustomControls.CustomPin
             BindingMode.TwoWay);
 
         /// <summary>
-        /// Defaults to false, so typed characters are hidden unless this is set.
+        /// Defaults to false, so typed characters show unless this is set.
         /// </summary>
-        public static readonly BindableProperty IsVisiblePinProperty = BindableProperty.Create(
-            nameof(IsVisiblePin),
+        public static readonly BindableProperty IsMaskedPinProperty = BindableProperty.Create(
+            nameof(IsMaskedPin),
             typeof(bool),
             typeof(CustomPinPopup),
             false,
@@ -122,7 +122,7 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.CustomControls.CustomPin
 
         public ICommand ErrorCommand { get => (ICommand)GetValue(ErrorCommandProperty); set => SetValue(ErrorCommandProperty, value); }
 
-        public bool IsVisiblePin { get => (bool)GetValue(IsVisiblePinProperty); set => SetValue(IsVisiblePinProperty, value); }
+        public bool IsMaskedPin { get => (bool)GetValue(IsMaskedPinProperty); set => SetValue(IsMaskedPinProperty, value); }
 
         public string TitlePin { get => (string)GetValue(TitlePinProperty); set => SetValue(TitlePinProperty, value); }
 

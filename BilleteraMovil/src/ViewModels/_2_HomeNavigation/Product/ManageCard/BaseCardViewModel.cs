@@ -97,7 +97,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.Product.ManageCard
                     SuccessCommand = new Command<IList<char>>(enteredPin => SetPin(typePin, enteredPin)),
                     ErrorCommand = GetCommandError(typePin),
                     Validator = pin => ValidateIsPin(pin, typePin),
-                    IsVisiblePin = true,
+                    IsMaskedPin = true,
                     BarPopupBackgroundColor = Color.FromHex("#FF6600"),
                     BarPopupTextColor = Color.White,
                     TitlePin = "Ingresar clave"
