@@ -28,13 +28,13 @@ namespace BilleteraMovil.Helpers.Extension
             // Sends the transaction to CoreWallet and casts the result to Transaction. If the cast
             // fails, respuesta is null and reading ResponseCode throws.
             string datosSerializados = TaskNewtonsoft.SerializarObjetoAJSON(dataServiceSettings.DataServices);
-            var respuesta = await TelnotorHttpClient.HttpResponse(ServiceType.CoreWallet, dataServiceSettings, datosSerializados, 2) as Transaction;
+            var respuesta = await TelnotorHttpClient.HttpResponse(ServiceType.CoreWallet, dataServiceSettings, datosSerializados, Utilities.CoreWallet.UtilitiesCoreWallet.NumberOfRetries) as Transaction;
 
             // "00" is the only response code taken as success; any other code throws using the
             // additional response data.
             if (respuesta.ResponseCode.Equals("00"))
             {
-                return respuesta as Transaction;
+                return respuesta;
             }
             else
             {
@@ -51,7 +51,7 @@ namespace BilleteraMovil.Helpers.Extension
         public static async Task<Transaction> GenericResponsePinTransaction(this DataServiceSettings dataServiceSettings, string source)
         {
             string datosSerializados = TaskNewtonsoft.SerializarObjetoAJSON(dataServiceSettings.DataServices);
-            var respuesta = await TelnotorHttpClient.HttpResponse(ServiceType.CoreWallet, dataServiceSettings, datosSerializados, 2) as Transaction;
+            var respuesta = await TelnotorHttpClient.HttpResponse(ServiceType.CoreWallet, dataServiceSettings, datosSerializados, Utilities.CoreWallet.UtilitiesCoreWallet.NumberOfRetries) as Transaction;
 
             // On code "96" the stored "KEK" preference is cleared before the response is checked.
             if (respuesta.ResponseCode == "96")
@@ -63,7 +63,7 @@ namespace BilleteraMovil.Helpers.Extension
             // a value, not on the response code.
             if (!string.IsNullOrEmpty(respuesta.AdditionalRspData))
             {
-                return respuesta as Transaction;
+                return respuesta;
             }
             else
             {

@@ -212,7 +212,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
             try
             {
                 AccountsReady = false;
-                var productSelected = ((IQueryProducts)App.BDSQLite).SelectProductsFromAnOwner().Find((CoreWalletUtilities.Product p) => { return p.Id == CachedData.OptionSelected; });
+                var productSelected = App.BDSQLite.SelectProductsFromAnOwner().Find((CoreWalletUtilities.Product p) => { return p.Id == CachedData.OptionSelected; });
                 if (productSelected != null)
                 {
                     ProductName = productSelected.Label;
@@ -421,7 +421,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// <param name="listAccountServices"></param>
         private void GetAccountTypeByProduct(List<AppAccountType> listAccountServices)
         {
-            List<CoreWalletUtilities.AccountType> accountsTypesInBD = ((IQueryAccountsTypes)App.BDSQLite).SelectAccountTypeByProduct(CachedData.OptionSelected)?.ToList();
+            List<CoreWalletUtilities.AccountType> accountsTypesInBD = App.BDSQLite.SelectAccountTypeByProduct(CachedData.OptionSelected)?.ToList();
             if (accountsTypesInBD != null && accountsTypesInBD.Count > 0)
             {
                 ListAccountXProduct = new ObservableCollection<AppAccountType>(ProductExtension.SetListAccountXProduct(listAccountServices, accountsTypesInBD));
@@ -449,17 +449,16 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation
         /// <param name="responseCode">Código de respuesta obtenido del Request al consultar las últimas transacciones administrativas sobre un producto.</param>
         private void GetPropertiesTrxAdministrativas(string responseCode)
         {
-            Control administrativeTransactionControl = ((ISelectTable)App.BDSQLite).GetTableInfo<Control>().Find(x => x.Name == responseCode);
+            Control administrativeTransactionControl = App.BDSQLite.GetTableInfo<Control>().Find(x => x.Name == responseCode);
             if (administrativeTransactionControl != null)
             {
-                var listPropertiesControl = ((IQueryLookAndFeel)App.BDSQLite).SelectPropertiesOfControl(int.Parse(administrativeTransactionControl.Id), TypeLanguage.es);
+                var listPropertiesControl = App.BDSQLite.SelectPropertiesOfControl(int.Parse(administrativeTransactionControl.Id), TypeLanguage.es);
                 if (listPropertiesControl == null)
                     return;
                 var lockControlProperty = listPropertiesControl.Find(s => s.Name.ToUpper().Equals("LOCKCARD"));
                 if (lockControlProperty == null)
                     return;
-                bool visible = lockControlProperty.Value == "1" || lockControlProperty.Value == "true" ? true : false;
-                IsButtonBlockCardVisible = visible;
+                IsButtonBlockCardVisible = lockControlProperty.Value == "1" || lockControlProperty.Value == "true";
             }
             else
             {

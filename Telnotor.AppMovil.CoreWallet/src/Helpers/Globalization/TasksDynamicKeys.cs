@@ -207,8 +207,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
 
         private static string GetPINBlock_FormatoISO0(string pin)
         {
-            var data =  $"0{pin.Length}{pin}".ToString().PadRight(16, 'F');
-            return data;
+            return $"0{pin.Length}{pin}".PadRight(16, 'F');
         }
 
         private static string GetPANBlock(string cardNumber)

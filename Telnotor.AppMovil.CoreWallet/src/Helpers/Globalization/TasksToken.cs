@@ -156,8 +156,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
             IJwtAlgorithm algorithm = new HMACSHA256Algorithm();
             IJsonSerializer serializer = new JsonNetSerializer();
             IBase64UrlEncoder base64Url = new JwtBase64UrlEncoder();
-            IJwtEncoder encoder = new JwtEncoder(algorithm, serializer, base64Url);
-            return encoder;
+            return new JwtEncoder(algorithm, serializer, base64Url);
         }
 
         /// <summary>

@@ -1103,7 +1103,7 @@ namespace BilleteraMovil.Helpers.Utilities.CoreWallet
             dataServiceSettings.ConfigurationParameters.Resource = "v2/financial";
             dataServiceSettings.ConfigurationParameters.TransactionName = "IdentityValidation";
             dataServiceSettings.DataServices = GetParametersTransactionIdentityValidation(dataServiceSettings.ConfigurationParameters);
-            ((dataServiceSettings.DataServices as Transaction)).DocumentType = null;
+            (dataServiceSettings.DataServices as Transaction).DocumentType = null;
             string requestData = SerializarObjetoAJSON(dataServiceSettings.DataServices as Transaction);
             // Retries are passed as NumberOfRetries (2) to every service call in this class.
             var httpResponseService = await HttpResponse(ServiceType.GenerarToken, dataServiceSettings, requestData, NumberOfRetries);
@@ -1175,7 +1175,7 @@ namespace BilleteraMovil.Helpers.Utilities.CoreWallet
             dataServiceSettings.ConfigurationParameters.Resource = "v2/financial";
             dataServiceSettings.ConfigurationParameters.TransactionName = "IdentityValidation_OTPTransactionStart";
             dataServiceSettings.DataServices = GetParametersTransactionIdentityValidation_OTPTransactionStart(dataServiceSettings.ConfigurationParameters, userValidationCode);
-            ((dataServiceSettings.DataServices as Transaction)).DocumentType = null;
+            (dataServiceSettings.DataServices as Transaction).DocumentType = null;
             string requestData = SerializarObjetoAJSON(dataServiceSettings.DataServices as Transaction);
             Transaction transaction = await HttpResponse(ServiceType.GenerarToken, dataServiceSettings, requestData, NumberOfRetries) as Transaction;
 
@@ -1206,7 +1206,7 @@ namespace BilleteraMovil.Helpers.Utilities.CoreWallet
             dataServiceSettings.ConfigurationParameters.Resource = "v2/financial";
             dataServiceSettings.ConfigurationParameters.TransactionName = "QuestionnaireRequest";
             dataServiceSettings.DataServices = GetParametersTransactionQuestionnaireRequest(dataServiceSettings.ConfigurationParameters, userValidationCode);
-            ((dataServiceSettings.DataServices as Transaction)).DocumentType = null;
+            (dataServiceSettings.DataServices as Transaction).DocumentType = null;
             string requestData = SerializarObjetoAJSON(dataServiceSettings.DataServices as Transaction);
             var httpResponseService = await HttpResponse(ServiceType.GenerarToken, dataServiceSettings, requestData, NumberOfRetries);
             Transaction transaction = httpResponseService as Transaction;
@@ -1239,7 +1239,7 @@ namespace BilleteraMovil.Helpers.Utilities.CoreWallet
             dataServiceSettings.ConfigurationParameters.TransactionName = "QuestionnaireValidation";
             dataServiceSettings.DataServices = GetParametersTransactionQuestionnaireValidation(dataServiceSettings.ConfigurationParameters,
                 userValidationCode, formData, ownerUserOwnerDevice, eMail, phoneNumber);
-            ((dataServiceSettings.DataServices as Transaction)).DocumentType = null;
+            (dataServiceSettings.DataServices as Transaction).DocumentType = null;
             string requestData = SerializarObjetoAJSON(dataServiceSettings.DataServices as Transaction);
             var httpResponseService = await HttpResponse(ServiceType.GenerarToken, dataServiceSettings, requestData, NumberOfRetries);
             Transaction transaction = httpResponseService as Transaction;

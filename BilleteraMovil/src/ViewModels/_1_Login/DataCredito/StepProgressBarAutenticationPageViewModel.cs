@@ -878,7 +878,7 @@ namespace BilleteraMovil.ViewModels._1_Login.DataCredito
             Device.BeginInvokeOnMainThread(async () =>
             {
                 await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
-                Grid grid = ((_pageStepProgressBar.Children[1] as ContentView).Content as Grid);
+                Grid grid = (_pageStepProgressBar.Children[1] as ContentView).Content as Grid;
 
                 // The guard checks the index before it is moved, so from container 2 or 3 a skip
                 // (+2) or step (+1) can pass index 4; the view must provide enough children for
@@ -917,7 +917,7 @@ namespace BilleteraMovil.ViewModels._1_Login.DataCredito
                 {
                     // The document type is matched by the enum name of the account's type; if no
                     // row matches, the id sent is null.
-                    DocumentType documentType = ((Telnotor.Net.Mobile.Wallet.Core.DataAccess.Interface.IQueryUsers)App.BDSQLite).SelectDocumentsTypes().Find(dt => dt.Name.Equals(userAccount.DocumentType.ToString()));
+                    DocumentType documentType = App.BDSQLite.SelectDocumentsTypes().Find(dt => dt.Name.Equals(userAccount.DocumentType.ToString()));
 
                     UserInfo user = new UserInfo()
                     {

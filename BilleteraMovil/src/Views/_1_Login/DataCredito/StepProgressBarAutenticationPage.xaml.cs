@@ -330,10 +330,10 @@ namespace BilleteraMovil.Views._1_Login.DataCredito
                 VerticalOptions = LayoutOptions.EndAndExpand,
                 HorizontalOptions = LayoutOptions.CenterAndExpand
             };
-            imgEmpty.Source = (ImageSource)((IMarkupExtension)new ImageResources
+            imgEmpty.Source = (ImageSource)new ImageResources
             {
                 Source = "BilleteraMovil.Resources.Img.ic_action_file_empty.png"
-            }).ProvideValue(null);
+            }.ProvideValue(null);
             emptyGrid.Children.Add(imgEmpty);
 
             var lblEmpty = new Label

@@ -102,8 +102,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.TabbedPage
                 await App.ValidateAccesNetworkState();
 
                 await UtilitiesCoreWalletExtension.CallControlLoadingPopUp("Cargando...");
-                var url = UtilitiesCoreWallet.GetUrlStoreByPlatform();
-                await Launcher.OpenAsync(url);
+                await Launcher.OpenAsync(UtilitiesCoreWallet.GetUrlStoreByPlatform());
                 await AdministratorPopUpNavegation.Instance.CloseControlLoadingPopUp();
             }
             catch (Telnotor.Net.Mobile.Wallet.Core.Entities.Exception.AppNotificationException appNotificationControlRedException)
@@ -127,7 +126,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.TabbedPage
                 // Looks up the URL list stored for this view under the class name, so renaming
                 // PageUser changes the lookup key. The entry name must match exactly, with no
                 // accent and in the same case; Find returns null when nothing matches.
-                var data = ((IQueryLookAndFeel)App.BDSQLite).SelectUrlsByView(nameof(PageUser)).Find(url => url.Name == "Terminos y condiciones") ?? null;
+                var data = App.BDSQLite.SelectUrlsByView(nameof(PageUser)).Find(url => url.Name == "Terminos y condiciones") ?? null;
                 // A missing entry or an empty Description both open the fallback error page rather
                 // than a blank web view.
                 if (data != null && !string.IsNullOrEmpty(data.Description))

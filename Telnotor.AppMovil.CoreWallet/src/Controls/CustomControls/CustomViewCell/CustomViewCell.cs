@@ -22,7 +22,7 @@ namespace Telnotor.AppMovil.CoreWallet.Controls.CustomControls.CustomViewCell
         {
             // The cast cannot fail because the property is registered with type Color. When
             // nothing has been set, this returns Color.Default.
-            get => ((Xamarin.Forms.Color)this.GetValue(SelectedItemBackgroundColorProperty));
+            get => (Xamarin.Forms.Color)this.GetValue(SelectedItemBackgroundColorProperty);
             // Writing through SetValue rather than a field lets bindings, styles and
             // property-changed notifications see the new colour.
             set => this.SetValue(SelectedItemBackgroundColorProperty, value);

@@ -60,7 +60,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.UserControl.Helpers.Behavior.Syncfusio
 
             // The entry must sit three parents below an SfTextInputLayout, or this cast yields
             // null.
-            var textlayout = (sfTextLayout.Parent.Parent.Parent as SfTextInputLayout);
+            var textlayout = sfTextLayout.Parent.Parent.Parent as SfTextInputLayout;
             textlayout.HasError = !isValid;
             // ErrorText is only set on failure; clearing HasError hides the old text.
             if (textlayout.HasError)

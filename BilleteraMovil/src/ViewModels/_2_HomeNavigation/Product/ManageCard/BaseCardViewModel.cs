@@ -81,12 +81,11 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.Product.ManageCard
             else
             {
                 keyKEK = TasksDynamicKeys.GetKeyKEK(Preferences.Get("KEK", ""));
-                var llaveKWP = (Dictionary<string, object>)TasksDynamicKeys.GetJobKey(Preferences.Get("KWP", ""), (byte[])keyKEK["KEK"]);
+                var llaveKWP = TasksDynamicKeys.GetJobKey(Preferences.Get("KWP", ""), (byte[])keyKEK["KEK"]);
                 kwp = (byte[])llaveKWP["KWP"];
             }
 
-            var workingPin = TasksDynamicKeys.GetWorkingPINBLOCK(pin, App.CardNumber, kwp);
-            return workingPin;
+            return TasksDynamicKeys.GetWorkingPINBLOCK(pin, App.CardNumber, kwp);
         }
 
         private async Task OpenPinPopup(TypePin typePin)

@@ -41,9 +41,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.Product.ManageCard
 
                 // Only the new PIN is turned into a working key; activation has no current PIN to
                 // send.
-                var responseWorkingKey = await GetWorkingPin(CardPin.Pin);
-
-                workingKey = responseWorkingKey;
+                workingKey = await GetWorkingPin(CardPin.Pin);
 
                 // Rebuilt on every send, so a repeated tap replaces the earlier handler and its
                 // working key instead of stacking a second one.

@@ -47,8 +47,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.Product.ManageCard
                 await UtilitiesCoreWalletExtension.CallControlLoadingPopUp("Cargando...");
 
                 // Only the new PIN needs a working key; a reset sends no current PIN.
-                var responseWorkingKey = await GetWorkingPin(CardPin.Pin);
-                string workingKey = responseWorkingKey;
+                string workingKey = await GetWorkingPin(CardPin.Pin);
 
                 // Rebuilt on each send, so the handler always uses the key from this attempt.
                 SuccesCommandPinOtp = new Command<IList<char>>(async enteredPin =>

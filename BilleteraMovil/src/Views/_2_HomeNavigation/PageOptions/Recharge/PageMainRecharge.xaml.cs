@@ -29,7 +29,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Recharge
 
             int optionSelected = CachedData.OptionSelected;
             // Matches on the displayed label text. The first match wins, and null means no match.
-            Telnotor.Net.Mobile.Wallet.Core.Entities.System.Service childService = ((IQueryServices)App.BDSQLite).SelectServicesChildsByService(optionSelected).Find(service => service.Label == itemSelected.DescriptionElement);
+            Telnotor.Net.Mobile.Wallet.Core.Entities.System.Service childService = App.BDSQLite.SelectServicesChildsByService(optionSelected).Find(service => service.Label == itemSelected.DescriptionElement);
             if (childService != null)
             {
                 CachedData.ServiceSubTypeSelected = Convert.ToInt32(childService.Id);

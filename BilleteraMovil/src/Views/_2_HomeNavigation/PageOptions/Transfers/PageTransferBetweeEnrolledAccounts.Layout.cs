@@ -45,7 +45,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Transfers
             }
 
             ImageSource ResourceImage(string source) =>
-                (ImageSource)((IMarkupExtension)new ImageResources { Source = source }).ProvideValue(null);
+                (ImageSource)new ImageResources { Source = source }.ProvideValue(null);
 
             Label CreateCaption(int row, string text)
             {

@@ -26,8 +26,7 @@ namespace BilleteraMovil.Views._2_HomeNavigation.PageOptions.Product.DebitAccoun
             InitializeComponent();
             // When ListManageCardOptions is empty, the page shows the product-status notice
             // instead of options.
-            VMManageCard viewModel = new VMManageCard(responseCode);
-            BindingContext = viewModel;
+            BindingContext = new VMManageCard(responseCode);
 
             TasksGeneral.SetBarNavigationPage("#ff6600", "#ffffff");
         }

@@ -521,8 +521,7 @@ namespace Telnotor.Net.Mobile.Wallet.Core.DataAccess.SQLite.QueryManager
                 {
                     // This method does not call CheckIfRowExistsInQuery, so a missing message
                     // returns null instead of throwing. Callers must handle null.
-                    SelectNotificationMessage result = Database.SQLite.Connection.Query<SelectNotificationMessage>(nameQuery, messageId, (int)typeLanguage).ToList().FirstOrDefault();                    
-                    return result;
+                    return Database.SQLite.Connection.Query<SelectNotificationMessage>(nameQuery, messageId, (int)typeLanguage).ToList().FirstOrDefault();
                 }
 
                 return null;
