@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using LocalServers;
@@ -160,6 +161,34 @@ namespace BilleteraMovil.Tests.App
             Assert.Equal("1357", Card(run, "1020304050").Pin);
             Assert.NotNull(run.Server.UserPinKeys.Single().Value.Kwp);
             BackToTheMenu(run);
+        }
+
+        /// <summary>The working key is renewed after fifty uses, and both keys after ten working keys under one master key or after a day.</summary>
+        [Fact]
+        public void ThePinKeysAreRenewedAfterFiftyUsesTenWorkingKeysOrADay()
+        {
+            using var run = new AppRun();
+            OpenCardMenu(run, "1020304050");
+            ChangePin(run, "1234", "5678");
+            BackToTheMenu(run);
+            PinKeys keys = run.Server.UserPinKeys.Single().Value;
+            (byte[] kek, byte[] kwp) = (keys.Kek, keys.Kwp);
+
+            Xamarin.Essentials.Preferences.Set("KWP_Uses", 50);
+            Assert.Contains("Cambio de clave realizado exitosamente.", ChangePin(run, "5678", "1357"));
+            Assert.Equal((kek, false), (keys.Kek, keys.Kwp.SequenceEqual(kwp)));
+            BackToTheMenu(run);
+
+            Xamarin.Essentials.Preferences.Set("KWP_OF_KEK", 10);
+            Assert.Contains("Cambio de clave realizado exitosamente.", ChangePin(run, "1357", "2468"));
+            Assert.False(keys.Kek.SequenceEqual(kek));
+            kek = keys.Kek;
+            BackToTheMenu(run);
+
+            Xamarin.Essentials.Preferences.Set("KWP_USED_DATE", DateTime.Now.AddDays(-1));
+            Assert.Contains("Cambio de clave realizado exitosamente.", ChangePin(run, "2468", "1234"));
+            Assert.False(keys.Kek.SequenceEqual(kek));
+            Assert.Equal("1234", Card(run, "1020304050").Pin);
         }
     }
 }

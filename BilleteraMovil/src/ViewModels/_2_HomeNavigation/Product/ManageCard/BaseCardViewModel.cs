@@ -53,9 +53,9 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.Product.ManageCard
             }
             // validación para refrescar llaves
             else if (string.IsNullOrEmpty(Preferences.Get("KWP", "")) || 
-                Preferences.Get("KWP_Uses", 0) == 50 || Preferences.Get("KWP_OF_KEK", 0) == 10)
+                Preferences.Get("KWP_Uses", 0) == 50)
             {
-                llavesDic = await UtilitiesCoreWallet.GetOrRefreshKWP(keyKEK);
+                llavesDic = await UtilitiesCoreWallet.GetOrRefreshKWP(TasksDynamicKeys.GetKeyKEK(Preferences.Get("KEK", "")));
             }
             // si ya cumple los 10 días de la llave, actualiza los valores
             else if (Preferences.Get("KWP_OF_KEK", 0) == 10)
@@ -64,7 +64,7 @@ namespace BilleteraMovil.ViewModels._2_HomeNavigation.Product.ManageCard
             }
 
             // Actualizo fecha de kwp con kek nuevo. 
-            TimeSpan ts = Preferences.Get("KWP_USED_DATE", DateTime.Now) - DateTime.Now;
+            TimeSpan ts = DateTime.Now - Preferences.Get("KWP_USED_DATE", DateTime.Now);
             if (ts.Days >= 1)
             {
                 llavesDic = await UtilitiesCoreWallet.GetOrRefreshBothKeys(keyKEK,false);
