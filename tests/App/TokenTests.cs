@@ -103,7 +103,7 @@ namespace BilleteraMovil.Tests.App
             run.Screen.Back();
 
             string popup = run.Screen.WaitFor(text => Countdown(text) != "", 10);
-            Assert.True(Regex.IsMatch(popup, @"-- popup\s+\d{6}\s+\[image 1\][\s\S]*Cuenta origen\s+CupoRotativo\s+Cupo rotativo"), popup);
+            Assert.True(Regex.IsMatch(popup, @"-- popup\s+\d{6}\s+\[image 1\][\s\S]*Cuenta origen\s+Cupo rotativo\s+Cupo Rotativo"), popup);
         }
 
         [Fact]

@@ -317,10 +317,9 @@ namespace BilleteraMovil.ViewModels
                     //Seteo the image to show in XAML
                     var iconImage = accountType.Icon;
                     ImgSelectedAccount = TasksGeneral.ConvertByteArrayToImageSource(iconImage);
-                    // Id is the ProductAccountId, as in the manual pick in
-                    // PagePopUpListElement_EventHandlerSelectedAccount; Name/NameShow hold product
-                    // and account in the opposite order of that pick.
-                    SelectedAccountType = new Item { Name = productSelected.Name, NameShow = accountType.Label, Id = Convert.ToInt32(accountType.ProductAccountId) };
+                    // Name, NameShow and Id as in the manual pick in
+                    // PagePopUpListElement_EventHandlerSelectedAccount.
+                    SelectedAccountType = new Item { Name = accountType.Label, NameShow = SelectedProduct, Id = Convert.ToInt32(accountType.ProductAccountId) };
                     #region ---- CheckAccountsTypeByProductSelected ----
 
                     //Selected Lable to show in XAML
