@@ -323,13 +323,11 @@ namespace BilleteraMovil.ViewModels._1_Login.DataCredito
             InvalidIssueDate = false;
             if (!string.IsNullOrEmpty(UserDataCredito.ExpeditionDate))
             {
-                string format = @"dd/MM/yyyy";
+                string format = @"d/M/yyyy";
                 DateTime result;
 
                 // Parsing and reformatting turns a picker value such as "5/3/2020" into
-                // "05/03/2020" only when it already parses as "dd/MM/yyyy"; TryParseExact with
-                // that format rejects single-digit days and months, so those values end up flagged
-                // as invalid.
+                // "05/03/2020"; "d/M/yyyy" takes days and months of one or two digits.
                 if (DateTime.TryParseExact(UserDataCredito.ExpeditionDate, format, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
                 {
                     UserDataCredito.ExpeditionDate = string.Format("{0:D2}/{1:D2}/{2}", result.Day, result.Month, result.Year);
