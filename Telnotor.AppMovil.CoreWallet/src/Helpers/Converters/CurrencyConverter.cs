@@ -61,16 +61,15 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Converters
             if (value == null)
                 return null;
 
-            // Removes every non-digit, including the sign and decimal point: "$1,234" gives 1234,
-            // and "$12.50" gives 1250.
-            string valueConvert = Regex.Replace(value.ToString(), "\\D", "");
+            // Keeps the digits, the sign and the decimal point: "$1,234" gives 1234, "$12.50"
+            // gives 12.50 and "-$5" gives zero.
+            string valueConvert = Regex.Replace(value.ToString(), "[^\\d.-]", "");
 
             if (valueConvert.Length <= 0)
                 return decimal.Zero;
 
-            // Success returns a boxed long, while other paths return decimal zero. More digits
-            // than fit in a long fail TryParse and give zero.
-            if (long.TryParse(valueConvert, out long resultValue))
+            // Parsed in en-US, as Convert formats. Zero, negative or unparsable text gives zero.
+            if (decimal.TryParse(valueConvert, NumberStyles.Number, new CultureInfo("en-US"), out decimal resultValue))
             {
                 if (resultValue <= 0)
                     return decimal.Zero;
