@@ -12,7 +12,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
             var key_GetArrayByte = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(Key));
             var IV_GetArrayByte = Convert.FromBase64String(IV);
             Rijndael RijndaelCipher = Rijndael.Create();
-            RijndaelCipher.Mode = CipherMode.ECB;
+            RijndaelCipher.Mode = CipherMode.CBC;
             RijndaelCipher.Padding = PaddingMode.PKCS7;
 
             RijndaelCipher.Key = key_GetArrayByte;
@@ -48,7 +48,7 @@ namespace Telnotor.AppMovil.CoreWallet.Helpers.Globalization
 
             Rijndael RijndaelCipher = Rijndael.Create();
 
-            RijndaelCipher.Mode = CipherMode.ECB;
+            RijndaelCipher.Mode = CipherMode.CBC;
             RijndaelCipher.Padding = PaddingMode.PKCS7;
             RijndaelCipher.Key = key_GetArrayByte;
             RijndaelCipher.IV = IV_GetArrayByte;
